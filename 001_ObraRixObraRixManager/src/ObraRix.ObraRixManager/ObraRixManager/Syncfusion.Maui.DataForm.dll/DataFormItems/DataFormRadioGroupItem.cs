@@ -1,0 +1,42 @@
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Layouts;
+using System.ComponentModel.DataAnnotations;
+using Syncfusion.Maui.Inputs;
+using Syncfusion.Maui.Buttons;
+using Syncfusion.Maui.Core.Internals;
+using Microsoft.Maui.Graphics;
+using Microsoft.Maui.Controls.Shapes;
+using Microsoft.Maui.Graphics.Text;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Runtime.CompilerServices;
+using Microsoft.Maui.Controls.Internals;
+using Microsoft.Maui.Devices;
+using Microsoft.Maui;
+
+#if ANDROID
+using AView = Android.Views.View;
+#endif
+#if IOS
+using UIKit;
+#endif
+
+#if CLANG || NETSTANDARD1_1
+#else
+#endif
+
+namespace Syncfusion.Maui.DataForm
+{
+    /// <summary>
+    /// The RadioGroup enables the display of a series of radio buttons.
+    /// </summary>
+    public class DataFormRadioGroupItem : DataFormListItem
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DataFormRadioGroupItem"/> class.
+        /// </summary>
+        public DataFormRadioGroupItem()
+        {
+            EditorType = DataFormEditorType.RadioGroup;
+        }
+    }
+}

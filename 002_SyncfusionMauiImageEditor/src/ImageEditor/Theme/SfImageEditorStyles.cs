@@ -1,0 +1,11 @@
+using Microsoft.Maui.Controls;
+
+namespace Syncfusion.Maui.ImageEditor;
+
+public partial class SfImageEditorStyles : ResourceDictionary
+{
+	public SfImageEditorStyles()
+	{
+		InitializeComponent();
+	}
+}

@@ -1,0 +1,9 @@
+namespace Syncfusion.Maui.ImageEditor
+{
+    internal enum AnnotationCacheAction
+    {
+        Add,
+        Remove,
+        PropertyChange
+    }
+}

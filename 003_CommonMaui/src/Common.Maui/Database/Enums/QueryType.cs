@@ -1,0 +1,10 @@
+namespace Common.Maui.Database.Enums;
+
+public enum QueryType
+{
+    Unknown,
+    Default,
+    Filter,
+    Id,
+    Last
+}

@@ -1,0 +1,9 @@
+namespace Common.Maui.Templates;
+
+public partial class ToolbarAdd : ToolbarItem
+{
+    public ToolbarAdd()
+    {
+		InitializeComponent();
+    }
+}

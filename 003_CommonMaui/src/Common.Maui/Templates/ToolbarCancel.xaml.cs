@@ -1,0 +1,9 @@
+namespace Common.Maui.Templates;
+
+public partial class ToolbarCancel : ToolbarItem
+{
+    public ToolbarCancel()
+    {
+        InitializeComponent();
+    }
+}

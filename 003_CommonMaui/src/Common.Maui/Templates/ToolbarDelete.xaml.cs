@@ -1,0 +1,9 @@
+namespace Common.Maui.Templates;
+
+public partial class ToolbarDelete : ToolbarItem
+{
+    public ToolbarDelete()
+    {
+		InitializeComponent();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Maui.Templates;
+
+public partial class ToolbarSave : ToolbarItem
+{
+    public ToolbarSave()
+    {
+		InitializeComponent();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Maui.Templates;
+
+public partial class ToolbarSaveCopy : ToolbarItem
+{
+    public ToolbarSaveCopy()
+    {
+		InitializeComponent();
+    }
+}

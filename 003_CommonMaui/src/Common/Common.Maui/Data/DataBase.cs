@@ -1,0 +1,10 @@
+using SQLite;
+
+namespace Common.Maui.Data
+{
+    public class DataBase
+    {
+        [PrimaryKey, AutoIncrement]
+        public int Id { get; set; }
+    }
+}

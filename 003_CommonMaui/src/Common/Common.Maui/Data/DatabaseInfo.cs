@@ -1,0 +1,12 @@
+namespace Common.Maui.Data
+{
+    public class DatabaseInfo(string databaseFileName)
+    {
+        public string DatabaseFileName { get; } = databaseFileName;
+
+        public override string ToString()
+        {
+            return $"[{DatabaseFileName}]";
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common.Maui.Service;
+
+public interface IAdService
+{
+    bool ShowAds();
+    string GetAdsId();
+}

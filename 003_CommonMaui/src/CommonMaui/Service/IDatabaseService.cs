@@ -1,0 +1,8 @@
+using Common.Maui.Data;
+
+namespace Common.Maui.Service;
+
+public interface IDatabaseService
+{
+    Task<DatabaseInfo?> GetAsync();
+}

@@ -1,0 +1,140 @@
+using Common.Maui.Data;
+using Common.Maui.Database.Sql;
+
+namespace Common.Maui.Database.Reader;
+
+public class DummyDatabaseReaderBase : IDatabaseReaderBase, IDisposable
+{
+    public DummyDatabaseReaderBase()
+    {
+    }
+
+    public bool IsDummy()
+    {
+        return true;
+    }
+
+    public Task<List<T>> GetData<T>(IDataSql<T> sql) where T : new()
+    {
+        return Task.FromResult(new List<T>());
+    }
+
+    public Task<bool> InsertData<T>(IDataSql<T> sql, T data) where T : new()
+    {
+        return Task.FromResult(true);
+    }
+
+    public Task<bool> InsertData(IDataSql sql)
+    {
+        return Task.FromResult(true);
+    }
+
+    public Task<bool> UpdateData<T>(IDataSql<T> sql, T data)
+    {
+        return Task.FromResult(true);
+    }
+
+    public Task<bool> UpdateData(IDataSql sql)
+    {
+        return Task.FromResult(true);
+    }
+
+    public Task<bool> DeleteData<T>(IDataSql<T> sql, int id)
+    {
+        return Task.FromResult(true);
+    }
+
+    public Task Update(string query, IEnumerable<MySqlConnector.MySqlParameter> parameter)
+    {
+        return Task.CompletedTask;
+    }
+
+    public (bool status, string retValue) TestConnectionWithoutDb()
+    {
+        return (false, nameof(DummyDatabaseReaderBase));
+    }
+
+    public (bool status, string retValue) TestConnectionFull()
+    {
+        return (false, nameof(DummyDatabaseReaderBase));
+    }
+
+    public (int rowCount, string errorMsg) GetRowCount<T>(IDataSql<T> sql)
+    {
+        return (0, string.Empty);
+    }
+
+    public Task<int> CheckUserExistsAsync(string user)
+    {
+        return Task.FromResult(0);
+    }
+
+    public Task AddNewUser(string user, string password)
+    {
+        return Task.CompletedTask;
+    }
+
+    public Task DropUser(string user)
+    {
+        return Task.CompletedTask;
+    }
+
+    public Task AddNewDb(string dbName)
+    {
+        return Task.CompletedTask;
+    }
+
+    public Task DropDb(string dbName)
+    {
+        return Task.CompletedTask;
+    }
+
+    public Task Initialize()
+    {
+        return Task.CompletedTask;
+    }
+
+    public Task CreateTable<T>(IDataSql<T> sql, bool insert = false, bool commit = false)
+    {
+        return Task.CompletedTask;
+    }
+
+    public Task CreateDbTables()
+    {
+        return Task.CompletedTask;
+    }
+
+    public (IReadOnlyList<T> data, string errorMsg) GetSqlData<T>(IDataSql<T> sql)
+    {
+        return (new List<T>(), nameof(DummyDatabaseReaderBase));
+    }
+
+    public Task<(bool status, string message)> UpdateSqlDataAsync<T>(IDataSql<T> sql, T daten)
+    {
+        return Task.FromResult((true, nameof(DummyDatabaseReaderBase)));
+    }
+
+    public Task DropTable(string name)
+    {
+        throw new NotImplementedException();
+    }
+
+    public (IReadOnlyList<DbVersion> data, string errorMsg) GetDatabaseVersions()
+    {
+        return (new List<DbVersion>(), nameof(DummyDatabaseReaderBase));
+    }
+
+    public Task InsertDatabaseVersion(DbVersion data)
+    {
+        return Task.CompletedTask;
+    }
+
+    public void Dispose()
+    {
+    }
+
+    public (int Id, string errorMsg) GetLasInsertBookId(string tableName)
+    {
+        return (-1, string.Empty);
+    }
+}

@@ -1,0 +1,11 @@
+using CommunityToolkit.Maui.Views;
+using Common.Maui.ViewModel;
+
+namespace Common.Maui.Templates {
+    public partial class AboutInfo : StackLayout{
+        public AboutInfo() {
+            InitializeComponent();
+        }
+
+    }
+}

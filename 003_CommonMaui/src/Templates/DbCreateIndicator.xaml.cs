@@ -1,0 +1,9 @@
+namespace Common.Maui.Templates;
+
+public partial class DbCreateIndicator : StackLayout
+{
+    public DbCreateIndicator()
+    {
+        InitializeComponent();
+    }
+}

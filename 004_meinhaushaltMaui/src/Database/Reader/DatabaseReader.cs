@@ -1,0 +1,42 @@
+using Common.Maui.Data;
+using Common.Maui.Database.Reader;
+using Common.Maui.Database.Sql;
+using Common.Maui.Helper;
+using meinhaushalt.Maui.Data;
+using meinhaushalt.Maui.Database.Sql;
+using meinhaushalt.Maui.MyLogger;
+
+namespace meinhaushalt.Maui.Database.Reader;
+
+public class DatabaseReader : DatabaseReaderBase,
+    IDatabaseReader
+{
+    public DatabaseReader(IDatabase database)
+    {
+        _database = database;
+    }
+
+    public override async Task CreateDbTables()
+    {
+        MyLog.Instance.Info("Create Database Tables");
+
+        int log = 1;
+        var tableCount = 5;
+            
+        await CreateTable(new DbVersionSql(), newTable: false, hasNullValues: false);
+        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+        await CreateTable(new StoragePlaceSql(), newTable: true, hasNullValues: false);
+        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+        await CreateTable(new ShoppingListSql(), newTable: false, hasNullValues: false);
+        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+        await CreateTable(new StorageListItemSql(), newTable: false, hasNullValues: false);
+        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+        await CreateTable(new UnitDataSql(), newTable: true, hasNullValues: true);
+        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+    }
+
+    public void Dispose()
+    {
+        base.Dispose();
+    }
+}

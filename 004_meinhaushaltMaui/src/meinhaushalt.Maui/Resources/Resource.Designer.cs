@@ -1,0 +1,5 @@
+namespace meinhaushalt.Maui
+{
+	public class Resource : global::_Microsoft.Android.Resource.Designer.ResourceConstant {
+	}
+}

@@ -1,0 +1,6 @@
+namespace Syncfusion.Maui.Scheduler
+{
+    public partial class SfScheduler
+    {
+    }
+}
