@@ -154,18 +154,18 @@ public class DataService : DataServiceBase, IDataService
 
         var versions = _dbReader!.GetDatabaseVersions();
 
-        if (versions.Versions == null || versions.Versions.Count == 0)
+        if (versions.data == null || versions.data.Count == 0)
         {
             MyLog.Instance.Info("No database version available. Update needed to initial version.");
-            MyLog.Instance.Error(versions.SqlCommand);
+            MyLog.Instance.Error(versions.error);
             await DatabaseUpdate_0_to_1.Execute(_dbReader);
         }
 
         versions = _dbReader!.GetDatabaseVersions();
 
-        if (versions.Versions == null || versions.Versions.Count == 0)
+        if (versions.data == null || versions.data.Count == 0)
         {
-            MyLog.Instance.Error(versions.SqlCommand);
+            MyLog.Instance.Error(versions.error);
         }
     }
 

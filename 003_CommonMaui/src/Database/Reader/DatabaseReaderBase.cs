@@ -36,7 +36,7 @@ public class DatabaseReaderBase : IDatabaseReaderBase, IDisposable
 
     public async Task<bool> UpdateData<T>(IDataSql<T> sql, T data)
     {
-        return (await UpdateSqlDataAsync(sql, data)).status;
+        return (await UpdateSqlDataAsync(sql, data)).success;
     }
 
     public async Task<bool> UpdateData(IDataSql sql)
@@ -60,13 +60,13 @@ public class DatabaseReaderBase : IDatabaseReaderBase, IDisposable
     /// <typeparam name="T"></typeparam>
     /// <param name="sql"></param>
     /// <returns></returns>
-    public (int rowCount, string errorMsg) GetRowCount<T>(IDataSql<T> sql)
+    public (int rowCount, string error) GetRowCount<T>(IDataSql<T> sql)
     {
         return _database.ReadDatabaseData(sql.RowCountQuery(), sql.GetParameter(),
             _database.ReadRowCount);
     }
 
-    public (IReadOnlyList<T> data, string errorMsg) GetSqlData<T>(IDataSql<T> sql)
+    public (IReadOnlyList<T> data, string error) GetSqlData<T>(IDataSql<T> sql)
     {
         return _database.ReadDatabaseData(sql.GetQuery(), sql.GetParameter(), sql.GetReader());
     }
@@ -81,7 +81,7 @@ public class DatabaseReaderBase : IDatabaseReaderBase, IDisposable
         return await _database.WriteDatabaseDataAsync(sql.InsertQuery(), sql.InsertParameter());
     }
 
-    public async Task<(bool status, string message)> UpdateSqlDataAsync<T>(IDataSql<T> sql, T daten)
+    public async Task<(bool success, string error)> UpdateSqlDataAsync<T>(IDataSql<T> sql, T daten)
     {
         return await _database.WriteDatabaseDataAsync(sql.UpdateQuery(), sql.UpdateParameter(daten));
     }
@@ -197,7 +197,7 @@ public class DatabaseReaderBase : IDatabaseReaderBase, IDisposable
     /// <summary>
     /// send a simple ping to the server
     /// </summary>
-    public (bool status, string retValue) TestConnectionWithoutDb()
+    public (bool success, string error) TestConnectionWithoutDb()
     {
         return _database.TestConnection();
     }
@@ -205,7 +205,7 @@ public class DatabaseReaderBase : IDatabaseReaderBase, IDisposable
     /// <summary>
     /// prüft die Datenbankverbindung, wählt den Server und die Datenbank aus
     /// </summary>
-    public (bool status, string retValue) TestConnectionFull()
+    public (bool success, string error) TestConnectionFull()
     {
         return _database.TestDbConnection();
     }
@@ -213,7 +213,7 @@ public class DatabaseReaderBase : IDatabaseReaderBase, IDisposable
     // -------------------------------------------
     //               Tools
     // -------------------------------------------
-    public (int Id, string errorMsg) GetLasInsertBookId(string tableName)
+    public (int data, string error) GetLasInsertBookId(string tableName)
     {
         return _database.ReadDatabaseData(GetLastInsertIdQuery(tableName), GetEmptyParameter(),
             _database.ReadLastInsertId);
@@ -223,7 +223,7 @@ public class DatabaseReaderBase : IDatabaseReaderBase, IDisposable
     /// Gibt eine Liste aller gespeicherten DB-Versionen zurück.
     /// </summary>
     /// <returns></returns>
-    public (IReadOnlyList<DbVersion> data, string errorMsg) GetDatabaseVersions()
+    public (IReadOnlyList<DbVersion> data, string error) GetDatabaseVersions()
     {
         Sql.IDataSql<DbVersion> sqlData = new DbVersionSql();
         return GetSqlData(sqlData);

@@ -49,17 +49,17 @@ public class DummyDatabaseReaderBase : IDatabaseReaderBase, IDisposable
         return Task.CompletedTask;
     }
 
-    public (bool status, string retValue) TestConnectionWithoutDb()
+    public (bool success, string error) TestConnectionWithoutDb()
     {
         return (false, nameof(DummyDatabaseReaderBase));
     }
 
-    public (bool status, string retValue) TestConnectionFull()
+    public (bool success, string error) TestConnectionFull()
     {
         return (false, nameof(DummyDatabaseReaderBase));
     }
 
-    public (int rowCount, string errorMsg) GetRowCount<T>(IDataSql<T> sql)
+    public (int rowCount, string error) GetRowCount<T>(IDataSql<T> sql)
     {
         return (0, string.Empty);
     }
@@ -104,12 +104,12 @@ public class DummyDatabaseReaderBase : IDatabaseReaderBase, IDisposable
         return Task.CompletedTask;
     }
 
-    public (IReadOnlyList<T> data, string errorMsg) GetSqlData<T>(IDataSql<T> sql)
+    public (IReadOnlyList<T> data, string error) GetSqlData<T>(IDataSql<T> sql)
     {
         return (new List<T>(), nameof(DummyDatabaseReaderBase));
     }
 
-    public Task<(bool status, string message)> UpdateSqlDataAsync<T>(IDataSql<T> sql, T daten)
+    public Task<(bool success, string error)> UpdateSqlDataAsync<T>(IDataSql<T> sql, T daten)
     {
         return Task.FromResult((true, nameof(DummyDatabaseReaderBase)));
     }
@@ -119,7 +119,7 @@ public class DummyDatabaseReaderBase : IDatabaseReaderBase, IDisposable
         throw new NotImplementedException();
     }
 
-    public (IReadOnlyList<DbVersion> data, string errorMsg) GetDatabaseVersions()
+    public (IReadOnlyList<DbVersion> data, string error) GetDatabaseVersions()
     {
         return (new List<DbVersion>(), nameof(DummyDatabaseReaderBase));
     }
@@ -133,7 +133,7 @@ public class DummyDatabaseReaderBase : IDatabaseReaderBase, IDisposable
     {
     }
 
-    public (int Id, string errorMsg) GetLasInsertBookId(string tableName)
+    public (int data, string error) GetLasInsertBookId(string tableName)
     {
         return (-1, string.Empty);
     }

@@ -1,5 +1,5 @@
 using System.Data;
-using Common.Maui.Database.Reader.MySqlDatabase;
+using static Common.Maui.Database.Reader.MySqlDatabase;
 using MySqlConnector;
 
 namespace Common.Maui.Database.Sql;

@@ -38,7 +38,7 @@ public class DatabaseSettings : DatabaseSettingsBase
     public override bool IsValid()
     {
         IDatabaseReader reader = new DatabaseReader(new MySqlDatabase(Host, Port, Database, "useradmin",
-            "<db-password>", true));
+            "DB_PASSWORD_PLACEHOLDER", true));
 
         return IsValid(reader);
     }

@@ -23,15 +23,15 @@ public class DatabaseReader : DatabaseReaderBase,
         int log = 1;
         var tableCount = 5;
             
-        await CreateTable(new DbVersionSql(), newTable: false, hasNullValues: false);
+        await CreateTable(new DbVersionSql(), insert: false);
         await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
-        await CreateTable(new StoragePlaceSql(), newTable: true, hasNullValues: false);
+        await CreateTable(new StoragePlaceSql(), insert: true);
         await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
-        await CreateTable(new ShoppingListSql(), newTable: false, hasNullValues: false);
+        await CreateTable(new ShoppingListSql(), insert: false);
         await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
-        await CreateTable(new StorageListItemSql(), newTable: false, hasNullValues: false);
+        await CreateTable(new StorageListItemSql(), insert: false);
         await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
-        await CreateTable(new UnitDataSql(), newTable: true, hasNullValues: true);
+        await CreateTable(new UnitDataSql(), insert: true);
         await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
     }
 

@@ -1,5 +1,5 @@
 using System.Data;
-using Common.Maui.Database.Reader.MySqlDatabase;
+using static Common.Maui.Database.Reader.MySqlDatabase;
 using Common.Maui.Database.Sql;
 using meinhaushalt.Maui.Data;
 using meinhaushalt.Maui.Database.Enums;

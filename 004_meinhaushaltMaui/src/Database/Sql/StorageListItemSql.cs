@@ -1,5 +1,5 @@
 using System.Data;
-using Common.Maui.Database.Reader.MySqlDatabase;
+using static Common.Maui.Database.Reader.MySqlDatabase;
 using Common.Maui.Database.Sql;
 using meinhaushalt.Maui.Data;
 using meinhaushalt.Maui.Database.Enums;
@@ -192,12 +192,12 @@ public class StorageListItemSql : IDataSql<StorageListItem>
         {
             case QueryType.Id:
                 return
-                    $"SELECT StorageList.ID, StorageList.Name, StoragePlaceId, storageplaces.Name AS StoragePlaceName, storageplaces.Color AS StoragePlaceColor, UnitId, units.Name AS UnitName, CountValue, WarnValue, Barcode, UpdateStamp\r\nFROM StorageList\r\nLEFT JOIN storageplaces ON StorageList.StoragePlaceId=storageplaces.ID\r\nLEFT JOIN units ON StorageList.UnitId=units.ID\r\nWHERE StorageList.ID LIKE @Id \r\n";
+                    $"SELECT StorageList.ID, StorageList.Name, StoragePlaceId, StoragePlaces.Name AS StoragePlaceName, StoragePlaces.Color AS StoragePlaceColor, UnitId, Units.Name AS UnitName, CountValue, WarnValue, Barcode, UpdateStamp\r\nFROM StorageList\r\nLEFT JOIN StoragePlaces ON StorageList.StoragePlaceId=StoragePlaces.ID\r\nLEFT JOIN Units ON StorageList.UnitId=Units.ID\r\nWHERE StorageList.ID LIKE @Id \r\n";
             case QueryType.Filter:
                 return
-                    $"SELECT StorageList.ID, StorageList.Name, StoragePlaceId, storageplaces.Name AS StoragePlaceName, storageplaces.Color AS StoragePlaceColor, UnitId, units.Name AS UnitName, CountValue, WarnValue, Barcode, UpdateStamp\r\nFROM StorageList\r\nLEFT JOIN storageplaces ON StorageList.StoragePlaceId=storageplaces.ID\r\nLEFT JOIN units ON StorageList.UnitId=units.ID\r\nWHERE Barcode LIKE @Barcode \r\nORDER BY ID\r\n";
+                    $"SELECT StorageList.ID, StorageList.Name, StoragePlaceId, StoragePlaces.Name AS StoragePlaceName, StoragePlaces.Color AS StoragePlaceColor, UnitId, Units.Name AS UnitName, CountValue, WarnValue, Barcode, UpdateStamp\r\nFROM StorageList\r\nLEFT JOIN StoragePlaces ON StorageList.StoragePlaceId=StoragePlaces.ID\r\nLEFT JOIN Units ON StorageList.UnitId=Units.ID\r\nWHERE Barcode LIKE @Barcode \r\nORDER BY ID\r\n";
             default:
-                return $"SELECT StorageList.ID, StorageList.Name, StoragePlaceId, storageplaces.Name AS StoragePlaceName, storageplaces.Color AS StoragePlaceColor, UnitId, units.Name AS UnitName, CountValue, WarnValue, Barcode, UpdateStamp\r\nFROM StorageList\r\nLEFT JOIN storageplaces ON StorageList.StoragePlaceId=storageplaces.ID\r\nLEFT JOIN units ON StorageList.UnitId=units.ID\r\nORDER BY ID\r\n";
+                return $"SELECT StorageList.ID, StorageList.Name, StoragePlaceId, StoragePlaces.Name AS StoragePlaceName, StoragePlaces.Color AS StoragePlaceColor, UnitId, Units.Name AS UnitName, CountValue, WarnValue, Barcode, UpdateStamp\r\nFROM StorageList\r\nLEFT JOIN StoragePlaces ON StorageList.StoragePlaceId=StoragePlaces.ID\r\nLEFT JOIN Units ON StorageList.UnitId=Units.ID\r\nORDER BY ID\r\n";
         }
     }
 

@@ -1,6 +1,6 @@
 using Common.Maui.Data;
 using Common.Maui.Database.Noun;
-using Common.Maui.Database.Reader.MySqlDatabase;
+using static Common.Maui.Database.Reader.MySqlDatabase;
 using MySqlConnector;
 
 namespace Common.Maui.Database.Sql;
@@ -110,5 +110,40 @@ VALUES(@{Column.Host}, @{Column.Port}, @{Column.Comment})
     {
         return @$"ALTER TABLE `{TABLE_NAME}` MODIFY `ID` int(11) NOT NULL AUTO_INCREMENT; 
 ";
+    }
+
+    public string UpdateQuery()
+    {
+        throw new NotImplementedException();
+    }
+
+    public IEnumerable<MySqlParameter> UpdateParameter(DbConnection data)
+    {
+        throw new NotImplementedException();
+    }
+
+    public string DeleteQuery()
+    {
+        throw new NotImplementedException();
+    }
+
+    public IEnumerable<MySqlParameter> DeleteParameter()
+    {
+        throw new NotImplementedException();
+    }
+
+    public string TruncateQuery()
+    {
+        throw new NotImplementedException();
+    }
+
+    public IEnumerable<MySqlParameter> TruncateParameter()
+    {
+        throw new NotImplementedException();
+    }
+
+    public string InsertIntoQuery()
+    {
+        throw new NotImplementedException();
     }
 }

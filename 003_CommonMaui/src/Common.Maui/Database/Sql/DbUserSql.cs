@@ -1,6 +1,6 @@
 using Common.Maui.Data;
 using Common.Maui.Database.Noun;
-using Common.Maui.Database.Reader.MySqlDatabase;
+using static Common.Maui.Database.Reader.MySqlDatabase;
 using MySqlConnector;
 
 namespace Common.Maui.Database.Sql;
@@ -201,5 +201,20 @@ WHERE {Column.ID} LIKE @{Column.Id}
     {
         return @$"ALTER TABLE `{TABLE_NAME}` MODIFY `ID` int(11) NOT NULL AUTO_INCREMENT; 
 ";
+    }
+
+    public string TruncateQuery()
+    {
+        throw new NotImplementedException();
+    }
+
+    public IEnumerable<MySqlParameter> TruncateParameter()
+    {
+        throw new NotImplementedException();
+    }
+
+    public string InsertIntoQuery()
+    {
+        throw new NotImplementedException();
     }
 }

@@ -1,6 +1,6 @@
 using Common.Maui.Data;
 using Common.Maui.Database.Noun;
-using Common.Maui.Database.Reader.MySqlDatabase;
+using static Common.Maui.Database.Reader.MySqlDatabase;
 using MySqlConnector;
 using System.Data;
 
@@ -224,5 +224,15 @@ WHERE {Column.ID} LIKE @{Column.Id}
     public string InsertIntoQuery()
     {
         return string.Empty;
+    }
+
+    public string TruncateQuery()
+    {
+        throw new NotImplementedException();
+    }
+
+    public IEnumerable<MySqlParameter> TruncateParameter()
+    {
+        throw new NotImplementedException();
     }
 }

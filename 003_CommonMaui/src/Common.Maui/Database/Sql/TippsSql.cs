@@ -1,7 +1,7 @@
 using System.Data;
 using Common.Maui.Data;
 using Common.Maui.Database.Enums;
-using Common.Maui.Database.Reader.MySqlDatabase;
+using static Common.Maui.Database.Reader.MySqlDatabase;
 using MySqlConnector;
 
 namespace Common.Maui.Database.Sql;

@@ -1,6 +1,6 @@
 using System.Data;
 using Common.Maui.Data;
-using Common.Maui.Database.Reader.MySqlDatabase;
+using static Common.Maui.Database.Reader.MySqlDatabase;
 using MySqlConnector;
 
 namespace Common.Maui.Database.Sql;

@@ -1,0 +1,17 @@
+// Stand-in for the device's screen: what MAUI would draw (alerts, toasts) is handed to the program that
+// plays the device (stubs/Host), which prints it and answers. Without such a program it is printed
+// and every question is answered "no".
+namespace Microsoft.Maui.Hosting;
+
+public static class DeviceHost
+{
+    /// <summary>Shows an alert (title, message, accept, cancel) and returns true when it is accepted.</summary>
+    public static Func<string, string, string?, string, Task<bool>> Alert { get; set; } = (title, message, accept, cancel) =>
+    {
+        Console.WriteLine($"[{title}] {message} ({(accept == null ? cancel : accept + "/" + cancel)})");
+        return Task.FromResult(false);
+    };
+
+    /// <summary>Shows a short message at the bottom of the screen.</summary>
+    public static Action<string> Toast { get; set; } = message => Console.WriteLine($"(toast) {message}");
+}
