@@ -1,10 +1,13 @@
+using meinhaushalt.Maui.Service;
 using MySqlConnector;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace meinhaushalt.Tests;
 
 /// <summary>
 /// The phone the tests run on: its app data lives in a folder of its own, and it reaches the
-/// MariaDB server the setup script made.
+/// MariaDB server the setup script made. The app's state is global, so the tests run one after another.
 /// </summary>
 public static class Device
 {
@@ -17,6 +20,23 @@ public static class Device
     /// <summary> Starts the device once per test run. </summary>
     public static void Start()
     {
+    }
+
+    /// <summary> Registers a new user as the app does and stores the login on the device. </summary>
+    public static async Task<DataService> RegisterUser(string userName)
+    {
+        var service = new DataService();
+        Assert.True(await service.RegisterDbUser(userName, "Anna", "Muster", "anna@example.org", "Geheim-123"));
+        service.DbSettings.User = userName;
+        service.DbSettings.Password = "Geheim-123";
+        return service;
+    }
+
+    /// <summary> Removes a user and the household database made for it. </summary>
+    public static void RemoveUser(string userName, string database)
+    {
+        Query("admin_db", $"DROP DATABASE IF EXISTS `{database}`");
+        Query("admin_db", $"DELETE FROM DbUser WHERE UserName = '{userName}'");
     }
 
     /// <summary> Runs a statement as the app's database account and returns the first value. </summary>

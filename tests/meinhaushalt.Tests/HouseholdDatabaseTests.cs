@@ -1,5 +1,4 @@
 using meinhaushalt.Maui.Data;
-using meinhaushalt.Maui.Service;
 
 namespace meinhaushalt.Tests;
 
@@ -10,10 +9,7 @@ public class HouseholdDatabaseTests
     {
         Device.Start();
         var userName = "t" + Guid.NewGuid().ToString("N")[..10];
-        var service = new DataService();
-        Assert.True(await service.RegisterDbUser(userName, "Anna", "Muster", "anna@example.org", "Geheim-123"));
-        service.DbSettings.User = userName;
-        service.DbSettings.Password = "Geheim-123";
+        var service = await Device.RegisterUser(userName);
         var database = service.DbSettings.Database;
         try
         {
@@ -50,8 +46,7 @@ public class HouseholdDatabaseTests
         }
         finally
         {
-            Device.Query("admin_db", $"DROP DATABASE IF EXISTS `{database}`");
-            Device.Query("admin_db", $"DELETE FROM DbUser WHERE UserName = '{userName}'");
+            Device.RemoveUser(userName, database);
         }
     }
 }

@@ -26,7 +26,7 @@ public class CsvWriter
 
             using (ExcelEngine excelEngine = new ExcelEngine())
             {
-                IApplication application = excelEngine.Excel;
+                Syncfusion.XlsIO.IApplication application = excelEngine.Excel;
                 application.DefaultVersion = ExcelVersion.Excel2016;
 
                 IWorkbook workbook = application.Workbooks.Create(4);

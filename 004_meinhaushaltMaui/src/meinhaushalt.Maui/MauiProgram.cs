@@ -38,7 +38,7 @@ public static class MauiProgram
         builder.Services.AddSingleton<Common.Maui.Service.IAdService, Service.AdService>();
         builder.Services.AddSingleton<Service.IDataService, Service.DataService>();
         
-        DependencyService.Register<Common.Maui.Database.SqLiteDatabase>();
+        DependencyService.RegisterSingleton(new Common.Maui.Database.SqLiteDatabase(new meinhaushalt.Service.DatabaseService()));
         return builder;
     }
 

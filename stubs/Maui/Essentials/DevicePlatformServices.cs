@@ -1,9 +1,10 @@
 // Stand-in for the Android platform side of Microsoft.Maui.Essentials: the served Essentials package has
 // no implementation on plain net10.0, so these classes plug its internal hooks (Preferences, FileSystem,
-// AppInfo, DeviceInfo, Connectivity, MainThread) with what this machine offers. The device is an Android phone.
+// AppInfo, DeviceInfo, Connectivity, MainThread, Browser, Email) with what this machine offers. The device is an Android phone.
 using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Networking;
 using Microsoft.Maui.Storage;
@@ -23,12 +24,15 @@ public static class DevicePlatformServices
         }
 
         _initialized = true;
+        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.DoNotVerify));
         FileSystem.SetCurrent(new HostFileSystem());
         Preferences.SetDefault(new JsonFilePreferences(Path.Combine(FileSystem.AppDataDirectory, "preferences.json")));
         AppInfo.SetCurrent(new HostAppInfo());
         DeviceInfo.SetCurrent(new HostDeviceInfo());
         Connectivity.SetCurrent(new HostConnectivity());
         MainThread.SetCustomImplementation(() => true, action => action());
+        Browser.SetDefault(new HostBrowser());
+        Email.SetDefault(new HostEmail());
     }
 
     /// <summary>The app's name: the assembly that started the process.</summary>
@@ -193,5 +197,27 @@ internal sealed class HostConnectivity : IConnectivity
     {
         add { }
         remove { }
+    }
+}
+
+/// <summary>The web browser of the device: the page is handed to the device's other apps.</summary>
+internal sealed class HostBrowser : IBrowser
+{
+    public Task<bool> OpenAsync(Uri uri, BrowserLaunchOptions options)
+    {
+        DeviceHost.Request($"Browser: {uri}");
+        return Task.FromResult(true);
+    }
+}
+
+/// <summary>The mail app of the device: the new mail is handed to the device's other apps.</summary>
+internal sealed class HostEmail : IEmail
+{
+    public bool IsComposeSupported => true;
+
+    public Task ComposeAsync(EmailMessage? message)
+    {
+        DeviceHost.Request($"E-Mail to {string.Join(", ", message?.To ?? [])}: {message?.Subject}");
+        return Task.CompletedTask;
     }
 }

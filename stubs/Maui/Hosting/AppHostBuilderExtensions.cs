@@ -10,6 +10,7 @@ public static class AppHostBuilderExtensions
     {
         builder.Services.AddSingleton<TApp>();
         builder.Services.AddSingleton<Application>(services => services.GetRequiredService<TApp>());
+        builder.Services.AddSingleton<IApplication>(services => services.GetRequiredService<TApp>());
         return builder;
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for the device's screen: what MAUI would draw (alerts, toasts) is handed to the program that
+// Stand-in for the device's screen and other apps: what MAUI would draw (alerts, toasts) and what another
+// app would do (open a web page, write a mail) is handed to the program that
 // plays the device (stubs/Host), which prints it and answers. Without such a program it is printed
 // and every question is answered "no".
 namespace Microsoft.Maui.Hosting;
@@ -14,4 +15,7 @@ public static class DeviceHost
 
     /// <summary>Shows a short message at the bottom of the screen.</summary>
     public static Action<string> Toast { get; set; } = message => Console.WriteLine($"(toast) {message}");
+
+    /// <summary>Hands a request to another app of the device (browser, mail).</summary>
+    public static Action<string> Request { get; set; } = request => Console.WriteLine($"(request) {request}");
 }

@@ -1153,7 +1153,7 @@ namespace Syncfusion.Maui.DataForm
                 return;
             }
 
-            dataForm.itemManager?.UpdateEditorTextStyle(string.Empty);
+            dataForm.itemManager?.UpdateEditorTextStyle("Empty");
         }
 
         private static void OnLabelTextStyleChanged(BindableObject bindable, object? oldValue, object? newValue)

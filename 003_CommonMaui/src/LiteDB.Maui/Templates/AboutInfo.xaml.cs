@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Views;
 using Common.Maui.ViewModel;
 
 namespace Common.Maui.Templates {

@@ -121,7 +121,7 @@ public class StoragePlaceViewModel : BaseViewModel
 
     #region PopupMode
 
-    private PopupButtonAppearanceMode _popupMode = PopupButtonAppearanceMode.OkCancel;
+    private PopupButtonAppearanceMode _popupMode = PopupButtonAppearanceMode.OneButton;
     public PopupButtonAppearanceMode PopupMode
     {
         get { return _popupMode; }
@@ -204,7 +204,7 @@ public class StoragePlaceViewModel : BaseViewModel
         private void ShowEditPopup()
         {
             PopupHeaderTitle = CommonResource.EditTitle;
-            PopupMode = PopupButtonAppearanceMode.Ok;
+            PopupMode = PopupButtonAppearanceMode.TwoButton;
             EditPopup.Show();
         }
 
@@ -212,7 +212,7 @@ public class StoragePlaceViewModel : BaseViewModel
         {
             _ = ResetData();
             PopupHeaderTitle = CommonResource.AddTitle;
-            PopupMode = PopupButtonAppearanceMode.OkCancel;
+            PopupMode = PopupButtonAppearanceMode.OneButton;
             EditPopup.Show();
         }
 

@@ -95,7 +95,7 @@ public class UnitViewModel : BaseViewModel
 
     #region PopupMode
 
-    private PopupButtonAppearanceMode _popupMode = PopupButtonAppearanceMode.OkCancel;
+    private PopupButtonAppearanceMode _popupMode = PopupButtonAppearanceMode.OneButton;
 
     public PopupButtonAppearanceMode PopupMode
     {
@@ -180,7 +180,7 @@ public class UnitViewModel : BaseViewModel
     private void ShowEditPopup()
     {
         PopupHeaderTitle = CommonResource.EditTitle;
-        PopupMode = PopupButtonAppearanceMode.Ok;
+        PopupMode = PopupButtonAppearanceMode.TwoButton;
         EditPopup.Show();
     }
 
@@ -188,7 +188,7 @@ public class UnitViewModel : BaseViewModel
     {
         _ = ResetData();
         PopupHeaderTitle = CommonResource.AddTitle;
-        PopupMode = PopupButtonAppearanceMode.OkCancel;
+        PopupMode = PopupButtonAppearanceMode.OneButton;
         EditPopup.Show();
     }
 }

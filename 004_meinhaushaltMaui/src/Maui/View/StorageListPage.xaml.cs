@@ -18,8 +18,9 @@ public partial class StorageListPage : ContentPage
         _viewModel = viewModel;
 
         InitializeComponent();
+        EditPopup.ContentTemplate = new DataTemplate(new StorageEditTemplate(this).LoadDataTemplate);
+        ItemsList.ItemTemplate = new DataTemplate(new bt().LoadDataTemplate);
 
-        
         _viewModel.EditPopup = EditPopup;
 
         BindingContext = _viewModel;

@@ -23,8 +23,8 @@ public partial class StorageListPage : ContentPage
 			var nameLayout = CreateInputLayout(Common.Maui.Localization.CommonResource.NamePlaceholder);
 			var nameAutocomplete = new Syncfusion.Maui.Inputs.SfAutocomplete();
 			nameAutocomplete.SetDynamicResource(Microsoft.Maui.Controls.VisualElement.StyleProperty, "AutocompleteBase");
-			nameAutocomplete.SetBinding(Syncfusion.Maui.Inputs.SfAutocomplete.TextProperty, new Binding(nameof(ViewModel.StorageModelView.Name), BindingMode.TwoWay));
-			nameAutocomplete.SetBinding(Syncfusion.Maui.Inputs.SfAutocomplete.ItemsSourceProperty, nameof(ViewModel.StorageModelView.AllNames));
+			nameAutocomplete.SetBinding(Syncfusion.Maui.Inputs.SfAutocomplete.TextProperty, new Binding(nameof(ViewModel.StorageListViewModel.Name), BindingMode.TwoWay));
+			nameAutocomplete.SetBinding(Syncfusion.Maui.Inputs.SfAutocomplete.ItemsSourceProperty, nameof(ViewModel.StorageListViewModel.AllNames));
 			nameLayout.Content = nameAutocomplete;
 			stack.Add(nameLayout);
 
@@ -32,7 +32,7 @@ public partial class StorageListPage : ContentPage
 			var barcodeLayout = CreateInputLayout(Common.Maui.Localization.CommonResource.BarcodePlaceholder);
 			var barcodeEntry = new Microsoft.Maui.Controls.Entry();
 			barcodeEntry.Focused += root.Entry_Focused;
-			barcodeEntry.SetBinding(Entry.TextProperty, new Binding(nameof(ViewModel.StorageModelView.Barcode)));
+			barcodeEntry.SetBinding(Entry.TextProperty, new Binding(nameof(ViewModel.StorageListViewModel.Barcode)));
 			barcodeLayout.Content = barcodeEntry;
 			stack.Add(barcodeLayout);
 
@@ -40,9 +40,9 @@ public partial class StorageListPage : ContentPage
 			var storagePlaceLayout = CreateInputLayout(meinhaushalt.Maui.Localization.AppResource.StoragePlaceTitle);
 			var storagePlaceCombo = new Syncfusion.Maui.Inputs.SfComboBox();
 			storagePlaceCombo.SetDynamicResource(Microsoft.Maui.Controls.VisualElement.StyleProperty, "SingleComboBoxBase");
-			storagePlaceCombo.SetBinding(Syncfusion.Maui.Inputs.SfComboBox.SelectedItemProperty, nameof(ViewModel.StorageModelView.SelectedStoragePlace));
+			storagePlaceCombo.SetBinding(Syncfusion.Maui.Inputs.SfComboBox.SelectedItemProperty, nameof(ViewModel.StorageListViewModel.SelectedStoragePlace));
 			storagePlaceCombo.DisplayMemberPath = "Name";
-			storagePlaceCombo.SetBinding(Syncfusion.Maui.Inputs.SfComboBox.ItemsSourceProperty, nameof(ViewModel.StorageModelView.AllStoragePlaces));
+			storagePlaceCombo.SetBinding(Syncfusion.Maui.Inputs.SfComboBox.ItemsSourceProperty, nameof(ViewModel.StorageListViewModel.AllStoragePlaces));
 			storagePlaceLayout.Content = storagePlaceCombo;
 			stack.Add(storagePlaceLayout);
 
@@ -56,7 +56,7 @@ public partial class StorageListPage : ContentPage
 			var countLayout = CreateInputLayout(meinhaushalt.Maui.Localization.AppResource.StorageCountPlaceholder);
 			countLayout.WidthRequest = 100;
 			var countEntry = new Syncfusion.Maui.Inputs.SfNumericEntry();
-			countEntry.SetBinding(Syncfusion.Maui.Inputs.SfNumericEntry.ValueProperty, nameof(ViewModel.StorageModelView.CountValue));
+			countEntry.SetBinding(Syncfusion.Maui.Inputs.SfNumericEntry.ValueProperty, nameof(ViewModel.StorageListViewModel.CountValue));
 			countEntry.Style = (Style)Application.Current!.Resources["NumericTextBoxDouble"];
 			countLayout.Content = countEntry;
 			row.Add(countLayout);
@@ -65,7 +65,7 @@ public partial class StorageListPage : ContentPage
 			var warnLayout = CreateInputLayout(meinhaushalt.Maui.Localization.AppResource.StorageWarnValuePlaceholder);
 			warnLayout.WidthRequest = 100;
 			var warnEntry = new Syncfusion.Maui.Inputs.SfNumericEntry();
-			warnEntry.SetBinding(Syncfusion.Maui.Inputs.SfNumericEntry.ValueProperty, nameof(ViewModel.StorageModelView.WarnValue));
+			warnEntry.SetBinding(Syncfusion.Maui.Inputs.SfNumericEntry.ValueProperty, nameof(ViewModel.StorageListViewModel.WarnValue));
 			warnEntry.Style = (Style)Application.Current!.Resources["NumericTextBoxDouble"];
 			warnLayout.Content = warnEntry;
 			row.Add(warnLayout);
@@ -75,9 +75,9 @@ public partial class StorageListPage : ContentPage
 			unitLayout.WidthRequest = 100;
 			var unitCombo = new Syncfusion.Maui.Inputs.SfComboBox();
 			unitCombo.SetDynamicResource(Microsoft.Maui.Controls.VisualElement.StyleProperty, "SingleComboBoxBase");
-			unitCombo.SetBinding(Syncfusion.Maui.Inputs.SfComboBox.SelectedItemProperty, nameof(ViewModel.StorageModelView.SelectedUnit));
+			unitCombo.SetBinding(Syncfusion.Maui.Inputs.SfComboBox.SelectedItemProperty, nameof(ViewModel.StorageListViewModel.SelectedUnit));
 			unitCombo.DisplayMemberPath = "Abbr";
-			unitCombo.SetBinding(Syncfusion.Maui.Inputs.SfComboBox.ItemsSourceProperty, nameof(ViewModel.StorageModelView.AllUnits));
+			unitCombo.SetBinding(Syncfusion.Maui.Inputs.SfComboBox.ItemsSourceProperty, nameof(ViewModel.StorageListViewModel.AllUnits));
 			unitLayout.Content = unitCombo;
 			row.Add(unitLayout);
 

@@ -95,6 +95,7 @@ public class StartViewModel : BaseViewModel
   {
     if (_service.HasDbUserLoggedIn())
     {
+      CurrentUserInfo = "Angemeldet als\r\n" + _service.ActiveDbUser.FirstName + " " + _service.ActiveDbUser.LastName;
       return;
     }
 

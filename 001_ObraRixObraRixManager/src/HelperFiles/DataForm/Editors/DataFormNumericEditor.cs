@@ -188,7 +188,7 @@ namespace Syncfusion.Maui.DataForm
 		private void OnUpdateSettings(DataFormItem dataFormItem, Inputs.SfNumericEntry view)
 		{
 
-			if (DataFormViewHelper.GetLayoutType(dataFormItem) == DataFormLayoutType.Floating || !DataFormViewHelper.GetShowHelperText(dataFormItem))
+			if (DataFormViewHelper.GetLayoutType(dataFormItem) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(dataFormItem))
 			{
 				view.Placeholder = dataFormItem.PlaceholderText;
 			}
@@ -217,7 +217,7 @@ namespace Syncfusion.Maui.DataForm
 				view.Culture = numericItem.Culture;
 				view.Maximum = numericItem.Maximum;
 				view.Minimum = numericItem.Minimum;
-				view.UpDownPlacementMode = numericItem.UpDownPlacementMode;
+				view.UpDownPlacementMode = (Inputs.NumericEntryUpDownPlacementMode)numericItem.UpDownPlacementMode;
 				view.ShowClearButton = numericItem.ShowClearButton;
 				if (dataFormItem.PropertyInfo == null)
 				{

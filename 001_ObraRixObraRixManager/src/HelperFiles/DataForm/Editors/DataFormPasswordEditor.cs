@@ -175,7 +175,7 @@ namespace Syncfusion.Maui.DataForm
 		private void OnUpdateSettings(DataFormItem dataFormItem, Entry view)
 		{
 
-			if (DataFormViewHelper.GetLayoutType(dataFormItem) == DataFormLayoutType.Floating || !DataFormViewHelper.GetShowHelperText(dataFormItem))
+			if (DataFormViewHelper.GetLayoutType(dataFormItem) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(dataFormItem))
 			{
 				view.Placeholder = dataFormItem.PlaceholderText;
 			}

@@ -188,7 +188,7 @@ namespace Syncfusion.Maui.DataForm
             }
 
             if (!t.IsPrimitive && t != typeof(string) && t != typeof(decimal) && t != typeof(Type)
-                          && t != typeof(System.TimeSpan) && t != typeof(System.DateTimeOffset)
+                          && t != typeof(System.DateTime) && t != typeof(System.TimeSpan) && t != typeof(System.DateTimeOffset)
                           && t != typeof(System.Uri) && t != typeof(System.Guid) && t.BaseType != typeof(System.Enum)
                           && t != typeof(Microsoft.Maui.Controls.Image) && t != typeof(Microsoft.Maui.Controls.ImageSource) && t != typeof(TimeOnly) && t != typeof(DateOnly) && !typeof(byte[]).IsAssignableFrom(t))
             {

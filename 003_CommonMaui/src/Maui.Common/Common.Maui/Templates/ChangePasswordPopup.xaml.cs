@@ -25,15 +25,15 @@ public partial class ChangePasswordPopup : StackLayout
     {
         switch (e.PropertyName)
         {
-            case nameof(global::Common.Maui.Settings.DataFormSettings.CurrentPassword):
+            case nameof(global::Common.Maui.Data.ChangePasswordFormModel.CurrentPassword):
                 global::Common.Maui.Settings.DataFormSettings.IsChangePasswordDataFormValidOldPassword = e.IsValid;
                 break;
 
-            case nameof(global::Common.Maui.Settings.DataFormSettings.NewPassword):
+            case nameof(global::Common.Maui.Data.ChangePasswordFormModel.NewPassword):
                 global::Common.Maui.Settings.DataFormSettings.IsChangePasswordDataFormValidNewPassword = e.IsValid;
                 break;
 
-            case nameof(global::Common.Maui.Settings.DataFormSettings.RetypeNewPassword):
+            case nameof(global::Common.Maui.Data.ChangePasswordFormModel.RetypeNewPassword):
 				global::Common.Maui.Settings.DataFormSettings.IsChangePasswordDataFormValidRetypePassword = e.IsValid;
                 break;
         }

@@ -1,0 +1,128 @@
+// Stand-in for the .NET for Android API the app's Platforms/Android code calls: Context, Application,
+// Activity with their lifecycle (driven by Instrumentation, as Android does), Bundle, the manifest
+// attributes, JNI handles, and the Google Mobile Ads start (an ad service: nothing is loaded).
+namespace Android.Runtime
+{
+    public enum JniHandleOwnership
+    {
+        DoNotTransfer = 0,
+        TransferLocalRef = 1,
+        TransferGlobalRef = 2
+    }
+}
+
+namespace Android.OS
+{
+    /// <summary>Saved state of an activity: a map of keys to values.</summary>
+    public sealed class Bundle : Dictionary<string, object?>
+    {
+    }
+}
+
+namespace Android.Content
+{
+    public abstract class Context
+    {
+        public virtual string PackageName => Microsoft.Maui.ApplicationModel.AppInfo.PackageName;
+    }
+}
+
+namespace Android.Content.PM
+{
+    [Flags]
+    public enum ConfigChanges
+    {
+        None = 0,
+        Orientation = 128,
+        ScreenLayout = 256,
+        UiMode = 512,
+        ScreenSize = 1024,
+        SmallestScreenSize = 2048,
+        Density = 4096
+    }
+}
+
+namespace Android.App
+{
+    using Android.Content;
+    using Android.Content.PM;
+    using Android.OS;
+    using Android.Runtime;
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ApplicationAttribute : Attribute
+    {
+        public string? Label { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string? Label { get; set; }
+
+        public string? Theme { get; set; }
+
+        public bool MainLauncher { get; set; }
+
+        public ConfigChanges ConfigurationChanges { get; set; }
+    }
+
+    public class Application : Context
+    {
+        public Application()
+        {
+        }
+
+        protected Application(IntPtr javaReference, JniHandleOwnership transfer)
+        {
+        }
+
+        public virtual void OnCreate()
+        {
+        }
+    }
+
+    public class Activity : Context
+    {
+        protected virtual void OnCreate(Bundle? savedInstanceState)
+        {
+        }
+
+        protected virtual void OnResume()
+        {
+        }
+
+        internal void PerformCreate(Bundle? savedInstanceState) => OnCreate(savedInstanceState);
+
+        internal void PerformResume() => OnResume();
+    }
+
+    /// <summary>Starts the application and its activities, as the system does.</summary>
+    public class Instrumentation
+    {
+        public virtual void CallApplicationOnCreate(Application app) => app.OnCreate();
+
+        public virtual void CallActivityOnCreate(Activity activity, Bundle? icicle) => activity.PerformCreate(icicle);
+
+        public virtual void CallActivityOnResume(Activity activity) => activity.PerformResume();
+    }
+}
+
+namespace Android.Gms.Ads
+{
+    /// <summary>Stand-in for the Google Mobile Ads SDK: it starts and never loads an ad.</summary>
+    public static class MobileAds
+    {
+        public static bool IsInitialized { get; private set; }
+
+        public static void Initialize(Android.Content.Context context) => IsInitialized = true;
+    }
+}
+
+namespace _Microsoft.Android.Resource.Designer
+{
+    /// <summary>The resource ids of the app (the .NET for Android build makes it from the app's res/ files).</summary>
+    public class ResourceConstant
+    {
+    }
+}
