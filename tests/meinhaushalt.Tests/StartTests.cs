@@ -45,4 +45,33 @@ public class StartTests
             Device.RemoveUser(userName, database);
         }
     }
+
+    [Fact]
+    public void RegisteringThroughTheFormCreatesTheHouseholdDatabase()
+    {
+        Device.Start();
+        Preferences.Clear();
+        var userName = "r" + Guid.NewGuid().ToString("N")[..10];
+        var device = new Host.Device(new StringReader(string.Concat(Enumerable.Repeat(Environment.NewLine, 10))), new StringWriter());
+        device.Start();
+        try
+        {
+            device.Execute("tap Registrieren");
+            foreach (var field in new[] { $"Benutzername {userName}", "Vorname Anna", "Name Muster", "E-Mail anna@example.org", "Passwort Geheim-123" })
+            {
+                device.Execute($"type {field}");
+            }
+
+            Assert.Contains("Das Passwort ist nicht korrekt.", device.Execute("type Passwort bestätigen Geheim-124"));
+            Assert.DoesNotContain("Angemeldet als", device.Execute("tap Registrieren"));
+            device.Execute("tap Registrieren");
+            device.Execute("type Passwort bestätigen Geheim-123");
+            Assert.Contains("Angemeldet als Anna Muster", device.Execute("tap Registrieren"));
+            Assert.Equal(1, Convert.ToInt32(Device.Query($"meinhaushalt_{userName}", "SELECT MAX(DbVersion) FROM DatabaseVersion")));
+        }
+        finally
+        {
+            Device.RemoveUser(userName, $"meinhaushalt_{userName}");
+        }
+    }
 }

@@ -38,14 +38,27 @@ public abstract class BindableObject : INotifyPropertyChanged
         set => SetValue(BindingContextProperty, value);
     }
 
+    // the app sets values from background tasks while the device reads them: the table is locked, the
+    // callbacks run outside the lock
     private Slot GetSlot(BindableProperty property)
     {
-        if (!_slots.TryGetValue(property, out var slot))
+        lock (_slots)
         {
-            _slots[property] = slot = new Slot();
-        }
+            if (!_slots.TryGetValue(property, out var slot))
+            {
+                _slots[property] = slot = new Slot();
+            }
 
-        return slot;
+            return slot;
+        }
+    }
+
+    private Slot? FindSlot(BindableProperty property)
+    {
+        lock (_slots)
+        {
+            return _slots.GetValueOrDefault(property);
+        }
     }
 
     private object? DefaultOf(BindableProperty property, Slot slot)
@@ -69,21 +82,9 @@ public abstract class BindableObject : INotifyPropertyChanged
 
     public object? GetValue(BindableProperty property) => Effective(property, GetSlot(property));
 
-    public bool IsSet(BindableProperty property) => _slots.TryGetValue(property, out var slot) && (slot.IsSet || slot.StyleSet);
+    public bool IsSet(BindableProperty property) => FindSlot(property) is { } slot && (slot.IsSet || slot.StyleSet);
 
     public void SetValue(BindableProperty property, object? value)
-    {
-        if (property.IsReadOnly)
-        {
-            throw new InvalidOperationException($"The property {property} is read-only.");
-        }
-
-        SetLocalValue(property, value);
-    }
-
-    public void SetValue(BindablePropertyKey propertyKey, object? value) => SetLocalValue(propertyKey.BindableProperty, value);
-
-    private void SetLocalValue(BindableProperty property, object? value)
     {
         var slot = GetSlot(property);
         slot.DynamicResourceKey = null;
@@ -163,8 +164,6 @@ public abstract class BindableObject : INotifyPropertyChanged
         }
     }
 
-    public void ClearValue(BindablePropertyKey propertyKey) => ClearValue(propertyKey.BindableProperty);
-
     internal void ClearStyleValue(BindableProperty property)
     {
         var slot = GetSlot(property);
@@ -195,15 +194,12 @@ public abstract class BindableObject : INotifyPropertyChanged
 
     public void RemoveBinding(BindableProperty property)
     {
-        if (_slots.TryGetValue(property, out var slot) && slot.Binding != null)
+        if (FindSlot(property) is { Binding: not null } slot)
         {
             slot.Binding.Detach();
             slot.Binding = null;
         }
     }
-
-    internal BindingBase? GetBinding(BindableProperty property) =>
-        _slots.TryGetValue(property, out var slot) ? slot.Binding?.Binding : null;
 
     internal void SetDynamicResourceCore(BindableProperty property, string key)
     {
@@ -230,7 +226,13 @@ public abstract class BindableObject : INotifyPropertyChanged
     /// <summary>Resolves the bindings and dynamic resources again, after the object moved in the tree.</summary>
     internal void ReapplyBindings()
     {
-        foreach (var (property, slot) in _slots.ToArray())
+        KeyValuePair<BindableProperty, Slot>[] slots;
+        lock (_slots)
+        {
+            slots = _slots.ToArray();
+        }
+
+        foreach (var (property, slot) in slots)
         {
             if (slot.DynamicResourceKey != null)
             {

@@ -19,7 +19,7 @@ public sealed class BindableProperty
     private BindableProperty(string propertyName, Type returnType, Type declaringType, object? defaultValue,
         BindingMode defaultBindingMode, ValidateValueDelegate? validateValue, BindingPropertyChangedDelegate? propertyChanged,
         BindingPropertyChangingDelegate? propertyChanging, CoerceValueDelegate? coerceValue,
-        CreateDefaultValueDelegate? defaultValueCreator, bool isReadOnly, bool isAttached)
+        CreateDefaultValueDelegate? defaultValueCreator)
     {
         PropertyName = propertyName;
         ReturnType = returnType;
@@ -33,8 +33,6 @@ public sealed class BindableProperty
         PropertyChanging = propertyChanging;
         CoerceValue = coerceValue;
         DefaultValueCreator = defaultValueCreator;
-        IsReadOnly = isReadOnly;
-        IsAttached = isAttached;
     }
 
     public string PropertyName { get; }
@@ -46,10 +44,6 @@ public sealed class BindableProperty
     public object? DefaultValue { get; }
 
     public BindingMode DefaultBindingMode { get; }
-
-    public bool IsReadOnly { get; }
-
-    internal bool IsAttached { get; }
 
     internal ValidateValueDelegate? ValidateValue { get; }
 
@@ -67,7 +61,7 @@ public sealed class BindableProperty
         BindingPropertyChangingDelegate? propertyChanging = null, CoerceValueDelegate? coerceValue = null,
         CreateDefaultValueDelegate? defaultValueCreator = null) =>
         Register(new BindableProperty(propertyName, returnType, declaringType, defaultValue, defaultBindingMode,
-            validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator, false, false));
+            validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator));
 
     public static BindableProperty CreateAttached(string propertyName, Type returnType, Type declaringType,
         object? defaultValue = null, BindingMode defaultBindingMode = BindingMode.OneWay,
@@ -75,15 +69,7 @@ public sealed class BindableProperty
         BindingPropertyChangingDelegate? propertyChanging = null, CoerceValueDelegate? coerceValue = null,
         CreateDefaultValueDelegate? defaultValueCreator = null) =>
         Register(new BindableProperty(propertyName, returnType, declaringType, defaultValue, defaultBindingMode,
-            validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator, false, true));
-
-    public static BindablePropertyKey CreateReadOnly(string propertyName, Type returnType, Type declaringType,
-        object? defaultValue = null, BindingMode defaultBindingMode = BindingMode.OneWayToSource,
-        ValidateValueDelegate? validateValue = null, BindingPropertyChangedDelegate? propertyChanged = null,
-        BindingPropertyChangingDelegate? propertyChanging = null, CoerceValueDelegate? coerceValue = null,
-        CreateDefaultValueDelegate? defaultValueCreator = null) =>
-        new(Register(new BindableProperty(propertyName, returnType, declaringType, defaultValue, defaultBindingMode,
-            validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator, true, false)));
+            validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator));
 
     // every property by declaring type and name, for XAML (Setter.Property, attributes, attached properties)
     private static readonly Dictionary<(Type, string), BindableProperty> All = new();
@@ -124,14 +110,4 @@ public sealed class BindableProperty
     }
 
     public override string ToString() => $"{DeclaringType.Name}.{PropertyName}";
-}
-
-public sealed class BindablePropertyKey
-{
-    internal BindablePropertyKey(BindableProperty property)
-    {
-        BindableProperty = property;
-    }
-
-    public BindableProperty BindableProperty { get; }
 }

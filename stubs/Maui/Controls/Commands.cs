@@ -116,8 +116,6 @@ public class PinchGestureRecognizer : GestureRecognizer
 {
     public event EventHandler<PinchGestureUpdatedEventArgs>? PinchUpdated;
 
-    public void SendPinch(Element sender, GestureStatus status, double scale, Point origin) =>
-        PinchUpdated?.Invoke(sender, new PinchGestureUpdatedEventArgs(status, scale, origin));
 }
 
 public class PinchGestureUpdatedEventArgs(GestureStatus status, double scale, Point scaleOrigin) : EventArgs

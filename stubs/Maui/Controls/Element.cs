@@ -143,19 +143,6 @@ public class Element : BindableObject
             Reattach(child);
         }
     }
-
-    /// <summary>The element and all elements below it.</summary>
-    internal IEnumerable<Element> Descendants()
-    {
-        yield return this;
-        foreach (var child in LogicalChildrenInternal)
-        {
-            foreach (var descendant in child.Descendants())
-            {
-                yield return descendant;
-            }
-        }
-    }
 }
 
 public class ElementEventArgs(Element element) : EventArgs

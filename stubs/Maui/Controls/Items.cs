@@ -1,5 +1,5 @@
 // Stand-in for MAUI's templates and item views: DataTemplate (from a type or a factory, and the XAML
-// loader's deferred content), DataTemplateSelector, CollectionView with its items layouts. The
+// loader's deferred content), CollectionView with its items layouts. The
 // collection view makes one view per item of ItemsSource (kept up to date with the collection's changes),
 // with the item as binding context.
 using System.Collections;
@@ -53,13 +53,6 @@ public class DataTemplate : ElementTemplate
     public IDictionary<BindableProperty, object> Values { get; } = new Dictionary<BindableProperty, object>();
 
     public void SetValue(BindableProperty property, object value) => Values[property] = value;
-}
-
-public abstract class DataTemplateSelector : DataTemplate
-{
-    public DataTemplate SelectTemplate(object item, BindableObject container) => OnSelectTemplate(item, container);
-
-    protected abstract DataTemplate OnSelectTemplate(object item, BindableObject container);
 }
 
 public enum ItemsLayoutOrientation
@@ -131,13 +124,6 @@ public class ItemsLayoutTypeConverter : TypeConverter
     }
 }
 
-public class SelectionChangedEventArgs(IReadOnlyList<object> previousSelection, IReadOnlyList<object> currentSelection) : EventArgs
-{
-    public IReadOnlyList<object> PreviousSelection { get; } = previousSelection;
-
-    public IReadOnlyList<object> CurrentSelection { get; } = currentSelection;
-}
-
 public abstract class ItemsView : View
 {
     public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(ItemsView),
@@ -188,8 +174,7 @@ public abstract class ItemsView : View
             _itemViews.Clear();
             foreach (var item in ItemsSource?.Cast<object>().ToList() ?? [])
             {
-                var template = ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, this) : ItemTemplate;
-                var view = template?.CreateContent() as View ?? new Label { Text = item?.ToString() };
+                var view = ItemTemplate?.CreateContent() as View ?? new Label { Text = item?.ToString() };
                 view.BindingContext = item;
                 _itemViews.Add(view);
                 view.Parent = this;
@@ -225,27 +210,9 @@ public abstract class ItemsView : View
     }
 }
 
-public abstract class SelectableItemsView : ItemsView
+public class CollectionView : ItemsView
 {
-    public static readonly BindableProperty SelectionModeProperty = BindableProperty.Create(nameof(SelectionMode), typeof(SelectionMode), typeof(SelectableItemsView), SelectionMode.None);
-    public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SelectableItemsView), null, BindingMode.TwoWay,
-        propertyChanged: (b, o, n) => ((SelectableItemsView)b).SelectionChanged?.Invoke(b,
-            new SelectionChangedEventArgs(o == null ? [] : [o], n == null ? [] : [n])));
-
-    public SelectionMode SelectionMode { get => (SelectionMode)GetValue(SelectionModeProperty)!; set => SetValue(SelectionModeProperty, value); }
-
-    public object? SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
-
-    public event EventHandler<SelectionChangedEventArgs>? SelectionChanged;
-}
-
-public abstract class StructuredItemsView : SelectableItemsView
-{
-    public static readonly BindableProperty ItemsLayoutProperty = BindableProperty.Create(nameof(ItemsLayout), typeof(IItemsLayout), typeof(StructuredItemsView), LinearItemsLayout.Vertical);
+    public static readonly BindableProperty ItemsLayoutProperty = BindableProperty.Create(nameof(ItemsLayout), typeof(IItemsLayout), typeof(CollectionView), LinearItemsLayout.Vertical);
 
     public IItemsLayout ItemsLayout { get => (IItemsLayout)GetValue(ItemsLayoutProperty)!; set => SetValue(ItemsLayoutProperty, value); }
-}
-
-public class CollectionView : StructuredItemsView
-{
 }

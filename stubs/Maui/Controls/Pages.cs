@@ -28,8 +28,6 @@ namespace Microsoft.Maui.Controls
     {
         IReadOnlyList<Page> NavigationStack { get; }
 
-        IReadOnlyList<Page> ModalStack { get; }
-
         Task PushAsync(Page page);
 
         Task PushAsync(Page page, bool animated);
@@ -40,13 +38,7 @@ namespace Microsoft.Maui.Controls
 
         Task PopToRootAsync();
 
-        Task PushModalAsync(Page page);
-
-        Task<Page?> PopModalAsync();
-
         void RemovePage(Page page);
-
-        void InsertPageBefore(Page page, Page before);
     }
 
     /// <summary>A stack of pages: the first is the root, the last is shown.</summary>
@@ -55,7 +47,6 @@ namespace Microsoft.Maui.Controls
         internal static readonly NavigationProxy None = new(null, null);
 
         private readonly List<Page> _stack = new();
-        private readonly List<Page> _modal = new();
         private readonly Element? _owner;
 
         internal NavigationProxy(Element? owner, Page? root)
@@ -69,9 +60,7 @@ namespace Microsoft.Maui.Controls
 
         public IReadOnlyList<Page> NavigationStack => _stack;
 
-        public IReadOnlyList<Page> ModalStack => _modal;
-
-        internal Page? Top => _modal.Count > 0 ? _modal[^1] : _stack.Count > 0 ? _stack[^1] : null;
+        internal Page? Top => _stack.Count > 0 ? _stack[^1] : null;
 
         internal void Reset(Page root)
         {
@@ -120,28 +109,6 @@ namespace Microsoft.Maui.Controls
             }
         }
 
-        public Task PushModalAsync(Page page)
-        {
-            var previous = Top;
-            page.Parent = _owner;
-            _modal.Add(page);
-            Show(previous, page);
-            return Task.CompletedTask;
-        }
-
-        public Task<Page?> PopModalAsync()
-        {
-            if (_modal.Count == 0)
-            {
-                return Task.FromResult<Page?>(null);
-            }
-
-            var page = _modal[^1];
-            _modal.RemoveAt(_modal.Count - 1);
-            Show(page, Top!);
-            return Task.FromResult<Page?>(page);
-        }
-
         public void RemovePage(Page page)
         {
             if (_stack.Count > 0 && _stack[0] == page)
@@ -153,13 +120,6 @@ namespace Microsoft.Maui.Controls
             {
                 page.Parent = null;
             }
-        }
-
-        public void InsertPageBefore(Page page, Page before)
-        {
-            page.Parent = _owner;
-            page.NavigationProxy = this;
-            _stack.Insert(_stack.IndexOf(before), page);
         }
     }
 
@@ -216,10 +176,6 @@ namespace Microsoft.Maui.Controls
         {
         }
 
-        protected virtual bool OnBackButtonPressed() => false;
-
-        public bool SendBackButtonPressed() => OnBackButtonPressed();
-
         public virtual void SendAppearing()
         {
             if (IsAppeared)
@@ -249,10 +205,6 @@ namespace Microsoft.Maui.Controls
 
         public Task<bool> DisplayAlert(string title, string message, string accept, string cancel) =>
             DeviceHost.Alert(title, message, accept, cancel);
-
-        public Task DisplayAlertAsync(string title, string message, string cancel) => DisplayAlert(title, message, cancel);
-
-        public Task<bool> DisplayAlertAsync(string title, string message, string accept, string cancel) => DisplayAlert(title, message, accept, cancel);
     }
 
     [ContentProperty(nameof(Content))]
@@ -416,11 +368,5 @@ namespace Microsoft.Maui.Controls
             window.Parent = this;
             return window;
         }
-
-        protected virtual void OnStart()
-        {
-        }
-
-        public void SendStart() => OnStart();
     }
 }

@@ -13,8 +13,6 @@ public static class Routing
 
     public static void RegisterRoute(string route, Type type) => Routes[route] = type;
 
-    public static void UnRegisterRoute(string route) => Routes.Remove(route);
-
     internal static Type? GetRoute(string route) => Routes.TryGetValue(route, out var type) ? type : null;
 
     /// <summary>Makes a page as the app does: from its services when it is registered there.</summary>
@@ -102,12 +100,6 @@ public class ShellContent : BaseShellItem
 
     internal override IEnumerable<Element> OwnLogicalChildren =>
         _page != null ? base.OwnLogicalChildren.Append(_page) : base.OwnLogicalChildren;
-
-    public static implicit operator ShellContent(TemplatedPage page) => new() { Content = page };
-}
-
-public class TemplatedPage : Page
-{
 }
 
 [ContentProperty(nameof(Items))]
@@ -152,10 +144,6 @@ public class ShellSection : BaseShellItem
     }
 }
 
-public class Tab : ShellSection
-{
-}
-
 [ContentProperty(nameof(Items))]
 public class ShellItem : BaseShellItem
 {
@@ -180,14 +168,6 @@ public class ShellItem : BaseShellItem
         item.Items.Add(section);
         return item;
     }
-}
-
-public class FlyoutItem : ShellItem
-{
-}
-
-public class TabBar : ShellItem
-{
 }
 
 internal sealed class ShellElementCollection<T> : System.Collections.ObjectModel.Collection<T> where T : Element

@@ -451,7 +451,7 @@ public static class XamlLoader
         }
 
         var current = clr != null ? clr.GetValue(target) : ((BindableObject)target).GetValue(bindable!);
-        var writable = bindable is { IsReadOnly: false } || clr?.CanWrite == true;
+        var writable = bindable != null || clr?.CanWrite == true;
         foreach (var child in children)
         {
             var value = Create(child, context);
@@ -527,7 +527,7 @@ public static class XamlLoader
 
     private static void SetValue(object target, string member, object? value, PropertyInfo? clr, BindableProperty? bindable, IXmlLineInfo line)
     {
-        if (bindable != null && target is BindableObject bindableObject && !bindable.IsReadOnly)
+        if (bindable != null && target is BindableObject bindableObject)
         {
             switch (value)
             {
