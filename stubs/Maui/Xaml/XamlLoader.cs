@@ -61,7 +61,7 @@ public static class XamlLoader
     /// <summary>Loads the XAML whose x:Class is <paramref name="declaringType"/> onto <paramref name="root"/>.</summary>
     public static INameScope Load(object root, Type declaringType)
     {
-        var (document, _) = FindByClass(declaringType);
+        var document = XDocument.Parse(ReadResource(declaringType.Assembly, FindByClass(declaringType)), LoadOptions.SetLineInfo);
         var names = new NameScope();
         if (root is Element element)
         {
@@ -112,19 +112,33 @@ public static class XamlLoader
         return reader.ReadToEnd();
     }
 
-    private static (XDocument, string) FindByClass(Type type)
+    // the XAML file of each x:Class, per assembly, found once
+    private static readonly Dictionary<Assembly, Dictionary<string, string>> Classes = new();
+
+    private static string FindByClass(Type type)
     {
-        foreach (var name in XamlResources(type.Assembly).Keys)
+        Dictionary<string, string>? classes;
+        lock (Classes)
         {
-            var text = ReadResource(type.Assembly, name);
-            var document = XDocument.Parse(text, LoadOptions.SetLineInfo);
-            if ((string?)document.Root!.Attribute(XName.Get("Class", XNs)) == type.FullName)
+            if (!Classes.TryGetValue(type.Assembly, out classes))
             {
-                return (document, name);
+                classes = new Dictionary<string, string>();
+                foreach (var name in XamlResources(type.Assembly).Keys)
+                {
+                    var root = XDocument.Parse(ReadResource(type.Assembly, name)).Root!;
+                    if ((string?)root.Attribute(XName.Get("Class", XNs)) is { } className)
+                    {
+                        classes[className] = name;
+                    }
+                }
+
+                Classes[type.Assembly] = classes;
             }
         }
 
-        throw new XamlParseException($"No XAML file with x:Class=\"{type.FullName}\" in {type.Assembly.GetName().Name}.");
+        return classes.TryGetValue(type.FullName!, out var resource)
+            ? resource
+            : throw new XamlParseException($"No XAML file with x:Class=\"{type.FullName}\" in {type.Assembly.GetName().Name}.");
     }
 
     // ---------------------------------------------------------------- types
@@ -230,19 +244,9 @@ public static class XamlLoader
     {
         var type = ResolveType(element.Name, context.Assembly, element);
         var arguments = (string?)element.Attribute(XName.Get("TypeArguments", XNs));
-        if (arguments != null && type.IsGenericTypeDefinition == false)
-        {
-            var generic = FindLoaded(t => t == type.FullName, context.Assembly) is { } g && g.IsGenericTypeDefinition ? g : null;
-            type = generic ?? type;
-        }
-
-        if (arguments != null)
-        {
-            var definition = type.IsGenericTypeDefinition ? type : type.GetGenericTypeDefinition();
-            type = definition.MakeGenericType(arguments.Split(',').Select(a => ResolveType(a.Trim(), element, context.Assembly)).ToArray());
-        }
-
-        return type;
+        return arguments == null
+            ? type
+            : type.MakeGenericType(arguments.Split(',').Select(a => ResolveType(a.Trim(), element, context.Assembly)).ToArray());
     }
 
     // ---------------------------------------------------------------- objects
@@ -250,7 +254,7 @@ public static class XamlLoader
     private static object? Create(XElement element, Context context)
     {
         var type = TypeOf(element, context);
-        if (type == typeof(DataTemplate) || type.IsSubclassOf(typeof(DataTemplate)) && !type.IsAbstract && element.Elements().Any(e => !e.Name.LocalName.Contains('.')))
+        if (type == typeof(DataTemplate))
         {
             var content = element.Elements().Single(e => !e.Name.LocalName.Contains('.'));
             var template = context.Nested();
