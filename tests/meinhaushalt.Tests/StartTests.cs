@@ -68,6 +68,12 @@ public class StartTests
             device.Execute("type Passwort bestätigen Geheim-123");
             Assert.Contains("Angemeldet als Anna Muster", device.Execute("tap Registrieren"));
             Assert.Equal(1, Convert.ToInt32(Device.Query($"meinhaushalt_{userName}", "SELECT MAX(DbVersion) FROM DatabaseVersion")));
+
+            device.Execute("go Einkaufsliste");
+            device.Execute("tap Hinzufügen");
+            device.Execute("type Name Tee");
+            Assert.Contains("- Tee", device.Execute("tap Speichern"));
+            Assert.Equal("Tee", Device.Query($"meinhaushalt_{userName}", "SELECT Name FROM ShoppingList"));
         }
         finally
         {

@@ -49,7 +49,7 @@ public class DataService : DataServiceBase, IDataService
             return true;
         }
 
-        if (HasDbUserLoggedIn())
+        if (HasDbUserLoggedIn() && !DatabaseSettingsHasChanged)
         {
             return true;
         }

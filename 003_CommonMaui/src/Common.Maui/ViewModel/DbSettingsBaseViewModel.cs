@@ -179,6 +179,7 @@ public abstract class DbSettingsBaseViewModel : BaseViewModel
             }
 
             Password = ChangePasswordFormInput.NewPassword;
+            _service.DbSettings.Password = Password;
             _currentPassword = string.Empty;
 
             await MessageHelper.ShowGreenToast(CommonResource.SuccessfulSetNewPassword, 2);
@@ -222,6 +223,7 @@ public abstract class DbSettingsBaseViewModel : BaseViewModel
                 return;
             }
 
+            _service.ActiveDbUser = dbUser;
             SetCurrentUserInfo();
 
             await MessageHelper.ShowGreenToast(CommonResource.SuccessfulSetUserData, 2);
@@ -256,6 +258,8 @@ public abstract class DbSettingsBaseViewModel : BaseViewModel
                 return;
             }
 
+            _service.DbSettings.User = string.Empty;
+            await LoadData();
             await MessageHelper.ShowGreenToast(CommonResource.SuccessfulDeletedUser, 2);
         }
         catch (Exception)

@@ -217,6 +217,7 @@ namespace meinhaushalt.Maui.ViewModel
                     return;
                 }
 
+                await _service.ConnectDatabaseAndLoadAllData();
                 SetLoggedInOut(false);
                 await Application.Current.MainPage.DisplayAlert(CommonResource.SuccessfulDbCreated,
                     CommonResource.SuccessfulDbCreatedText,
