@@ -10,6 +10,15 @@ public class AccountTests
         return device;
     }
 
+    private static Host.Device LoggedIn(string userName, string answers = "")
+    {
+        var device = StartDevice(answers);
+        device.Execute($"type Benutzername {userName}");
+        device.Execute("type Passwort Geheim-123");
+        device.Execute("tap Anmelden");
+        return device;
+    }
+
     /// <summary> A registered user with a household database holding "Brot"; the login is not stored on the device. </summary>
     private static async Task<string> HouseholdOf(string userName)
     {
@@ -58,10 +67,7 @@ public class AccountTests
         var database = await HouseholdOf(userName);
         try
         {
-            var device = StartDevice();
-            device.Execute($"type Benutzername {userName}");
-            device.Execute("type Passwort Geheim-123");
-            device.Execute("tap Anmelden");
+            var device = LoggedIn(userName);
 
             foreach (var current in new[] { "Falsch-000", "Geheim-123" })
             {
@@ -89,10 +95,7 @@ public class AccountTests
         var database = await HouseholdOf(userName);
         try
         {
-            var device = StartDevice();
-            device.Execute($"type Benutzername {userName}");
-            device.Execute("type Passwort Geheim-123");
-            device.Execute("tap Anmelden");
+            var device = LoggedIn(userName);
 
             foreach (var (firstName, lastName) in new[] { ("Berta", "Beispiel"), ("Carla", "Beispiel") })
             {
@@ -119,10 +122,7 @@ public class AccountTests
         var database = await HouseholdOf(userName);
         try
         {
-            var device = StartDevice("y" + Environment.NewLine);
-            device.Execute($"type Benutzername {userName}");
-            device.Execute("type Passwort Geheim-123");
-            device.Execute("tap Anmelden");
+            var device = LoggedIn(userName, "y" + Environment.NewLine);
 
             var screen = device.Execute("tap Benutzer löschen");
             Assert.DoesNotContain("Angemeldet als", screen);
