@@ -1,7 +1,7 @@
 // Stand-in for the Android device the app runs on: it creates MainApplication and calls OnCreate, then
 // MainActivity.OnCreate (which creates the window from the Application), and shows the current page as an
 // indented list of its visible elements. It reads commands: show, go <tab title|route>, tap <text|x:Name>,
-// type <x:Name|placeholder|hint> <text>, scan <code>, back, quit. Alerts are printed and answered y/n;
+// type <x:Name|placeholder|hint> <text>, check <label|item text>, swipe <item text> left|right, scan <code>, back, quit. Alerts are printed and answered y/n;
 // toasts and requests to other apps (browser, mail) are printed.
 using System.Collections.Concurrent;
 using Android.App;
@@ -84,9 +84,11 @@ public sealed class Device(TextReader input, TextWriter output)
                 "go" => Go(argument),
                 "tap" => Tap(argument),
                 "type" => TypeText(argument),
+                "check" => Check(argument),
+                "swipe" => Swipe(argument),
                 "scan" => Scan(argument),
                 "back" => Back(),
-                _ => $"unknown command '{parts[0]}' (show, go, tap, type, scan, back, quit)"
+                _ => $"unknown command '{parts[0]}' (show, go, tap, type, check, swipe, scan, back, quit)"
             };
         }
         catch (Exception e) when (e is not OutOfMemoryException)
@@ -191,7 +193,11 @@ public sealed class Device(TextReader input, TextWriter output)
             }
         }
 
-        var element = Find(popup?.PopupContent ?? (Element)page, e => Matches(Screen.TextOf(e), target) || Matches(e.StyleId, target));
+        return TapElement(Find(popup?.PopupContent ?? (Element)page, e => Matches(Screen.TextOf(e), target) || Matches(e.StyleId, target)), target);
+    }
+
+    private static string? TapElement(Element? element, string target)
+    {
         switch (element)
         {
             case null:
@@ -223,6 +229,39 @@ public sealed class Device(TextReader input, TextWriter output)
         }
 
         return $"'{target}' does not react to a tap";
+    }
+
+    /// <summary>Taps the check box or switch beside a label, or the one in a list item, found by the text shown there.</summary>
+    private string? Check(string target)
+    {
+        var page = CurrentPage ?? throw new InvalidOperationException("no page");
+        for (var e = Find((Element?)Screen.OpenPopup(page)?.PopupContent ?? page, x => Matches(Screen.TextOf(x), target)); e != null; e = e.Parent)
+        {
+            if (Screen.Visible(e).FirstOrDefault(x => x is CheckBox or Switch) is { } toggle)
+            {
+                return TapElement(toggle, target);
+            }
+        }
+
+        return $"no check box or switch at '{target}'";
+    }
+
+    /// <summary>Swipes a list item, found by a text shown in it, to the left or the right.</summary>
+    private string? Swipe(string argument)
+    {
+        var words = argument.Split(' ');
+        var direction = Enum.Parse<SwipeDirection>(words[^1], true);
+        var target = string.Join(' ', words[..^1]);
+        for (var e = Find(CurrentPage!, x => Matches(Screen.TextOf(x), target)); e != null; e = e.Parent)
+        {
+            if (e is View view && view.GestureRecognizers.OfType<SwipeGestureRecognizer>().FirstOrDefault(g => (g.Direction & direction) != 0) is { } swipe)
+            {
+                swipe.SendSwiped(view, direction);
+                return null;
+            }
+        }
+
+        return $"'{target}' does not react to a swipe {words[^1]}";
     }
 
     private static bool HasTap(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();

@@ -218,14 +218,18 @@ public static class Screen
         _ => string.Empty
     };
 
-    /// <summary>Types into a field as a user does: focus, text, leave.</summary>
+    /// <summary>Types into a field as a user does: focus, the text key by key over what was there, leave.</summary>
     public static void Enter(Element field, string text)
     {
         switch (field)
         {
             case InputView input:
                 input.Focus();
-                input.Text = text;
+                for (var i = text.Length == 0 ? 0 : 1; i <= text.Length; i++)
+                {
+                    input.Text = text[..i];
+                }
+
                 input.Unfocus();
                 break;
             case SfAutocomplete autocomplete:

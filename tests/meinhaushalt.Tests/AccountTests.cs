@@ -3,16 +3,9 @@ namespace meinhaushalt.Tests;
 /// <summary> The account jobs of the login tab, run on the device as a user does them. </summary>
 public class AccountTests
 {
-    private static Host.Device StartDevice(string answers = "")
-    {
-        var device = new Host.Device(new StringReader(answers + string.Concat(Enumerable.Repeat(Environment.NewLine, 10))), new StringWriter());
-        device.Start();
-        return device;
-    }
-
     private static Host.Device LoggedIn(string userName, string answers = "")
     {
-        var device = StartDevice(answers);
+        var device = Device.StartProgram(answers);
         device.Execute($"type Benutzername {userName}");
         device.Execute("type Passwort Geheim-123");
         device.Execute("tap Anmelden");
@@ -22,11 +15,7 @@ public class AccountTests
     /// <summary> A registered user with a household database holding "Brot"; the login is not stored on the device. </summary>
     private static async Task<string> HouseholdOf(string userName)
     {
-        Device.Start();
-        Preferences.Clear();
-        var service = await Device.RegisterUser(userName);
-        var database = service.DbSettings.Database;
-        Assert.True(await service.CreateDb());
+        var database = await Device.CreateHousehold(userName);
         Device.Query(database, "INSERT INTO ShoppingList (Name, Store, Done, CreatedStamp) VALUES ('Brot', '', 0, NOW())");
         Preferences.Clear();
         return database;
@@ -39,7 +28,7 @@ public class AccountTests
         var database = await HouseholdOf(userName);
         try
         {
-            var device = StartDevice();
+            var device = Device.StartProgram();
             device.Execute($"type Benutzername {userName}");
             device.Execute("type Passwort Falsch-999");
             var refused = device.Execute("tap Anmelden");
@@ -52,7 +41,7 @@ public class AccountTests
 
             device.Execute("go Anmelden / Registrieren");
             Assert.Contains("[Anmelden]", device.Execute("tap Abmelden"));
-            Assert.Contains("== Datenbank ==", StartDevice().Execute("show"));
+            Assert.Contains("== Datenbank ==", Device.StartProgram().Execute("show"));
         }
         finally
         {
@@ -80,7 +69,7 @@ public class AccountTests
                 Assert.Equal(current == "Falsch-000" ? "Geheim-123" : "Neu-Geheim-1", stored);
             }
 
-            Assert.Contains("Angemeldet als Anna Muster", StartDevice().Execute("go Start"));
+            Assert.Contains("Angemeldet als Anna Muster", Device.StartProgram().Execute("go Start"));
         }
         finally
         {

@@ -32,6 +32,36 @@ public static class Device
         return service;
     }
 
+    /// <summary> Registers a new user, makes the household database and keeps the login on the device. </summary>
+    public static async Task<string> CreateHousehold(string userName)
+    {
+        Preferences.Clear();
+        var service = await RegisterUser(userName);
+        var database = service.DbSettings.Database;
+        Assert.True(await service.CreateDb());
+        return database;
+    }
+
+    /// <summary> Starts the program on the device; the answers are given to its alerts, then Enter to each. </summary>
+    public static Host.Device StartProgram(string answers = "")
+    {
+        var device = new Host.Device(new StringReader(answers + string.Concat(Enumerable.Repeat(Environment.NewLine, 10))), new StringWriter());
+        device.Start();
+        return device;
+    }
+
+    /// <summary> Runs the commands one after another and returns what the screen shows at the end. </summary>
+    public static string Run(this Host.Device device, params string[] commands)
+    {
+        var screen = string.Empty;
+        foreach (var command in commands)
+        {
+            screen = device.Execute(command);
+        }
+
+        return screen;
+    }
+
     /// <summary> Removes a user and the household database made for it. </summary>
     public static void RemoveUser(string userName, string database)
     {

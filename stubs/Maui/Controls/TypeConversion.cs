@@ -66,7 +66,7 @@ internal static class TypeConversion
                 return true;
             }
         }
-        catch (Exception e) when (e is FormatException or InvalidCastException or OverflowException or ArgumentException or NotSupportedException)
+        catch (Exception e) when (e is InvalidOperationException or FormatException or InvalidCastException or OverflowException or ArgumentException or NotSupportedException)
         {
         }
 

@@ -91,7 +91,7 @@ public partial class StorageListPage : ContentPage
         {
             Settings.CurrentSettings.SetBarcodeScan(arg.Results[0].Value.ToUpper().Trim());
 
-            _viewModel.ShowAddPopup();
+            _ = _viewModel.ShowAddOrEditWithBarcodePopup();
         }
 
         _viewModel.BarcodeReaderVisible = false;

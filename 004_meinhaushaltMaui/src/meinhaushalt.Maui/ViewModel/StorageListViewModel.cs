@@ -283,7 +283,7 @@ namespace meinhaushalt.Maui.ViewModel
             var unitId = -1;
             try
             {
-                if (SelectedStoragePlace != null)
+                if (SelectedStoragePlace is StoragePlace)
                 {
                     storagePlaceId = (SelectedStoragePlace as StoragePlace).Id;
                 }
@@ -474,7 +474,7 @@ namespace meinhaushalt.Maui.ViewModel
             EditPopup.Show();
         }
 
-        private async Task ShowAddOrEditWithBarcodePopup()
+        public async Task ShowAddOrEditWithBarcodePopup()
         {
             await ResetData();
             Barcode = CurrentSettings.GetBarcodeScan();
