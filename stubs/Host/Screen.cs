@@ -1,8 +1,8 @@
 // Part of the device stand-in: what the screen shows, as text. Each visible element that carries text
 // or a value gets a line (labels, buttons as [text], fields as "hint: value", switches, busy indicators);
-// list items get one line each ("- "), an open popup is shown below the page with its buttons, and the
+// list items get one line each ("- ", with the colour of their frame last), an open popup is shown below the page with its buttons, and the
 // tabs of the shell at the bottom. Icon glyphs show as their code, e.g. [f291]; a named button shows its
-// x:Name too.
+// x:Name too; an empty field of colour that reacts to a tap shows as its colour, e.g. [#008AB3].
 using System.Globalization;
 using System.Text;
 using Microsoft.Maui.Controls;
@@ -127,6 +127,9 @@ public static class Screen
                 }
 
                 return;
+            case View when ColorOf(element) is { } color:
+                lines.Add($"{pad}[{color}]");
+                return;
             case CameraBarcodeReaderView:
                 lines.Add(pad + "(camera open: scan <code>)");
                 return;
@@ -135,6 +138,11 @@ public static class Screen
                 {
                     var itemLines = new List<string>();
                     RenderElement(item, 0, itemLines);
+                    if (Visible(item).OfType<Frame>().FirstOrDefault(f => f.BackgroundColor != null && ColorOf(f) == null) is { } frame)
+                    {
+                        itemLines.Add(frame.BackgroundColor.ToArgbHex());
+                    }
+
                     if (itemLines.Count > 0)
                     {
                         lines.Add($"{pad}- {string.Join(" | ", itemLines.Select(l => l.Trim()))}");
@@ -178,7 +186,7 @@ public static class Screen
     }
 
     /// <summary>The popup of the page that is open, if any.</summary>
-    public static SfPopup? OpenPopup(Page page) => All(page).OfType<SfPopup>().LastOrDefault(p => p.IsOpen);
+    public static SfPopup? OpenPopup(Page page) => All(page).OfType<SfPopup>().Where(p => p.IsOpen).MaxBy(p => p.OpenedAt);
 
     private static IEnumerable<Element> All(Element root) =>
         new[] { root }.Concat(root.LogicalChildren.ToList().SelectMany(All));
@@ -188,8 +196,14 @@ public static class Screen
         Label label => Clean(label.ShownTextOf()),
         Button button => Clean(button.Text),
         Span span => Clean(span.Text),
-        _ => null
+        _ => ColorOf(element)
     };
+
+    /// <summary>The colour of an empty view that reacts to a tap (a colour to pick), as #RRGGBB.</summary>
+    private static string? ColorOf(Element element) =>
+        element is View { BackgroundColor: { } color } view && !view.LogicalChildren.OfType<View>().Any() && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
+            ? color.ToArgbHex()
+            : null;
 
     public static bool IsInput(Element element) => element is InputView or SfAutocomplete or SfComboBox or SfNumericEntry or DatePicker;
 

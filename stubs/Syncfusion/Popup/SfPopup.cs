@@ -33,6 +33,8 @@ public class SfPopup : View
 
     private View? _popupContent;
 
+    private static long _openings;
+
     public SfPopup()
     {
         LicenseHelper.ValidateLicense(this);
@@ -59,6 +61,9 @@ public class SfPopup : View
     public DataTemplate? ContentTemplate { get => (DataTemplate?)GetValue(ContentTemplateProperty); set => SetValue(ContentTemplateProperty, value); }
 
     public PopupStyle PopupStyle { get => (PopupStyle)GetValue(PopupStyleProperty)!; set => SetValue(PopupStyleProperty, value); }
+
+    /// <summary>When the popup was last opened, counted over all popups: the one opened last lies on top.</summary>
+    public long OpenedAt { get; private set; }
 
     /// <summary>The view made from ContentTemplate, once the popup has been shown.</summary>
     public View? PopupContent => _popupContent;
@@ -108,6 +113,7 @@ public class SfPopup : View
     {
         if (isOpen)
         {
+            OpenedAt = Interlocked.Increment(ref _openings);
             CreatePopupContent();
         }
     }
