@@ -24,7 +24,7 @@ public class ListTests
             screen = device.Run("type Geschäft Migros");
             Assert.Contains("- Milch", screen);
             Assert.DoesNotContain("- Vollkornbrot", screen);
-            screen = device.Run("type Geschäft Alle", "type Textfilter korn");
+            screen = device.Run("type Geschäft Alle", "type Textfilter v");
             Assert.Contains("- Vollkornbrot", screen);
             Assert.DoesNotContain("- Milch", screen);
 

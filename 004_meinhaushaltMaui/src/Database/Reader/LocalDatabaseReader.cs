@@ -41,6 +41,26 @@ public class LocalDatabaseReader(SqLiteDatabase database) : LocalDatabaseReaderB
         }
     }
 
+    /// <summary> Storage items get the name and colour of their place and the name of their unit, as the MySQL query joins them. </summary>
+    public override async Task<List<T>> GetData<T>(IDataSql<T> sql)
+    {
+        var items = await base.GetData(sql);
+        if (items is List<StorageListItem> storageItems)
+        {
+            var places = await _database.GetItemsAsync<StoragePlace>();
+            var units = await _database.GetItemsAsync<UnitData>();
+            foreach (var item in storageItems)
+            {
+                var place = places.FirstOrDefault(x => x.Id == item.StoragePlaceId);
+                item.StoragePlaceText = place?.Name ?? string.Empty;
+                item.StoragePlaceColor = place?.Color ?? string.Empty;
+                item.UnitText = units.FirstOrDefault(x => x.Id == item.UnitId)?.Name ?? string.Empty;
+            }
+        }
+
+        return items;
+    }
+
     public Task<bool> InsertData(IDataSql sql)
     {
         return Task.FromResult(true);

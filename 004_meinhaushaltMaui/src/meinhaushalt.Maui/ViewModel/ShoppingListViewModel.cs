@@ -205,7 +205,7 @@ public class ShoppingListViewModel : BaseViewModel
     }
     set
     {
-      if (_textFilter != null)
+      if (_textFilter != value)
       {
         _filterDelayTimer.Stop();
         _filterDelayTimer.Start();

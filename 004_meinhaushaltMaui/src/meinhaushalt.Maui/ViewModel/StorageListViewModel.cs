@@ -225,7 +225,7 @@ namespace meinhaushalt.Maui.ViewModel
             get => _textFilter;
             set
             {
-                if (_textFilter != null)
+                if (_textFilter != value)
                 {
                     _filterDelayTimer.Stop();
                     _filterDelayTimer.Start();

@@ -23,9 +23,19 @@ public class LocalDatabaseReaderBase : IDatabaseReaderBase
         return ( 0, string.Empty );
     }
 
-    public async Task< List< T > > GetData< T >( IDataSql< T > sql ) where T : new()
+    public virtual async Task< List< T > > GetData< T >( IDataSql< T > sql ) where T : new()
     {
-        return await _database.GetItemsAsync< T >();
+        var items = await _database.GetItemsAsync< T >();
+
+        // the parameters the query filters by (WHERE ... LIKE @Name) are compared with the property of that name
+        var query = sql.GetQuery();
+        foreach ( var parameter in sql.GetParameter().Where( x => query.Contains( "@" + x.ParameterName ) ) )
+        {
+            var property = typeof( T ).GetProperty( parameter.ParameterName );
+            items = items.Where( x => string.Equals( Convert.ToString( property?.GetValue( x ) ), Convert.ToString( parameter.Value ), StringComparison.OrdinalIgnoreCase ) ).ToList();
+        }
+
+        return items;
     }
 
     public async Task< bool > InsertData< T >( IDataSql< T > sql, T data ) where T : new()
