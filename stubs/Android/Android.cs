@@ -1,6 +1,6 @@
 // Stand-in for the .NET for Android API the app's Platforms/Android code calls: Context, Application,
-// Activity with their lifecycle (driven by Instrumentation, as Android does), Bundle, the manifest
-// attributes, JNI handles, and the Google Mobile Ads start (an ad service: nothing is loaded).
+// Activity with their lifecycle (driven by Instrumentation, as Android does) and content view, Bundle, the
+// manifest attributes, JNI handles, and the Google Mobile Ads start (an ad service: nothing is loaded).
 namespace Android.Runtime
 {
     public enum JniHandleOwnership
@@ -13,17 +13,31 @@ namespace Android.Runtime
 
 namespace Android.OS
 {
-    /// <summary>Saved state of an activity: a map of keys to values.</summary>
+    /// <summary>Saved state of an activity or the extras of an intent: a map of keys to values.</summary>
     public sealed class Bundle : Dictionary<string, object?>
     {
+        public Bundle? GetBundle(string? key) => key != null && TryGetValue(key, out var value) ? value as Bundle : null;
+
+        public int GetInt(string? key) => key != null && TryGetValue(key, out var value) && value is int number ? number : 0;
+
+        public int[]? GetIntArray(string? key) => key != null && TryGetValue(key, out var value) ? value as int[] : null;
+
+        public void PutInt(string? key, int value) => this[key!] = value;
     }
 }
 
 namespace Android.Content
 {
-    public abstract class Context
+    public abstract class Context : Java.Lang.Object
     {
-        public virtual string PackageName => Microsoft.Maui.ApplicationModel.AppInfo.PackageName;
+        /// <summary>The package of the app's manifest.</summary>
+        public virtual string PackageName => Android.App.AndroidSystem.PackageName;
+
+        public virtual Android.Content.PM.PackageManager PackageManager { get; } = new();
+
+        public virtual void StartActivity(Intent? intent) => Android.App.AndroidSystem.StartActivity(intent!);
+
+        public virtual void SendBroadcast(Intent? intent) => Android.App.AndroidSystem.SendBroadcast(intent!);
     }
 }
 
@@ -84,9 +98,18 @@ namespace Android.App
 
     public class Activity : Context
     {
+        /// <summary>The views the activity shows (set with SetContentView).</summary>
+        public Android.Views.View? ContentView { get; private set; }
+
         protected virtual void OnCreate(Bundle? savedInstanceState)
         {
         }
+
+        public void SetContentView(int layoutResID) => ContentView = AndroidSystem.Inflate(layoutResID);
+
+        public T? FindViewById<T>(int id) where T : Android.Views.View => ContentView?.FindViewById<T>(id);
+
+        public virtual void Finish() => AndroidSystem.Finish(this);
 
         protected virtual void OnResume()
         {
@@ -100,9 +123,13 @@ namespace Android.App
     /// <summary>Starts the application and its activities, as the system does.</summary>
     public class Instrumentation
     {
-        public virtual void CallApplicationOnCreate(Application app) => app.OnCreate();
+        public virtual void CallApplicationOnCreate(Application app)
+        {
+            AndroidSystem.Application = app;
+            app.OnCreate();
+        }
 
-        public virtual void CallActivityOnCreate(Activity activity, Bundle? icicle) => activity.PerformCreate(icicle);
+        public virtual void CallActivityOnCreate(Activity activity, Bundle? icicle) => AndroidSystem.Create(activity, icicle);
 
         public virtual void CallActivityOnResume(Activity activity) => activity.PerformResume();
     }
@@ -116,13 +143,5 @@ namespace Android.Gms.Ads
         public static bool IsInitialized { get; private set; }
 
         public static void Initialize(Android.Content.Context context) => IsInitialized = true;
-    }
-}
-
-namespace _Microsoft.Android.Resource.Designer
-{
-    /// <summary>The resource ids of the app (the .NET for Android build makes it from the app's res/ files).</summary>
-    public class ResourceConstant
-    {
     }
 }

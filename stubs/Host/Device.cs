@@ -1,7 +1,8 @@
 // Stand-in for the Android device the app runs on: it creates MainApplication and calls OnCreate, then
 // MainActivity.OnCreate (which creates the window from the Application), and shows the current page as an
 // indented list of its visible elements. It reads commands: show, go <tab title|route>, tap <text|x:Name>,
-// type <x:Name|placeholder|hint> <text>, check <label|item text>, swipe <item text> left|right, scan <code>, back, quit. Alerts are printed and answered y/n;
+// type <x:Name|placeholder|hint> <text>, check <label|item text>, swipe <item text> left|right, scan <code>, back,
+// widget (Launcher.cs), quit. Alerts are printed and answered y/n;
 // toasts and requests to other apps (browser, mail) are printed.
 using System.Collections.Concurrent;
 using Android.App;
@@ -15,7 +16,7 @@ using Application = Microsoft.Maui.Controls.Application;
 
 namespace Host;
 
-public sealed class Device(TextReader input, TextWriter output)
+public sealed partial class Device(TextReader input, TextWriter output)
 {
     private readonly ConcurrentQueue<(string Title, string Message, string? Accept, string Cancel, TaskCompletionSource<bool> Answer)> _alerts = new();
     private readonly object _write = new();
@@ -41,6 +42,7 @@ public sealed class Device(TextReader input, TextWriter output)
         };
         DeviceHost.Toast = message => Write($"(toast) {message}");
         DeviceHost.Request = request => Write($"(opens) {request}");
+        WatchActivities();
 
         var instrumentation = new Instrumentation();
         var application = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -52,7 +54,7 @@ public sealed class Device(TextReader input, TextWriter output)
     /// <summary>Reads and runs commands until quit or the end of the input.</summary>
     public void Run()
     {
-        Write(Screen.Render(this));
+        Write(Render());
         while (true)
         {
             lock (_write)
@@ -81,6 +83,12 @@ public sealed class Device(TextReader input, TextWriter output)
             message = parts[0] switch
             {
                 "" or "show" => null,
+                "widget" => Widget(argument),
+                _ when OnHomeScreen => "the home screen is in front: widget tap <item text|view id>",
+                "tap" when ActivityInFront is { } activity => TapView(activity.ContentView!, argument),
+                "type" when ActivityInFront is { } activity => TypeView(activity.ContentView!, argument),
+                "back" when ActivityInFront is { } activity => Close(activity),
+                _ when ActivityInFront != null => $"'{parts[0]}' does not work here (tap, type, back)",
                 "go" => Go(argument),
                 "tap" => Tap(argument),
                 "type" => TypeText(argument),
@@ -88,7 +96,7 @@ public sealed class Device(TextReader input, TextWriter output)
                 "swipe" => Swipe(argument),
                 "scan" => Scan(argument),
                 "back" => Back(),
-                _ => $"unknown command '{parts[0]}' (show, go, tap, type, check, swipe, scan, back, quit)"
+                _ => $"unknown command '{parts[0]}' (show, go, tap, type, check, swipe, scan, back, widget, quit)"
             };
         }
         catch (Exception e) when (e is not OutOfMemoryException)
@@ -97,7 +105,7 @@ public sealed class Device(TextReader input, TextWriter output)
         }
 
         Settle();
-        return message == null ? Screen.Render(this) : message + Environment.NewLine + Screen.Render(this);
+        return message == null ? Render() : message + Environment.NewLine + Render();
     }
 
     /// <summary>Waits until the app is quiet: no alert waits and the screen stayed the same for a while.</summary>
@@ -116,7 +124,7 @@ public sealed class Device(TextReader input, TextWriter output)
             }
 
             Thread.Sleep(100);
-            var now = Screen.TryRender(this);
+            var now = TryRender();
             quiet = now == last ? quiet + 1 : 0;
             last = now;
             if (quiet >= 6)

@@ -42,10 +42,10 @@ public static class Device
         return database;
     }
 
-    /// <summary> Starts the program on the device; the answers are given to its alerts, then Enter to each. </summary>
-    public static Host.Device StartProgram(string answers = "")
+    /// <summary> Starts the program on the device; the answers are given to its alerts, then Enter to each; toasts go to the output. </summary>
+    public static Host.Device StartProgram(string answers = "", TextWriter? output = null)
     {
-        var device = new Host.Device(new StringReader(answers + string.Concat(Enumerable.Repeat(Environment.NewLine, 10))), new StringWriter());
+        var device = new Host.Device(new StringReader(answers + string.Concat(Enumerable.Repeat(Environment.NewLine, 10))), output ?? new StringWriter());
         device.Start();
         return device;
     }

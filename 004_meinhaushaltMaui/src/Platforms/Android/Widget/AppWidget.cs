@@ -67,7 +67,7 @@ public class AppWidget : AppWidgetProvider
         updateIntent.SetAction(AppWidgetManager.ActionAppwidgetUpdate);
         updateIntent.PutExtra("appWidgetIds", appWidgetId);
 
-        var pendingUpdate = PendingIntent.GetBroadcast(context, 0, updateIntent, PendingIntentFlags.UpdateCurrent);
+        var pendingUpdate = PendingIntent.GetBroadcast(context, 0, updateIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
         widgetView.SetOnClickPendingIntent(Resource.Id.lbl_update_time, pendingUpdate);
         widgetView.SetOnClickPendingIntent(Resource.Id.refresh, pendingUpdate);
@@ -81,7 +81,7 @@ public class AppWidget : AppWidgetProvider
     {
         var intent = new Intent(context, typeof(AppWidget));
         intent.SetAction(action);
-        return PendingIntent.GetBroadcast(context, 0, intent, 0);
+        return PendingIntent.GetBroadcast(context, 0, intent, PendingIntentFlags.Mutable);
     }
 
     public override async void OnReceive(Context context, Intent intent)
@@ -200,6 +200,7 @@ public class AppWidget : AppWidgetProvider
         foreach (var appWidgetId in appWidgetIds)
         {
             var widgetView = UpdateWidgetListView(context, appWidgetId);
+            widgetView.SetPendingIntentTemplate(Resource.Id.lv_widget_list, GetPendingSelfIntent(context, SelectListItem));
             appWidgetManager.UpdateAppWidget(appWidgetId, widgetView);
         }
     }
