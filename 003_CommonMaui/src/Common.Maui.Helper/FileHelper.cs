@@ -241,6 +241,7 @@ public static class FileHelper
             await ftp.Connect(token);
             Stream fileStream = new MemoryStream();
             await ftp.DownloadStream(fileStream, remotePath, token: token);
+            fileStream.Position = 0;
             await ftp.Disconnect();
             ftp.Dispose();
             return fileStream;

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Maui.Controls.Command / Command<T> and the gesture recognizers (tap, swipe,
-// pinch). The device (stubs/Host) raises a gesture with SendTapped / SendSwiped.
+// pinch). The device (stubs/Host) raises a gesture with SendTapped / SendSwiped / SendPinch.
 using System.Windows.Input;
 using Microsoft.Maui.Graphics;
 
@@ -116,6 +116,17 @@ public class PinchGestureRecognizer : GestureRecognizer
 {
     public event EventHandler<PinchGestureUpdatedEventArgs>? PinchUpdated;
 
+    /// <summary>A pinch around a point (0..1 of the view): it starts, the fingers move by each scale step in turn, it ends.</summary>
+    public void SendPinch(View sender, Point scaleOrigin, params double[] scales)
+    {
+        PinchUpdated?.Invoke(sender, new PinchGestureUpdatedEventArgs(GestureStatus.Started, 1, scaleOrigin));
+        foreach (var scale in scales)
+        {
+            PinchUpdated?.Invoke(sender, new PinchGestureUpdatedEventArgs(GestureStatus.Running, scale, scaleOrigin));
+        }
+
+        PinchUpdated?.Invoke(sender, new PinchGestureUpdatedEventArgs(GestureStatus.Completed, 1, scaleOrigin));
+    }
 }
 
 public class PinchGestureUpdatedEventArgs(GestureStatus status, double scale, Point scaleOrigin) : EventArgs

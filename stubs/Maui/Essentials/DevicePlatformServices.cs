@@ -1,11 +1,13 @@
 // Stand-in for the Android platform side of Microsoft.Maui.Essentials: the served Essentials package has
 // no implementation on plain net10.0, so these classes plug its internal hooks (Preferences, FileSystem,
-// AppInfo, DeviceInfo, Connectivity, MainThread, Browser, Email) with what this machine offers. The device is an Android phone.
+// AppInfo, DeviceInfo, Connectivity, MainThread, Browser, Email, FilePicker, MediaPicker) with what this machine offers.
+// The device is an Android phone.
 using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.Devices;
+using Microsoft.Maui.Media;
 using Microsoft.Maui.Networking;
 using Microsoft.Maui.Storage;
 
@@ -33,6 +35,8 @@ public static class DevicePlatformServices
         MainThread.SetCustomImplementation(() => true, action => action());
         Browser.SetDefault(new HostBrowser());
         Email.SetDefault(new HostEmail());
+        FilePicker.SetDefault(new HostFilePicker());
+        MediaPicker.SetDefault(new HostMediaPicker());
     }
 
     /// <summary>The app's name: the assembly that started the process.</summary>

@@ -1,7 +1,7 @@
-// Stand-in for the device's screen and other apps: what MAUI would draw (alerts, toasts) and what another
-// app would do (open a web page, write a mail) is handed to the program that
+// Stand-in for the device's screen and other apps: what MAUI would draw (alerts, toasts), what another
+// app would do (open a web page, write a mail) and the file and photo pickers are handed to the program that
 // plays the device (stubs/Host), which prints it and answers. Without such a program it is printed
-// and every question is answered "no".
+// and every question is answered "no"; a picker chooses no file.
 namespace Microsoft.Maui.Hosting;
 
 public static class DeviceHost
@@ -18,4 +18,11 @@ public static class DeviceHost
 
     /// <summary>Hands a request to another app of the device (browser, mail).</summary>
     public static Action<string> Request { get; set; } = request => Console.WriteLine($"(request) {request}");
+
+    /// <summary>Shows a file or photo picker with its title and returns the path of the file chosen, or null when none is.</summary>
+    public static Func<string, Task<string?>> PickFile { get; set; } = title =>
+    {
+        Console.WriteLine($"[{title}] (no file chosen)");
+        return Task.FromResult<string?>(null);
+    };
 }

@@ -609,7 +609,7 @@ public abstract class BaseViewModel : INotifyPropertyChanged
         get => _multiSelectFilterText ?? string.Empty;
         set
         {
-            if (_multiSelectFilterText != null)
+            if (_multiSelectFilterText != value)
             {
                 _multiSelectFilterDelayTimer.Stop();
                 _multiSelectFilterDelayTimer.Start();
