@@ -17,6 +17,9 @@ public static class AndroidSystem
     private static readonly XNamespace Android = "http://schemas.android.com/apk/res/android";
     private static readonly List<Activity> Started = new();
     private static readonly Dictionary<string, RemoteViewsService.IRemoteViewsFactory> Factories = new();
+    private static readonly Lazy<Assembly> App = new(() => AppDomain.CurrentDomain.GetAssemblies().First(a => a.GetType(ResourceConstant) != null));
+    private static readonly Lazy<string> Package = new(() =>
+        (string)XDocument.Load(AppAssembly.GetManifestResourceStream("AndroidManifest.xml")!).Root!.Attribute("package")!);
 
     /// <summary>The application, once Android has created it.</summary>
     public static Application? Application { get; internal set; }
@@ -40,10 +43,9 @@ public static class AndroidSystem
     public static event Action<Activity>? ActivityFinished;
 
     /// <summary>The app: the assembly its resource step made ResourceConstant in.</summary>
-    public static Assembly AppAssembly => AppDomain.CurrentDomain.GetAssemblies().First(a => a.GetType(ResourceConstant) != null);
+    public static Assembly AppAssembly => App.Value;
 
-    public static string PackageName =>
-        (string)XDocument.Load(AppAssembly.GetManifestResourceStream("AndroidManifest.xml")!).Root!.Attribute("package")!;
+    public static string PackageName => Package.Value;
 
     /// <summary>The app's classes that carry the manifest attribute <typeparamref name="T"/>.</summary>
     public static IEnumerable<Type> Components<T>() where T : Attribute =>
@@ -108,7 +110,7 @@ public static class AndroidSystem
     {
         lock (Factories)
         {
-            var key = intent.Data?.ToString() ?? intent.ToUri(IntentUriType.AndroidAppScheme);
+            var key = ServiceKey(intent);
             if (!Factories.TryGetValue(key, out var factory))
             {
                 factory = ((RemoteViewsService)Activator.CreateInstance(intent.ComponentType!)!).OnGetViewFactory(intent)!;
@@ -125,12 +127,15 @@ public static class AndroidSystem
     {
         lock (Factories)
         {
-            if (Factories.TryGetValue(intent.Data?.ToString() ?? intent.ToUri(IntentUriType.AndroidAppScheme), out var factory))
+            if (Factories.TryGetValue(ServiceKey(intent), out var factory))
             {
                 factory.OnDataSetChanged();
             }
         }
     }
+
+    /// <summary>The key of a service's binding: the intent's data, or else the whole intent as a URI.</summary>
+    private static string ServiceKey(Intent intent) => intent.Data?.ToString() ?? intent.ToUri(IntentUriType.AndroidAppScheme);
 
     /// <summary>Views made from the app's layout res/layout/&lt;name&gt;.xml.</summary>
     internal static View Inflate(int layoutId)

@@ -84,7 +84,7 @@ public sealed partial class Device(TextReader input, TextWriter output)
             {
                 "" or "show" => null,
                 "widget" => Widget(argument),
-                _ when OnHomeScreen => "the home screen is in front: widget tap <item text|view id>",
+                _ when _home => "the home screen is in front: widget tap <item text|view id>",
                 "tap" when ActivityInFront is { } activity => TapView(activity.ContentView!, argument),
                 "type" when ActivityInFront is { } activity => TypeView(activity.ContentView!, argument),
                 "back" when ActivityInFront is { } activity => Close(activity),

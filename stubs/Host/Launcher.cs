@@ -19,8 +19,6 @@ public sealed partial class Device
     private bool _home;
     private int _widgetId;
 
-    private bool OnHomeScreen => _home;
-
     /// <summary>The activity in front when it shows views of its own rather than the app's pages.</summary>
     private Activity? ActivityInFront =>
         !_home && AndroidSystem.Activities.LastOrDefault() is { } activity and not MauiAppCompatActivity ? activity : null;
