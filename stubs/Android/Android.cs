@@ -38,6 +38,9 @@ namespace Android.Content
         public virtual void StartActivity(Intent? intent) => Android.App.AndroidSystem.StartActivity(intent!);
 
         public virtual void SendBroadcast(Intent? intent) => Android.App.AndroidSystem.SendBroadcast(intent!);
+
+        /// <summary>The media collections (files under the pictures folder).</summary>
+        public ContentResolver? ContentResolver { get; } = new();
     }
 }
 

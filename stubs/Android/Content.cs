@@ -30,6 +30,9 @@ namespace Android.Net
         public static Uri? Parse(string? uriString) => uriString == null ? null : new Uri(uriString);
 
         public override string ToString() => _text;
+
+        /// <summary>The path part (for a file uri, the file's path).</summary>
+        public string? Path => System.Uri.TryCreate(_text, UriKind.Absolute, out var uri) ? (uri.IsFile ? uri.LocalPath : uri.AbsolutePath) : _text;
     }
 }
 

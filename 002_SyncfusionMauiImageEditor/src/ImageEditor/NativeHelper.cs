@@ -9,7 +9,7 @@ namespace Syncfusion.Maui.ImageEditor
     {
         #region Image Saving
 
-        internal static Stream GetMergedStream(Android.Graphics.Bitmap imageBitmap, View drawingPanel, ImageFileType imageFileType, Size? customSize, float compressionQuality = -1.0f)
+        internal static Stream GetMergedStream(Android.Graphics.Bitmap imageBitmap, View drawingPanel, ImageFileType imageFileType, Size? customSize = null, float compressionQuality = -1.0f)
         {
             Android.Graphics.Bitmap.Config? bitMapConfiguration = imageBitmap?.GetConfig()?? Android.Graphics.Bitmap.Config.Argb8888;
             if(bitMapConfiguration == null)
@@ -17,7 +17,7 @@ namespace Syncfusion.Maui.ImageEditor
             Android.Graphics.Bitmap? mergedImageBitmap = ImageEditorHelper.GetMergedBitmap(imageBitmap, drawingPanel,customSize, bitMapConfiguration);
             if(mergedImageBitmap != null)
             {
-                if(imageFileType == ImageFileType.Default || imageFileType == ImageFileType.Jpeg)
+                if(imageFileType == ImageFileType.Png || imageFileType == ImageFileType.Jpeg)
                 {
                     Android.Graphics.Bitmap.CompressFormat format = (imageFileType == ImageFileType.Jpeg) ? Android.Graphics.Bitmap.CompressFormat.Jpeg : Android.Graphics.Bitmap.CompressFormat.Png;
                     if (format != null)
@@ -155,11 +155,11 @@ namespace Syncfusion.Maui.ImageEditor
                 }
                 return;
             }
-            if (eventArgs.CompressionQuality >= 0 && eventArgs.CompressionQuality <= 1)
+            if ((eventArgs.CompressionQuality >= 0 && eventArgs.CompressionQuality <= 1) || eventArgs.FileType != imageFileType)
             {
-                imageStream = GetMergedStream(bitMapStream!, layoutView!, imageFileType, requiredSize, eventArgs.CompressionQuality);
+                imageStream = GetMergedStream(bitMapStream!, layoutView!, eventArgs.FileType, requiredSize, eventArgs.CompressionQuality);
             }
-            extension = ImageHelper.GetImageExtension(imageFileType);
+            extension = ImageHelper.GetImageExtension(eventArgs.FileType);
             if ((imageUri == null && !string.IsNullOrEmpty(eventArgs.FilePath)) || eventArgs.FilePath != filePath)
             {
                 if(imageUri != null)

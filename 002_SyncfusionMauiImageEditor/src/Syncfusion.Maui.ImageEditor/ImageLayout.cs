@@ -734,10 +734,8 @@ namespace Syncfusion.Maui.ImageEditor
                 return;
             }
 
-#if ANDROID
             imageView.ImageLoaded -= OnImageLoaded;
             imageView.ImageLoaded += OnImageLoaded;
-#endif
         }
 
         /// <summary>
@@ -768,9 +766,7 @@ namespace Syncfusion.Maui.ImageEditor
         {
             if (imageView != null)
             {
-#if ANDROID
                 this.imageView.ImageLoaded -= OnImageLoaded;
-#endif
                 this.imageEditorInfo.RaiseImageLoaded();
             }
         }

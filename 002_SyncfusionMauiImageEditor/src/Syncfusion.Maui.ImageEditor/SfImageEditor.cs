@@ -737,7 +737,7 @@ namespace Syncfusion.Maui.ImageEditor
         {
             if (bindable is SfImageEditor imageEditor && imageEditor.toolbarActions != null)
             {
-                imageEditor.toolbarActions?.Reset(resetSource: true);
+                imageEditor.toolbarActions?.Reset(isSourceReset: true);
             }
         }
 

@@ -3,7 +3,7 @@
 // name scopes for FindByName, and dynamic resources.
 namespace Microsoft.Maui.Controls;
 
-public class Element : BindableObject
+public partial class Element : BindableObject
 {
     private Element? _parent;
 
@@ -27,6 +27,28 @@ public class Element : BindableObject
             ParentChanged?.Invoke(this, EventArgs.Empty);
             Reattach(this);
         }
+    }
+
+    private IElementHandler? _handler;
+
+    /// <summary>The element's platform part; headless an element gets one when it is shown in a window.</summary>
+    public IElementHandler? Handler
+    {
+        get => _handler;
+        set
+        {
+            if (_handler == value)
+            {
+                return;
+            }
+
+            _handler = value;
+            OnHandlerChanged();
+        }
+    }
+
+    protected virtual void OnHandlerChanged()
+    {
     }
 
     public string? StyleId { get; set; }
@@ -138,10 +160,32 @@ public class Element : BindableObject
     private static void Reattach(Element element)
     {
         element.ReapplyBindings();
+        if (element.Handler == null && element is not Window && element.IsInWindow())
+        {
+            element.Handler = new ElementHandler(element);
+        }
+
         foreach (var child in element.LogicalChildrenInternal)
         {
             Reattach(child);
         }
+    }
+}
+
+public partial class Element
+{
+    /// <summary>Whether the element's parents reach a window.</summary>
+    internal bool IsInWindow()
+    {
+        for (var e = Parent; e != null; e = e.Parent)
+        {
+            if (e is Window)
+            {
+                return true;
+            }
+        }
+
+        return false;
     }
 }
 

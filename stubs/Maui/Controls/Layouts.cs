@@ -12,6 +12,16 @@ namespace Microsoft.Maui
     public interface IView
     {
         bool IsVisible { get; }
+
+        Size Measure(double widthConstraint, double heightConstraint);
+
+        Size Arrange(Rect bounds);
+
+        void InvalidateMeasure();
+
+        void InvalidateArrange();
+
+        Size DesiredSize { get; }
     }
 
     public interface IPadding
@@ -22,6 +32,13 @@ namespace Microsoft.Maui
 
 namespace Microsoft.Maui.Layouts
 {
+    public static class LayoutExtensions
+    {
+        /// <summary>Measures the view in the constraints and gives the size it wants.</summary>
+        public static Size ComputeDesiredSize(this IView view, double widthConstraint, double heightConstraint) =>
+            view.Measure(widthConstraint, heightConstraint);
+    }
+
     /// <summary>Measures and arranges the children of a layout.</summary>
     public interface ILayoutManager
     {

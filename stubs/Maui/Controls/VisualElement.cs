@@ -24,7 +24,7 @@ public class NavigableElement : Element
     }
 }
 
-public class VisualElement : NavigableElement
+public class VisualElement : NavigableElement, IAnimatable
 {
     public static readonly BindableProperty IsVisibleProperty = BindableProperty.Create(nameof(IsVisible), typeof(bool), typeof(VisualElement), true,
         propertyChanged: (b, o, n) => ((VisualElement)b).InvalidateMeasure());
@@ -47,6 +47,35 @@ public class VisualElement : NavigableElement
     public static readonly BindableProperty ZIndexProperty = BindableProperty.Create(nameof(ZIndex), typeof(int), typeof(VisualElement), 0);
     public static readonly BindableProperty StyleProperty = BindableProperty.Create(nameof(Style), typeof(Style), typeof(VisualElement),
         propertyChanged: (b, o, n) => ((VisualElement)b).ApplyStyle((Style?)o, (Style?)n));
+
+    public static readonly BindableProperty FlowDirectionProperty = BindableProperty.Create(nameof(FlowDirection), typeof(FlowDirection), typeof(VisualElement), FlowDirection.MatchParent);
+    public static readonly BindableProperty RotationProperty = BindableProperty.Create(nameof(Rotation), typeof(double), typeof(VisualElement), 0d);
+    public static readonly BindableProperty RotationXProperty = BindableProperty.Create(nameof(RotationX), typeof(double), typeof(VisualElement), 0d);
+    public static readonly BindableProperty RotationYProperty = BindableProperty.Create(nameof(RotationY), typeof(double), typeof(VisualElement), 0d);
+    public static readonly BindableProperty ScaleXProperty = BindableProperty.Create(nameof(ScaleX), typeof(double), typeof(VisualElement), 1d);
+    public static readonly BindableProperty ScaleYProperty = BindableProperty.Create(nameof(ScaleY), typeof(double), typeof(VisualElement), 1d);
+
+    public static readonly BindableProperty MaximumWidthRequestProperty = BindableProperty.Create(nameof(MaximumWidthRequest), typeof(double), typeof(VisualElement), double.PositiveInfinity);
+    public static readonly BindableProperty MaximumHeightRequestProperty = BindableProperty.Create(nameof(MaximumHeightRequest), typeof(double), typeof(VisualElement), double.PositiveInfinity);
+    public static readonly BindableProperty ClipProperty = BindableProperty.Create(nameof(Clip), typeof(Microsoft.Maui.Controls.Shapes.Geometry), typeof(VisualElement));
+
+    public double MaximumWidthRequest { get => (double)GetValue(MaximumWidthRequestProperty)!; set => SetValue(MaximumWidthRequestProperty, value); }
+
+    public double MaximumHeightRequest { get => (double)GetValue(MaximumHeightRequestProperty)!; set => SetValue(MaximumHeightRequestProperty, value); }
+
+    public Microsoft.Maui.Controls.Shapes.Geometry? Clip { get => (Microsoft.Maui.Controls.Shapes.Geometry?)GetValue(ClipProperty); set => SetValue(ClipProperty, value); }
+
+    public FlowDirection FlowDirection { get => (FlowDirection)GetValue(FlowDirectionProperty)!; set => SetValue(FlowDirectionProperty, value); }
+
+    public double Rotation { get => (double)GetValue(RotationProperty)!; set => SetValue(RotationProperty, value); }
+
+    public double RotationX { get => (double)GetValue(RotationXProperty)!; set => SetValue(RotationXProperty, value); }
+
+    public double RotationY { get => (double)GetValue(RotationYProperty)!; set => SetValue(RotationYProperty, value); }
+
+    public double ScaleX { get => (double)GetValue(ScaleXProperty)!; set => SetValue(ScaleXProperty, value); }
+
+    public double ScaleY { get => (double)GetValue(ScaleYProperty)!; set => SetValue(ScaleYProperty, value); }
 
     private ResourceDictionary? _resources;
 
@@ -270,6 +299,16 @@ public class View : VisualElement, IView
     public IList<IGestureRecognizer> GestureRecognizers => _gestureRecognizers;
 
     internal override IEnumerable<Element> OwnLogicalChildren => _gestureRecognizers.OfType<Element>();
+
+    Size IView.Arrange(Rect bounds)
+    {
+        Arrange(bounds);
+        return Bounds.Size;
+    }
+
+    void IView.InvalidateArrange()
+    {
+    }
 }
 
 public abstract class Behavior : BindableObject

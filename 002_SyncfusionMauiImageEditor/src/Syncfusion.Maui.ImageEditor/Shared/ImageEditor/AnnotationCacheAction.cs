@@ -2,7 +2,7 @@ namespace Syncfusion.Maui.ImageEditor
 {
     internal enum AnnotationCacheAction
     {
-        Add,
+        AddNew,
         Remove,
         PropertyChange
     }

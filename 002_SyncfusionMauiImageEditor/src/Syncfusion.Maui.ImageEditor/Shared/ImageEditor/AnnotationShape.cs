@@ -66,6 +66,7 @@ namespace Syncfusion.Maui.ImageEditor
         /// <summary>
         /// Represents a pen shape for annotations in the image editor.
         /// </summary>
-        Pen = 1024
+        Pen = 1024,
+        Text = 2048
     }
 }

@@ -39,7 +39,7 @@ namespace Syncfusion.Maui.ImageEditor
 
         public void ZoomTo(double zoomFactor);
 
-        public void UpdateZIndex(bool isForward, bool isOneStep);
+        public void UpdateZIndex(bool isForward, bool isOneStep = false);
 
         public void EnableOrDisableZoom(bool isEnabled);
 
@@ -47,7 +47,7 @@ namespace Syncfusion.Maui.ImageEditor
 
         public double GetCurrentZoomLevel();
 
-        public void AddText(string text, ImageEditorTextSettings? textSettings);
+        public void AddText(string text, ImageEditorTextSettings? textSettings = null);
 
         public void ApplyEffect(ImageEffect editorEffect, double? value);
 

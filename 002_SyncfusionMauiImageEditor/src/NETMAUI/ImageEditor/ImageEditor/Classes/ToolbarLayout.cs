@@ -1931,7 +1931,7 @@ namespace Syncfusion.Maui.ImageEditor
                     childern = Children.Where(c => ((View)c).IsVisible).ToList();
                     foreach (var child in childern)
                     {
-                        Grid.SetRow(child, Grid.GetRow(child) + defaultDefinition);
+                        Grid.SetRow((BindableObject)child, Grid.GetRow((BindableObject)child) + defaultDefinition);
                     }
                 }
             }
@@ -1962,7 +1962,7 @@ namespace Syncfusion.Maui.ImageEditor
                     childern = Children.Where(c => ((View)c).IsVisible).ToList();
                     foreach (var child in childern)
                     {
-                        Grid.SetColumn(child, Grid.GetColumn(child) + defaultColumn);
+                        Grid.SetColumn((BindableObject)child, Grid.GetColumn((BindableObject)child) + defaultColumn);
                     }
                 }
             }
@@ -2065,11 +2065,11 @@ namespace Syncfusion.Maui.ImageEditor
                 {
                     if (imageEditorToolbar.Orientaion == ToolbarOrientation.Horizontal)
                     {
-                        Grid.SetRow(child, Math.Max(0, Grid.GetRow(child) - editorItem.SubToolbars.Count));
+                        Grid.SetRow((BindableObject)child, Math.Max(0, Grid.GetRow((BindableObject)child) - editorItem.SubToolbars.Count));
                     }
                     else
                     {
-                        Grid.SetColumn(child, Math.Max(0, Grid.GetColumn(child) - editorItem.SubToolbars.Count));
+                        Grid.SetColumn((BindableObject)child, Math.Max(0, Grid.GetColumn((BindableObject)child) - editorItem.SubToolbars.Count));
                     }
                 }
             }
