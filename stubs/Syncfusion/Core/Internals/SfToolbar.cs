@@ -106,6 +106,8 @@ public class SfToolbar : View
 
     protected override Size ArrangeOverride(Rect bounds)
     {
+        // the views are measured for these bounds: a parent may arrange the toolbar without measuring it first
+        MeasureOverride(bounds.Width, bounds.Height);
         var horizontal = Orientation == ToolbarOrientation.Horizontal;
         var views = VisibleViews.ToList();
         var content = views.Sum(v => horizontal ? v.DesiredSize.Width : v.DesiredSize.Height) + ItemSpacing * Math.Max(0, views.Count - 1);
