@@ -129,6 +129,8 @@ namespace Syncfusion.Maui.ImageEditor
             }
 
             this.EndModes();
+            this.Actions.HasUnsavedEdits = false;
+            this.Actions.HasUnsavedDrawnAnnotations = false;
             this.undoStack.Clear();
             this.redoStack.Clear();
             this.viewRotation = 0;
