@@ -4,7 +4,8 @@
 //   | crop:x,y,width,height (a rectangle in pixels; crop:x,y,width,height,ellipse for an ellipse in it)
 //   | effect:brightness|blur|saturation|hue|opacity|sharpen|exposure|contrast=value
 //   | apply (SaveEdits) | cancel (CancelEdits) | zoom:level | maxzoom:level | nozoom | undo | redo | reset
-//   | save:png|jpeg|bmp (the type; default png) | out:folder (default: the picture's folder) | name:file name
+//   | save:png|jpeg|bmp (the type; default png) | out:folder (default: the picture's folder; out:picker asks the system's
+//   save picker, which puts it in ~/Pictures) | name:file name
 //   | size:widthxheight (scaled on save) | saving:type=bmp|name=x|path=folder|cancel (what the ImageSaving handler does).
 // Example: dotnet run --project examples/ImageEditor -- photo.jpg rotate crop:square apply effect:brightness=0.2 apply save:png out:/tmp
 using System.Globalization;
@@ -91,7 +92,7 @@ foreach (var operation in args.Skip(1))
             type = Enum.Parse<ImageFileType>(value, true);
             continue;
         case "out":
-            folder = Path.GetFullPath(value);
+            folder = value == "picker" ? null : Path.GetFullPath(value);
             continue;
         case "name":
             name = value;

@@ -282,18 +282,39 @@ namespace Syncfusion.Maui.ImageEditor
             int length = isHorizontal ? width : height;
             for (int line = 0; line < lines; line++)
             {
+                // A running sum over the window [i - radius, i + radius] of the line.
+                double r = 0, g = 0, b = 0, a = 0;
+                int count = 0;
+                for (int k = 0; k < Math.Min(length, radius); k++)
+                {
+                    var c = source[isHorizontal ? (line * width) + k : (k * width) + line];
+                    r += c.Red;
+                    g += c.Green;
+                    b += c.Blue;
+                    a += c.Alpha;
+                    count++;
+                }
+
                 for (int i = 0; i < length; i++)
                 {
-                    double r = 0, g = 0, b = 0, a = 0;
-                    int count = 0;
-                    for (int k = Math.Max(0, i - radius); k <= Math.Min(length - 1, i + radius); k++)
+                    if (i + radius < length)
                     {
-                        var c = source[isHorizontal ? (line * width) + k : (k * width) + line];
+                        var c = source[isHorizontal ? (line * width) + i + radius : ((i + radius) * width) + line];
                         r += c.Red;
                         g += c.Green;
                         b += c.Blue;
                         a += c.Alpha;
                         count++;
+                    }
+
+                    if (i - radius - 1 >= 0)
+                    {
+                        var c = source[isHorizontal ? (line * width) + i - radius - 1 : ((i - radius - 1) * width) + line];
+                        r -= c.Red;
+                        g -= c.Green;
+                        b -= c.Blue;
+                        a -= c.Alpha;
+                        count--;
                     }
 
                     target[isHorizontal ? (line * width) + i : (i * width) + line] = new SKColor(ToByte(r / count), ToByte(g / count), ToByte(b / count), ToByte(a / count));
