@@ -203,7 +203,7 @@ namespace Syncfusion.Maui.ImageEditor
 
         private void OnPropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(this.Source) && this.Handler != null)
+            if (e.PropertyName == nameof(this.Source) && (this.Handler != null || this.Source == this.ownSource))
             {
                 this.LoadSource();
             }
