@@ -82,6 +82,13 @@ public class VisualElement : NavigableElement
 
     public int ZIndex { get => (int)GetValue(ZIndexProperty)!; set => SetValue(ZIndexProperty, value); }
 
+    public static readonly BindableProperty FlowDirectionProperty = BindableProperty.Create(nameof(FlowDirection), typeof(FlowDirection), typeof(VisualElement), FlowDirection.MatchParent);
+
+    public FlowDirection FlowDirection { get => (FlowDirection)GetValue(FlowDirectionProperty)!; set => SetValue(FlowDirectionProperty, value); }
+
+    /// <summary>The platform view of the element: none headless, so it stays null.</summary>
+    public IViewHandler? Handler { get; set; }
+
     public Style? Style { get => (Style?)GetValue(StyleProperty); set => SetValue(StyleProperty, value); }
 
     public ResourceDictionary Resources

@@ -7,13 +7,45 @@ public abstract class SfView : View
 {
     private readonly List<View> _children = new();
 
-    protected IReadOnlyList<View> Children => _children;
+    protected IList<View> Children => _children;
 
     protected void Add(View view)
     {
         _children.Add(view);
         AddLogicalChild(view);
         InvalidateMeasure();
+    }
+
+    /// <summary>Whether the view's own drawing goes below or above its children (nothing is drawn here).</summary>
+    public DrawingOrder DrawingOrder { get; set; }
+
+    /// <summary>The space kept free inside the view's edges.</summary>
+    public Thickness Padding { get; set; }
+
+    protected void Insert(int index, View view)
+    {
+        _children.Insert(index, view);
+        AddLogicalChild(view);
+        InvalidateMeasure();
+    }
+
+    protected void Remove(View view)
+    {
+        if (_children.Remove(view))
+        {
+            RemoveLogicalChild(view);
+            InvalidateMeasure();
+        }
+    }
+
+    /// <summary>Draws the view on the canvas; headless no canvas is ever handed in.</summary>
+    protected virtual void OnDraw(ICanvas canvas, RectF dirtyRect)
+    {
+    }
+
+    /// <summary>Asks for the view to be drawn again; headless nothing is drawn.</summary>
+    public void InvalidateDrawable()
+    {
     }
 
     protected virtual Size MeasureContent(double widthConstraint, double heightConstraint)

@@ -5,4 +5,6 @@ namespace Syncfusion.Maui.Core.Internals;
 [AttributeUsage(AttributeTargets.All)]
 public sealed class PreserveAttribute : Attribute
 {
+    /// <summary>Keep the member only when its type is kept (the scheduler's bindable properties).</summary>
+    public bool Conditional { get; set; }
 }

@@ -223,7 +223,7 @@ namespace Syncfusion.Maui.Scheduler
                 {
                     var oldValue = textColor;
                     textColor = value;
-                    RaisePropertyChanged("textColor", oldValue);
+                    RaisePropertyChanged(nameof(TextColor), oldValue);
                 }
             }
         }
@@ -294,7 +294,7 @@ namespace Syncfusion.Maui.Scheduler
                 {
                     var oldValue = this.reminders;
                     this.reminders = value;
-                    RaisePropertyChanged("reminders", oldValue);
+                    RaisePropertyChanged(nameof(Reminders), oldValue);
                 }
             }
         }

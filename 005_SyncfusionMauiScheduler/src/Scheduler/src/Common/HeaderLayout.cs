@@ -1008,7 +1008,7 @@ namespace Syncfusion.Maui.Scheduler
                         new SchedulerTappedEventArgs()
                         {
                             Date = date,
-                            Element = isWeekNumber ? SchedulerElement.WeekNumber : SchedulerElement.Schedule,
+                            Element = isWeekNumber ? SchedulerElement.WeekNumber : SchedulerElement.Header,
                             WeekNumber = weeknumber
                         }, false);
                 }
@@ -1018,7 +1018,7 @@ namespace Syncfusion.Maui.Scheduler
                         new SchedulerDoubleTappedEventArgs()
                         {
                             Date = date,
-                            Element = isWeekNumber ? SchedulerElement.WeekNumber : SchedulerElement.Schedule,
+                            Element = isWeekNumber ? SchedulerElement.WeekNumber : SchedulerElement.Header,
                             WeekNumber = weeknumber
                         });
                 }
@@ -1029,7 +1029,7 @@ namespace Syncfusion.Maui.Scheduler
                     new SchedulerLongPressedEventArgs()
                     {
                         Date = date,
-                        Element = isWeekNumber ? SchedulerElement.WeekNumber : SchedulerElement.Schedule,
+                        Element = isWeekNumber ? SchedulerElement.WeekNumber : SchedulerElement.Header,
                         WeekNumber = weeknumber
                     });
             }

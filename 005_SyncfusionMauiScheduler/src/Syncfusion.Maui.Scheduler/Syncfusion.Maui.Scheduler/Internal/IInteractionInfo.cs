@@ -31,7 +31,7 @@ namespace Syncfusion.Maui.Scheduler
         /// <param name="isAgendaDayHeader">Specifies that the interaction triggered for agenda header or not.</param>
         /// <param name="isKeyNavigation">Specifies that the interaction triggered for keyboard or not.</param>
         /// <param name="weekNumber">The week number number to arrange the week number in month view correctly.</param>
-        void TriggerSchedulerInteractionEvent(bool isTapped, int tapCount, DateTime? selectedDate, SchedulerElement element, List<object> appointments, bool isAgendaDayHeader = false, SchedulerResource? selectedResource = null, bool isKeyNavigation = false, int weekNumber = -1);
+        void TriggerSchedulerInteractionEvent(bool isTapped, int tapCount, DateTime? selectedDate, SchedulerElement element, List<object> appointments = null, bool isAgendaDayHeader = false, SchedulerResource? selectedResource = null, bool isKeyNavigation = false, int weekNumber = -1);
 
         /// <summary>
         /// Determines whether the scheduler view can be highlighted on interaction.

@@ -232,7 +232,7 @@ namespace Syncfusion.Maui.Scheduler
             View? selectionTemplateView = null;
             if (template is DataTemplateSelector dataTemplateSelector)
             {
-                var dataTemplate = dataTemplateSelector.SelectDataTemplate(this.selectedDate, this.schedulerViewInfo.CellSelectionView);
+                var dataTemplate = dataTemplateSelector.SelectTemplate(this.selectedDate, this.schedulerViewInfo.CellSelectionView);
                 selectionTemplateView = SchedulerViewHelper.CreateTemplateView(dataTemplate, this.selectedDate ?? DateTime.MinValue, this.schedulerViewInfo.IsRTLLayout);
             }
             else

@@ -860,6 +860,8 @@ namespace Syncfusion.Maui.Scheduler
             var containerPoint = new Microsoft.Maui.Graphics.Point(point.X + xyChildPosition[0] - xyViewPosition[0], point.Y + xyChildPosition[1] - xyViewPosition[1]);
 #elif __IOS__ || __MACCATALYST__
             var containerPoint = ((UIView)childElement).ConvertPointToView(point, (UIView)parentElement);
+#else
+            var containerPoint = point;
 #endif
             return new Microsoft.Maui.Graphics.Point(containerPoint.X / density, containerPoint.Y / density);
         }

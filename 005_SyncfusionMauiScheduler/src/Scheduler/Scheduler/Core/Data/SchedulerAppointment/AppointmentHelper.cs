@@ -672,7 +672,7 @@ namespace Syncfusion.Maui.Scheduler
                     continue;
                 }
 
-                SchedulerAppointment occurrenceObject = CloneRecurrenceAppointment(appointment, i, occurrence, timeZone);
+                SchedulerAppointment occurrenceObject = CloneRecurrenceAppointment(appointment, occurrence == start ? 0 : i + 1, occurrence, timeZone);
                 i++;
                 appointments.Add(occurrenceObject);
             }

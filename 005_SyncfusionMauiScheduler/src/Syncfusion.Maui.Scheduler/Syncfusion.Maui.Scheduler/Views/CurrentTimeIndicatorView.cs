@@ -1,0 +1,65 @@
+using Syncfusion.Maui.Core;
+
+namespace Syncfusion.Maui.Scheduler;
+
+/// <summary>
+/// The current-time line of the day, week and work week views: its position follows the time of day when
+/// today is visible. Drawing the line and its timer are part 2's work.
+/// </summary>
+internal class CurrentTimeIndicatorView : SfView
+{
+    private readonly ISchedulerViewInfo schedulerViewInfo;
+    private List<DateTime> visibleDates;
+    private int timeSlotCount;
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="CurrentTimeIndicatorView"/> class.
+    /// </summary>
+    internal CurrentTimeIndicatorView(ISchedulerViewInfo schedulerViewInfo, List<DateTime> visibleDates, int timeSlotCount)
+    {
+        this.schedulerViewInfo = schedulerViewInfo;
+        this.visibleDates = visibleDates;
+        this.timeSlotCount = timeSlotCount;
+        this.UpdateCurrentTimeIndicator();
+    }
+
+    /// <summary>
+    /// Gets the index of today among the visible dates, -1 when today is not shown.
+    /// </summary>
+    internal int TodayIndex { get; private set; } = -1;
+
+    /// <summary>
+    /// Gets the position of the current time in time slots from the start hour.
+    /// </summary>
+    internal double CurrentTimeSlotPosition { get; private set; }
+
+    /// <summary>
+    /// Takes new visible dates.
+    /// </summary>
+    internal void UpdateVisibleDates(List<DateTime> visibleDates)
+    {
+        this.visibleDates = visibleDates;
+        this.UpdateCurrentTimeIndicator();
+    }
+
+    /// <summary>
+    /// Takes a new number of time slots.
+    /// </summary>
+    internal void UpdateTimeSlotCount(int timeSlotCount)
+    {
+        this.timeSlotCount = timeSlotCount;
+        this.UpdateCurrentTimeIndicator();
+    }
+
+    /// <summary>
+    /// Places the line at the current time of the scheduler's time zone.
+    /// </summary>
+    internal void UpdateCurrentTimeIndicator()
+    {
+        var now = TimeZoneInfo.ConvertTime(DateTime.UtcNow, TimeZoneInfo.Utc, this.schedulerViewInfo.TimeZone ?? TimeZoneInfo.Local);
+        this.TodayIndex = this.visibleDates.FindIndex(date => date.Date == now.Date);
+        var minutes = now.TimeOfDay.TotalMinutes - (this.schedulerViewInfo.DaysView.StartHour * 60);
+        this.CurrentTimeSlotPosition = Math.Clamp(minutes / SchedulerViewHelper.GetTimeInterval(this.schedulerViewInfo.DaysView), 0, this.timeSlotCount);
+        this.InvalidateDrawable();
+    }
+}
