@@ -1,4 +1,5 @@
 using System.Globalization;
+using Ical.Net;
 using Ical.Net.CalendarComponents;
 using Ical.Net.DataTypes;
 
@@ -67,6 +68,14 @@ namespace Syncfusion.Maui.Scheduler
             if (until.HasValue)
             {
                 pattern.Until = new CalDateTime(until.Value);
+            }
+
+            // Without COUNT, a daily or weekly series may start from its last period before the wanted time: the same
+            // occurrences follow, without walking all the years before.
+            if (from > start && !rrule.Contains("COUNT") && (pattern.Frequency == FrequencyType.Daily || pattern.Frequency == FrequencyType.Weekly))
+            {
+                var periodDays = (pattern.Frequency == FrequencyType.Weekly ? 7 : 1) * Math.Max(1, pattern.Interval);
+                start = start.AddDays((from.Value - start).Days / periodDays * periodDays);
             }
 
             var subSecond = start.Ticks % TimeSpan.TicksPerSecond;
