@@ -75,11 +75,12 @@ public class SchedulerTests
         var scheduler = Week();
         scheduler.TimeZone = TimeZoneInfo.FindSystemTimeZoneById("Europe/Berlin");
         var call = new SchedulerAppointment { Subject = "Call", StartTime = Monday.AddHours(9), EndTime = Monday.AddHours(10), StartTimeZone = newYork, EndTimeZone = newYork };
-        scheduler.AppointmentsSource = new ObservableCollection<SchedulerAppointment> { call };
-        Assert.Equal("Call Mon 15:00", Visible(scheduler));
+        var holiday = new SchedulerAppointment { Subject = "Holiday", StartTime = Monday.AddDays(1), EndTime = Monday.AddDays(1), IsAllDay = true };
+        scheduler.AppointmentsSource = new ObservableCollection<SchedulerAppointment> { call, holiday };
+        Assert.Equal("Call Mon 15:00, Holiday Tue 00:00", Visible(scheduler));
 
         scheduler.TimeZone = TimeZoneInfo.FindSystemTimeZoneById("Asia/Tokyo");
-        Assert.Equal("Call Mon 23:00", Visible(scheduler));
+        Assert.Equal("Call Mon 23:00, Holiday Tue 00:00", Visible(scheduler));
     }
 
     [Fact]

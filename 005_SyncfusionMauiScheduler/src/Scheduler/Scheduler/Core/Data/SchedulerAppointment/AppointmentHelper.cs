@@ -336,8 +336,8 @@ namespace Syncfusion.Maui.Scheduler
             var visibleEnd = new DateTime(visibleEndDate.Date.Year, visibleEndDate.Date.Month, visibleEndDate.Date.Day, 23, 59, 59);
             foreach (var appointment in appointments)
             {
-                appointment.ActualStartTime = AppointmentHelper.ConvertTimeToAppointmentTimeZone(appointment.StartTime, appointment.StartTimeZone, timeZone);
-                appointment.ActualEndTime = AppointmentHelper.ConvertTimeToAppointmentTimeZone(appointment.EndTime, appointment.EndTimeZone, timeZone);
+                appointment.ActualStartTime = appointment.IsAllDay ? appointment.StartTime : AppointmentHelper.ConvertTimeToAppointmentTimeZone(appointment.StartTime, appointment.StartTimeZone, timeZone);
+                appointment.ActualEndTime = appointment.IsAllDay ? appointment.EndTime : AppointmentHelper.ConvertTimeToAppointmentTimeZone(appointment.EndTime, appointment.EndTimeZone, timeZone);
                 var items = new List<SchedulerAppointment>();
 
                 if (!string.IsNullOrEmpty(appointment.RecurrenceRule))
