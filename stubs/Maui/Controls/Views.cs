@@ -35,6 +35,11 @@ public class Label : View, IPadding
             }
         });
 
+    public static readonly BindableProperty MaxLinesProperty = BindableProperty.Create(nameof(MaxLines), typeof(int), typeof(Label), -1);
+
+    public int MaxLines { get => (int)GetValue(MaxLinesProperty)!; set => SetValue(MaxLinesProperty, value); }
+
+
     public string? Text { get => (string?)GetValue(TextProperty); set => SetValue(TextProperty, value); }
 
     public Color TextColor { get => (Color)GetValue(TextColorProperty)!; set => SetValue(TextColorProperty, value); }

@@ -4,4 +4,10 @@ namespace Syncfusion.Maui.Core;
 public enum SfIcon
 {
     Close,
+    Left,
+    Right,
+    Up,
+    Down,
+    Today,
+    WeekNumber,
 }
