@@ -3,6 +3,10 @@
 // from the command line; it prints what the scheduler computed: the visible dates (ViewChanged), the visible
 // appointments with their occurrences, the dates after Forward and Backward, and the reminders that are due.
 // Example: dotnet run --project examples/Scheduler -- examples/Scheduler/appointments.txt view=Week date=2026-01-05 fdw=Monday timezone=UTC
+// With size=WIDTHxHEIGHT it lays the scheduler out at that size (headless: Measure/Arrange, nothing drawn) and
+// prints the header (title, week number, arrows), each appointment's rectangle and column, and the month cells;
+// format= sets HeaderView.TextFormat, weeknumber=true ShowWeekNumber, and start=/end=/interval= (minutes) the
+// DaysView/TimelineView hours and time interval.
 using System.Collections.ObjectModel;
 using System.Globalization;
 using Syncfusion.Maui.Scheduler;
@@ -26,6 +30,14 @@ scheduler.MinimumDateTime = DateTime.Parse(Option("min", "0001-01-01"), CultureI
 scheduler.MaximumDateTime = DateTime.Parse(Option("max", "9999-12-31"), CultureInfo.InvariantCulture);
 scheduler.DisplayDate = DateTime.Parse(Option("date", "2026-01-05"), CultureInfo.InvariantCulture);
 scheduler.View = Enum.Parse<SchedulerView>(Option("view", "Week"), true);
+scheduler.HeaderView.TextFormat = Option("format", string.Empty);
+scheduler.ShowWeekNumber = bool.Parse(Option("weeknumber", "false"));
+foreach (var slots in new SchedulerTimeSlotView[] { scheduler.DaysView, scheduler.TimelineView })
+{
+    slots.StartHour = double.Parse(Option("start", "0"), CultureInfo.InvariantCulture);
+    slots.EndHour = double.Parse(Option("end", "24"), CultureInfo.InvariantCulture);
+    slots.TimeInterval = TimeSpan.FromMinutes(double.Parse(Option("interval", "60"), CultureInfo.InvariantCulture));
+}
 
 var resources = new ObservableCollection<SchedulerResource>();
 var appointments = new ObservableCollection<SchedulerAppointment>();
@@ -74,6 +86,11 @@ scheduler.Backward();
 Show("After Backward twice");
 scheduler.EnableReminder = true;
 Thread.Sleep(200);
+if (options.TryGetValue("size", out var size))
+{
+    scheduler.DisplayDate = DateTime.Parse(Option("date", "2026-01-05"), CultureInfo.InvariantCulture);
+    Layout(size);
+}
 
 DateTime Time(string text)
 {
@@ -101,6 +118,49 @@ void Show(string title)
         Console.WriteLine($"  {appointment.ActualStartTime:ddd yyyy-MM-dd HH:mm} - {appointment.ActualEndTime:HH:mm} {appointment.Subject} ({appointment.Type}){resource}");
     }
 }
+
+void Layout(string size)
+{
+    var (width, height) = (double.Parse(size.Split('x')[0], CultureInfo.InvariantCulture), double.Parse(size.Split('x')[1], CultureInfo.InvariantCulture));
+    scheduler.Measure(width, height);
+    scheduler.Arrange(new Rect(0, 0, width, height));
+    var views = Tree((Element)((IContentView)scheduler).Content!).ToList();
+    var header = views.OfType<HeaderLayout>().Single();
+    Console.WriteLine($"Layout {width}x{height}: header \"{header.HeaderText}\", week number {Week(views)}, back {Arrow(views, "<")}, forward {Arrow(views, ">")}, today button {views.OfType<Label>().Any(l => l.Text == "Today")}");
+    var infos = views.OfType<DayAppointmentsView>().SelectMany(v => v.AppointmentViewInfos).Concat(views.OfType<AllDayAppointmentsView>().SelectMany(v => v.AppointmentViewInfos))
+        .Concat(views.OfType<TimelineViewLayout>().SelectMany(v => v.AppointmentViewInfos)).Concat(views.OfType<MonthViewLayout>().SelectMany(v => v.AppointmentViewInfos));
+    foreach (var info in infos)
+    {
+        Console.WriteLine($"  {info.Appointment.Subject,-13} {info.Appointment.ActualStartTime:ddd dd.MM HH:mm} column {info.Position}/{info.MaxPosition} row {info.RowIndex} days {info.StartIndex}..{info.EndIndex} rect {R(info.AppointmentViewRect)}");
+    }
+
+    foreach (var line in views.OfType<CurrentTimeIndicatorView>().Where(v => v.TodayIndex >= 0))
+    {
+        Console.WriteLine($"  now line {R(line.LineRect)}");
+    }
+
+    foreach (var month in views.OfType<MonthViewLayout>())
+    {
+        for (var week = 0; week < month.WeekNumbers.Count; week++)
+        {
+            Console.WriteLine($"  week {month.WeekNumbers[week],2}: " + string.Join(" ", month.Cells.Skip(week * 7).Take(7).Select(c => (c.IsShown ? c.Date.Day.ToString("00", CultureInfo.InvariantCulture) : "  ") + (c.IsLeadingOrTrailing ? "'" : " ") + (c.AppointmentCount > 0 ? c.AppointmentCount.ToString(CultureInfo.InvariantCulture) : ".") + (c.MoreAppointmentCount > 0 ? $"+{c.MoreAppointmentCount}" : "  "))));
+        }
+    }
+
+    foreach (var item in views.OfType<AgendaScrollView>().SelectMany(v => v.Items))
+    {
+        Console.WriteLine($"  {item.Kind,-11} {item.Text} {R(item.Bounds)}");
+    }
+}
+
+static string R(Rect rect) => string.Format(CultureInfo.InvariantCulture, "({0:0.#},{1:0.#} {2:0.#}x{3:0.#})", rect.X, rect.Y, rect.Width, rect.Height);
+
+static IEnumerable<Element> Tree(Element element) => new[] { element }.Concat(element.LogicalChildren.SelectMany(Tree));
+
+static string Week(List<Element> views) => views.OfType<Syncfusion.Maui.Core.SfIconView>().FirstOrDefault()?.Text
+    ?? views.OfType<CustomScrollLayout>().Select(v => v.ViewHeaderWeekNumber).Where(n => n > 0).Select(n => $"{n} (view header)").FirstOrDefault() ?? "-";
+
+static string Arrow(List<Element> views, string text) => views.OfType<Label>().Where(l => l.Text == text).Select(l => ((View)l.Parent!).IsEnabled ? "enabled" : "disabled").FirstOrDefault() ?? "-";
 
 static string Dates(IEnumerable<DateTime> dates)
 {

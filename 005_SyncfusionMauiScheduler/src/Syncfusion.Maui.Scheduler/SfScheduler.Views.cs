@@ -28,9 +28,9 @@ namespace Syncfusion.Maui.Scheduler
         private HeaderLayout? headerLayout;
 
         /// <summary>
-        /// The agenda view layout (part of the agenda view, not made here).
+        /// The agenda view layout (made by the view layout for the agenda view).
         /// </summary>
-        private AgendaScrollView? agendaScrollView;
+        internal AgendaScrollView? agendaScrollView;
 
         /// <summary>
         /// The vertical month view header (part of the vertical month view, not made here).

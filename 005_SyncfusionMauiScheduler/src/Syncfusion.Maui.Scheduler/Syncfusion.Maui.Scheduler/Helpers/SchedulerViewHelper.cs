@@ -87,6 +87,19 @@ internal static class SchedulerViewHelper
     }
 
     /// <summary>
+    /// Gets the height of a view's view header (dates and days above the cells): the set height, or (-1) the view's default.
+    /// </summary>
+    internal static double GetViewHeaderHeight(double height, SchedulerView view)
+    {
+        if (height != -1)
+        {
+            return height;
+        }
+
+        return view == SchedulerView.Month ? 25 : 50;
+    }
+
+    /// <summary>
     /// Gets the single views the allowed views hold.
     /// </summary>
     internal static List<SchedulerViews> GetAllowedViewCollection(SchedulerViews allowedViews)
@@ -140,12 +153,15 @@ internal static class SchedulerViewHelper
     }
 
     /// <summary>
-    /// Gets the week number of the date in the calendar of the calendar type, weeks starting on the first day of week.
+    /// Gets the week number of the date in the calendar of the calendar type, weeks starting on the first day of week
+    /// (the first week of a year holds at least four of its days).
     /// </summary>
     internal static int GetWeekNumber(CalendarType calendarType, DateTime date, DayOfWeek firstDayOfWeek)
     {
+        // A week belongs to the year of its fourth day (the year holding four or more of its days).
         var calendar = GetCurrentUICultureInfo(calendarType).Calendar;
-        return calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, firstDayOfWeek);
+        var weekStart = date.Date.AddDays(-((7 + (int)date.DayOfWeek - (int)firstDayOfWeek) % 7));
+        return calendar.GetWeekOfYear(weekStart.AddDays(3), CalendarWeekRule.FirstFourDayWeek, firstDayOfWeek);
     }
 
     /// <summary>

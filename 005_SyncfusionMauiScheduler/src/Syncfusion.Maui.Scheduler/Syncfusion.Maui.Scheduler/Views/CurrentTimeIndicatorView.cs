@@ -4,7 +4,8 @@ namespace Syncfusion.Maui.Scheduler;
 
 /// <summary>
 /// The current-time line of the day, week and work week views: its position follows the time of day when
-/// today is visible. Drawing the line and its timer are part 2's work.
+/// today is visible; the line lies across today's column at that time. Drawing the line and its timer are
+/// not done here.
 /// </summary>
 internal class CurrentTimeIndicatorView : SfView
 {
@@ -61,5 +62,21 @@ internal class CurrentTimeIndicatorView : SfView
         var minutes = now.TimeOfDay.TotalMinutes - (this.schedulerViewInfo.DaysView.StartHour * 60);
         this.CurrentTimeSlotPosition = Math.Clamp(minutes / SchedulerViewHelper.GetTimeInterval(this.schedulerViewInfo.DaysView), 0, this.timeSlotCount);
         this.InvalidateDrawable();
+    }
+
+    /// <summary>
+    /// Gets the line of the current time (from the start to the end of today's column), empty when today is not shown.
+    /// </summary>
+    internal Rect LineRect { get; private set; }
+
+    /// <inheritdoc/>
+    protected override Size ArrangeContent(Rect bounds)
+    {
+        var daysView = this.schedulerViewInfo.DaysView;
+        var cellWidth = this.visibleDates.Count == 0 ? 0 : (bounds.Width - daysView.TimeRulerWidth) / this.visibleDates.Count;
+        var intervalSize = SchedulerViewHelper.GetTimeIntervalSize(daysView.TimeIntervalHeight, this.schedulerViewInfo.View, bounds.Height, this.timeSlotCount);
+        var x = this.schedulerViewInfo.IsRTLLayout ? bounds.Width - daysView.TimeRulerWidth - ((this.TodayIndex + 1) * cellWidth) : daysView.TimeRulerWidth + (this.TodayIndex * cellWidth);
+        this.LineRect = this.TodayIndex < 0 ? Rect.Zero : new Rect(x, this.CurrentTimeSlotPosition * intervalSize, cellWidth, 0);
+        return bounds.Size;
     }
 }

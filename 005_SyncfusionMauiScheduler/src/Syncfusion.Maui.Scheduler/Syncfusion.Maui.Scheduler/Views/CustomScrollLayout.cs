@@ -5,14 +5,19 @@ namespace Syncfusion.Maui.Scheduler;
 /// the minimum and maximum date), the first day of week, the number of visible days or weeks and the
 /// non-working days of the view, and again on a move forward or backward or a change of view. It hands the
 /// dates to the scheduler (which raises ViewChanged) and the visible appointments to the view layout.
-/// The day, week and work week views hold a <see cref="DayViewLayout"/>; the month, timeline and agenda view
-/// layouts, the swiping between views and their animation are part 2's work.
+/// The day, week and work week views hold their view header, an <see cref="AllDayAppointmentsView"/> and a
+/// <see cref="DayViewLayout"/>; the timeline views a <see cref="TimelineViewLayout"/>, the month view a
+/// <see cref="MonthViewLayout"/> and the agenda view an <see cref="AgendaScrollView"/>. Swiping between views
+/// and its animation are not done here.
 /// </summary>
 internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScrollYPosition
 {
     private readonly SfScheduler scheduler;
     private List<DateTime> visibleDates = new List<DateTime>();
     private DayViewLayout? dayViewLayout;
+    private AllDayAppointmentsView? allDayAppointmentsView;
+    private TimelineViewLayout? timelineViewLayout;
+    private MonthViewLayout? monthViewLayout;
     private double scrollYPosition;
 
     /// <summary>
@@ -49,6 +54,19 @@ internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScro
             this.dayViewLayout = null;
         }
 
+        foreach (var view in new View?[] { this.allDayAppointmentsView, this.timelineViewLayout, this.monthViewLayout, this.scheduler.agendaScrollView })
+        {
+            if (view != null)
+            {
+                this.Remove(view);
+            }
+        }
+
+        this.allDayAppointmentsView = null;
+        this.timelineViewLayout = null;
+        this.monthViewLayout = null;
+        this.scheduler.agendaScrollView = null;
+
         this.GenerateVisibleDates(this.scheduler.DisplayDate, oldView, true);
     }
 
@@ -80,6 +98,48 @@ internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScro
     internal void UpdateVisibleAppointment(List<SchedulerAppointment> appointments)
     {
         this.dayViewLayout?.UpdateVisibleAppointments(appointments);
+        this.allDayAppointmentsView?.UpdateVisibleAppointments(appointments);
+        this.timelineViewLayout?.UpdateVisibleAppointments(appointments);
+        this.monthViewLayout?.UpdateVisibleAppointments(appointments);
+        this.scheduler.agendaScrollView?.UpdateVisibleDatesChange(this.visibleDates);
+    }
+
+    /// <summary>
+    /// Gets the layout of the current view (day view layout, timeline, month or agenda).
+    /// </summary>
+    internal View? CurrentViewLayout => (View?)this.dayViewLayout ?? (View?)this.timelineViewLayout ?? (View?)this.monthViewLayout ?? this.scheduler.agendaScrollView;
+
+    /// <summary>
+    /// Gets the all-day panel of the day, week and work week views.
+    /// </summary>
+    internal AllDayAppointmentsView? AllDayAppointmentsView => this.allDayAppointmentsView;
+
+    /// <summary>
+    /// Gets the height of the view header of the day, week and work week views, as last arranged.
+    /// </summary>
+    internal double ViewHeaderHeight { get; private set; }
+
+    /// <summary>
+    /// Gets the week number the view header of the day, week and work week views shows (-1 when none is shown).
+    /// </summary>
+    internal int ViewHeaderWeekNumber => this.dayViewLayout != null && this.scheduler.ShowWeekNumber && !SchedulerViewHelper.IsSingleNumberOfDay(this.scheduler.View, this.scheduler.DaysView.NumberOfVisibleDays) && this.visibleDates.Count > 0
+        ? SchedulerViewHelper.GetWeekNumber(this.scheduler.CalendarType, SchedulerDateTimeHelper.GetWeekStartDate(this.visibleDates), this.scheduler.FirstDayOfWeek) : -1;
+
+    /// <inheritdoc/>
+    internal override Size LayoutArrangeChildren(Rect bounds)
+    {
+        if (this.dayViewLayout == null)
+        {
+            return base.LayoutArrangeChildren(bounds);
+        }
+
+        this.ViewHeaderHeight = SchedulerViewHelper.GetViewHeaderHeight(this.scheduler.DaysView.ViewHeaderSettings.Height, this.scheduler.View);
+        var allDayHeight = (this.allDayAppointmentsView?.RowCount ?? 0) * AllDayAppointmentsView.AllDayAppointmentHeight;
+        this.allDayAppointmentsView?.Arrange(new Rect(0, this.ViewHeaderHeight, bounds.Width, allDayHeight));
+        var top = this.ViewHeaderHeight + allDayHeight;
+        this.dayViewLayout.UpdateViewPortHeight(Math.Max(0, bounds.Height - top));
+        this.dayViewLayout.Arrange(new Rect(0, top, bounds.Width, Math.Max(0, bounds.Height - top)));
+        return bounds.Size;
     }
 
     /// <summary>
@@ -99,8 +159,11 @@ internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScro
             case nameof(SchedulerTimeSlotView.StartHour):
             case nameof(SchedulerTimeSlotView.EndHour):
             case nameof(SchedulerTimeSlotView.TimeInterval):
+            case nameof(SchedulerTimeSlotView.MinimumAppointmentDuration):
                 this.dayViewLayout?.UpdateTimeSlotCount();
+                this.dayViewLayout?.UpdateVisibleAppointments(this.scheduler.VisibleAppointments);
                 this.dayViewLayout?.InvalidateLayout();
+                this.timelineViewLayout?.InvalidateLayout();
                 break;
             case nameof(SchedulerTimeSlotView.TimeRegions):
                 this.dayViewLayout?.UpdateTimeRegions();
@@ -110,6 +173,7 @@ internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScro
                 break;
             default:
                 this.dayViewLayout?.InvalidateLayout();
+                this.timelineViewLayout?.InvalidateLayout();
                 break;
         }
     }
@@ -119,6 +183,7 @@ internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScro
     /// </summary>
     internal void UpdateMonthViewSettingsChange(bool isAppointmentDisplayModeChanged, bool isSettingsChanged)
     {
+        this.monthViewLayout?.InvalidateLayout();
         this.InvalidateMeasure();
     }
 
@@ -256,6 +321,49 @@ internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScro
                 this.dayViewLayout.UpdateVisibleDatesChange(dates, true);
                 this.dayViewLayout.UpdateDisabledDatesChange(disabledDates);
             }
+
+            if (this.allDayAppointmentsView == null)
+            {
+                this.allDayAppointmentsView = new AllDayAppointmentsView(this.scheduler, dates, this.scheduler.VisibleAppointments);
+                this.Add(this.allDayAppointmentsView);
+            }
+            else
+            {
+                this.allDayAppointmentsView.UpdateVisibleDates(dates, this.scheduler.VisibleAppointments);
+            }
+        }
+        else if (SchedulerViewHelper.IsTimelineView(view))
+        {
+            if (this.timelineViewLayout == null)
+            {
+                this.timelineViewLayout = new TimelineViewLayout(this.scheduler, dates, this.scheduler.VisibleAppointments);
+                this.Add(this.timelineViewLayout);
+            }
+            else
+            {
+                this.timelineViewLayout.UpdateVisibleDatesChange(dates);
+            }
+        }
+        else if (view == SchedulerView.Month)
+        {
+            if (this.monthViewLayout == null)
+            {
+                this.monthViewLayout = new MonthViewLayout(this.scheduler, dates, this.scheduler.VisibleAppointments);
+                this.Add(this.monthViewLayout);
+            }
+            else
+            {
+                this.monthViewLayout.UpdateVisibleDatesChange(dates);
+            }
+        }
+        else if (this.scheduler.agendaScrollView == null)
+        {
+            this.scheduler.agendaScrollView = new AgendaScrollView(this.scheduler, dates);
+            this.Add(this.scheduler.agendaScrollView);
+        }
+        else
+        {
+            this.scheduler.agendaScrollView.UpdateVisibleDatesChange(dates);
         }
 
         ((IScheduler)this.scheduler).UpdateVisibleDates(dates, previousVisibleDates, previousView, nextViewDates, previousViewDates);

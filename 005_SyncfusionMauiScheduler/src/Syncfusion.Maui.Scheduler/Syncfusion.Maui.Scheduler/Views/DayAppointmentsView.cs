@@ -5,8 +5,9 @@ namespace Syncfusion.Maui.Scheduler;
 
 /// <summary>
 /// The appointments of the day, week and work week views: their layout records (columns of overlapping
-/// appointments) from the visible appointments, and hit tests on their rectangles. Sizing the rectangles
-/// and the appointment templates is part 2's work.
+/// appointments) from the visible appointments, their rectangles in the arranged size, and hit tests on
+/// them. Appointments crossing midnight within a day are split by days; all-day and spanning appointments
+/// are laid out by <see cref="AllDayAppointmentsView"/>.
 /// </summary>
 internal class DayAppointmentsView : SfView
 {
@@ -45,6 +46,7 @@ internal class DayAppointmentsView : SfView
     internal void UpdateVisibleDatesChange(List<DateTime> visibleDates)
     {
         this.visibleDates = visibleDates;
+        this.UpdateAppointmentViewInfos();
         this.InvalidateViewMeasure();
     }
 
@@ -64,6 +66,7 @@ internal class DayAppointmentsView : SfView
     internal void UpdateTimeSlotCount(int timeSlotCount)
     {
         this.timeSlotCount = timeSlotCount;
+        this.UpdateAppointmentViewInfos();
         this.InvalidateViewMeasure();
     }
 
@@ -119,9 +122,39 @@ internal class DayAppointmentsView : SfView
         }
     }
 
+    /// <summary>
+    /// Gets the height of one time slot, as last arranged.
+    /// </summary>
+    internal double TimeIntervalSize { get; private set; }
+
+    /// <summary>
+    /// Gets the width of one day column, as last arranged.
+    /// </summary>
+    internal double CellWidth { get; private set; }
+
+    /// <inheritdoc/>
+    protected override Size ArrangeContent(Rect bounds)
+    {
+        var daysView = this.schedulerViewInfo.DaysView;
+        this.CellWidth = this.visibleDates.Count == 0 ? 0 : bounds.Width / this.visibleDates.Count;
+        this.TimeIntervalSize = SchedulerViewHelper.GetTimeIntervalSize(daysView.TimeIntervalHeight, this.schedulerViewInfo.View, bounds.Height, this.timeSlotCount);
+        var hourHeight = this.TimeIntervalSize * 60 / SchedulerViewHelper.GetTimeInterval(daysView);
+        var height = this.timeSlotCount * this.TimeIntervalSize;
+        foreach (var info in this.AppointmentViewInfos)
+        {
+            info.AppointmentViewRect = AppointmentsViewHelper.GetDaysViewAppointmentViewPosition(this.schedulerViewInfo, this.visibleDates, info, daysView.MinimumAppointmentDuration, this.CellWidth, this.CellWidth - SchedulerViewHelper.GetCellPadding(this.schedulerViewInfo.View), height, hourHeight, daysView.StartHour * hourHeight, bounds.Width, TimeSpan.FromHours(daysView.StartHour), TimeSpan.FromHours(daysView.EndHour));
+        }
+
+        return base.ArrangeContent(bounds);
+    }
+
     private void UpdateAppointmentViewInfos()
     {
         var appointments = this.visibleAppointments.Where(app => !app.IsAllDay && !app.IsSpanned).ToList();
+        var splitAppointments = new Dictionary<SchedulerAppointment, List<SchedulerAppointment>>();
+        AppointmentsViewHelper.RemoveInvalidTimeAppointments(appointments, this.schedulerViewInfo.DaysView);
+        AppointmentsViewHelper.SplitDaysViewSpanAppointments(this.visibleDates, ref appointments, ref splitAppointments);
+        appointments = AppointmentHelper.GetOrderedAppointments(appointments).ToList();
         this.AppointmentViewInfos = AppointmentsViewHelper.UpdateDaysAppointmentsViewInfo(this.schedulerViewInfo, appointments);
     }
 }
