@@ -37,12 +37,15 @@ public class SchedulerViewTests
 
         // 750 wide: 50 ruler + 7 columns of 100; 50 per hour (TimeIntervalHeight); the cell keeps 1 free at its end
         Assert.Equal(new Rect(100, 450, 98, 49), views.OfType<DayAppointmentsView>().Single().AppointmentViewInfos.Single().AppointmentViewRect);
+        scheduler.AppointmentsSource = new ObservableCollection<SchedulerAppointment>(((IEnumerable<SchedulerAppointment>)scheduler.AppointmentsSource!).Append(App("Night", 5, 22, 26)));
+        Assert.Equal("A (100,450), Night (500,1100 99), Night (600,0 99)", string.Join(", ", Lay(scheduler).OfType<DayAppointmentsView>().Single().AppointmentViewInfos
+            .Select(i => i.Appointment.Subject + $" ({i.AppointmentViewRect.X},{i.AppointmentViewRect.Y}" + (i.Appointment.Subject == "A" ? ")" : $" {Math.Round(i.AppointmentViewRect.Height, 1)})"))));
         var allDay = views.OfType<AllDayAppointmentsView>().Single().AppointmentViewInfos;
         Assert.Equal("Trip 2..4 row 0 (250,0 299x24), Fair 3..3 row 1 (350,25 99x24)", string.Join(", ", allDay.Select(i => $"{i.Appointment.Subject} {i.StartIndex}..{i.EndIndex} row {i.Position} ({i.AppointmentViewRect.X},{i.AppointmentViewRect.Y} {i.AppointmentViewRect.Width}x{i.AppointmentViewRect.Height})")));
 
         scheduler.DaysView.StartHour = 8;
         scheduler.DaysView.TimeInterval = TimeSpan.FromMinutes(30);
-        Assert.Equal(new Rect(100, 100, 98, 99), Lay(scheduler).OfType<DayAppointmentsView>().Single().AppointmentViewInfos.Single().AppointmentViewRect);
+        Assert.Equal(new Rect(100, 100, 98, 99), Lay(scheduler).OfType<DayAppointmentsView>().Single().AppointmentViewInfos.First().AppointmentViewRect);
     }
 
     [Fact]
@@ -128,7 +131,13 @@ public class SchedulerViewTests
         Assert.Equal(("January 2026", "Week 2"), (Header(views), views.OfType<Syncfusion.Maui.Core.SfIconView>().Single().Text));
 
         scheduler.View = SchedulerView.TimelineWeek;
-        Assert.Equal("5 - 11 Jan 2026", Header(Lay(scheduler)));
+        views = Lay(scheduler);
+        Assert.Equal("5 - 11 Jan 2026", Header(views));
+        Assert.Contains(views.OfType<Label>(), l => l.Text == "Today");
+        scheduler.ShowTodayButton = false;
+        views = Lay(scheduler);
+        Assert.Equal("5 Jan - 11 Jan 2026", Header(views)); // the short form only beside week number, arrows and today button
+        Assert.DoesNotContain(views.OfType<Label>(), l => l.Text == "Today");
         scheduler.HeaderView.TextFormat = "dd.MM";
         Assert.Equal("05.01 - 11.01", Header(Lay(scheduler)));
 
