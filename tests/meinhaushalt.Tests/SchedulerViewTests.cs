@@ -129,6 +129,8 @@ public class SchedulerViewTests
         scheduler.ShowWeekNumber = true;
         var views = Lay(scheduler);
         Assert.Equal(("January 2026", "Week 2"), (Header(views), views.OfType<Syncfusion.Maui.Core.SfIconView>().Single().Text));
+        scheduler.WeekNumberStyle.Background = new SolidColorBrush(Colors.Red);
+        Assert.Equal(Colors.Red, ((SolidColorBrush)views.OfType<Border>().Single().Background!).Color);
 
         scheduler.View = SchedulerView.TimelineWeek;
         views = Lay(scheduler);

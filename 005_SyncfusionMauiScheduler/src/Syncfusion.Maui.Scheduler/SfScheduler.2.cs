@@ -355,7 +355,7 @@ namespace Syncfusion.Maui.Scheduler
         {
             SchedulerViewHelper.SetParent(oldValue as Element, newValue as Element, bindable as SfScheduler);
 
-            if(bindable is not SfScheduler scheduler || scheduler.headerLayout is null || !scheduler.ShowWeekNumber || scheduler.View == SchedulerView.TimelineMonth)
+            if(bindable is not SfScheduler scheduler)
             {
                 return;
             }
@@ -382,6 +382,11 @@ namespace Syncfusion.Maui.Scheduler
                     newStyle.TextStyle.PropertyChanged += scheduler.OnWeekNumberTextStylePropertyChanged;
                     #pragma warning restore CS0618
                 }
+            }
+
+            if(scheduler.headerLayout is null || !scheduler.ShowWeekNumber || scheduler.View == SchedulerView.TimelineMonth)
+            {
+                return;
             }
 
             if(SchedulerViewHelper.IsSingleNumberOfDay(scheduler.View, scheduler.DaysView.NumberOfVisibleDays) ||

@@ -425,7 +425,7 @@ namespace Syncfusion.Maui.Scheduler
             SchedulerViewHelper.SetParent(null, this.MonthView, this);
             SchedulerViewHelper.SetParent(null, this.AgendaView, this);
             SchedulerViewHelper.SetParent(null, this.HeaderView, this);
-            SchedulerViewHelper.SetParent(null, this.WeekNumberStyle, this);
+            OnWeekNumberStyleChanged(this, null!, this.WeekNumberStyle);
             SchedulerViewHelper.SetParent(null, this.ResourceView, this);
             SchedulerViewHelper.SetParent(null, this.CellSelectionView, this);
             SchedulerViewHelper.SetParent(null, this.AppointmentTextStyle, this);
