@@ -28,9 +28,9 @@ namespace Syncfusion.Maui.Scheduler
         private HeaderLayout? headerLayout;
 
         /// <summary>
-        /// The agenda view layout (part of the agenda view, not made here).
+        /// The agenda view layout (made by the view layout for the agenda view).
         /// </summary>
-        private AgendaScrollView? agendaScrollView;
+        internal AgendaScrollView? agendaScrollView;
 
         /// <summary>
         /// The vertical month view header (part of the vertical month view, not made here).
@@ -425,7 +425,7 @@ namespace Syncfusion.Maui.Scheduler
             SchedulerViewHelper.SetParent(null, this.MonthView, this);
             SchedulerViewHelper.SetParent(null, this.AgendaView, this);
             SchedulerViewHelper.SetParent(null, this.HeaderView, this);
-            SchedulerViewHelper.SetParent(null, this.WeekNumberStyle, this);
+            OnWeekNumberStyleChanged(this, null!, this.WeekNumberStyle);
             SchedulerViewHelper.SetParent(null, this.ResourceView, this);
             SchedulerViewHelper.SetParent(null, this.CellSelectionView, this);
             SchedulerViewHelper.SetParent(null, this.AppointmentTextStyle, this);
