@@ -8,10 +8,11 @@ using System.Globalization;
 using Syncfusion.Maui.Scheduler;
 
 var file = args.FirstOrDefault(a => !a.Contains('=')) ?? Path.Combine(AppContext.BaseDirectory, "appointments.txt");
-var options = args.Where(a => a.Contains('=')).Select(a => a.Split('=', 2)).ToDictionary(a => a[0].ToLowerInvariant(), a => a[1]);
+var options = args.Where(a => a.Contains('=')).Select(a => a.Split('=', 2)).GroupBy(a => a[0].ToLowerInvariant()).ToDictionary(g => g.Key, g => g.Last()[1]);
 string Option(string name, string fallback) => options.TryGetValue(name, out var value) ? value : fallback;
 
 var scheduler = new SfScheduler();
+Interaction.Attach(scheduler);
 scheduler.ViewChanged += (_, e) => Console.WriteLine($"ViewChanged: {e.OldView} -> {e.NewView}, visible {Dates(e.NewVisibleDates)}");
 scheduler.ReminderAlertOpening += (_, e) =>
 {
@@ -74,6 +75,7 @@ scheduler.Backward();
 Show("After Backward twice");
 scheduler.EnableReminder = true;
 Thread.Sleep(200);
+Interaction.Run(scheduler, args, DateTime.Parse(Option("date", "2026-01-05"), CultureInfo.InvariantCulture));
 
 DateTime Time(string text)
 {

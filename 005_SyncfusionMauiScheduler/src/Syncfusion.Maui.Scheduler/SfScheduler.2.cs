@@ -573,6 +573,7 @@ namespace Syncfusion.Maui.Scheduler
 
             layout = new SchedulerVerticalStackLayout(HeaderView.Height, this);
             layout.Parent = this;
+            dragAndDropController = new DragAndDropController(this);
         }
 
         #endregion

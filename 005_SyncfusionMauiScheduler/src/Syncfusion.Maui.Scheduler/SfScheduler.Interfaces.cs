@@ -171,12 +171,22 @@ namespace Syncfusion.Maui.Scheduler
         {
             this.isBusy = true;
             this.layout?.UpdateLayoutInteraction(true);
+            if (this.schedulerBusyIndicator == null)
+            {
+                this.schedulerBusyIndicator = new SchedulerBusyIndicatorLayout(this.BusyIndicatorTemplate) { VerticalOptions = verticalOption ?? LayoutOptions.Center };
+                this.layout?.Add(this.schedulerBusyIndicator);
+            }
         }
 
         void IAppointmentViewInfo.StopBusyIndicator()
         {
             this.isBusy = false;
             this.layout?.UpdateLayoutInteraction(false);
+            if (this.schedulerBusyIndicator != null)
+            {
+                this.layout?.Remove(this.schedulerBusyIndicator);
+                this.schedulerBusyIndicator = null;
+            }
         }
 
         bool IAppointmentViewInfo.CanRaiseQueryAppointments()
@@ -415,7 +425,7 @@ namespace Syncfusion.Maui.Scheduler
 
         DateTime IDragAndDropInfo.GetPositionToDateTime(Rect appViewRect, Point dragStartPoint, Point draggingPoint)
         {
-            return appViewRect.IsEmpty ? DateTime.MinValue : this.visibleDates.FirstOrDefault();
+            return this.customScrollLayout?.GetPositionToDateTime(appViewRect, dragStartPoint, draggingPoint) ?? DateTime.MinValue;
         }
 
         void IDragAndDropInfo.AddDraggableAppointmentView(DragAppointmentView popupView)
@@ -446,6 +456,50 @@ namespace Syncfusion.Maui.Scheduler
 
         void ISchedulerKeyListener.ProcessKeyDown(KeyEventArgs args)
         {
+            if (!SchedulerViewHelper.IsVerticalTimeSlotView(this.View) || this.visibleDates.Count == 0 || args.Key is not (KeyboardKey.Up or KeyboardKey.Down or KeyboardKey.Left or KeyboardKey.Right))
+            {
+                return;
+            }
+
+            // Up and down move the selected time slot within its day, left and right to the previous or next visible date (and view).
+            var selectedDate = this.SelectedDate;
+            var index = selectedDate == null ? -1 : this.visibleDates.FindIndex(date => date.Date == selectedDate.Value.Date);
+            var date = this.visibleDates[0].Date.AddHours(this.DaysView.StartHour);
+            if (index >= 0)
+            {
+                var isForward = args.Key is KeyboardKey.Down or KeyboardKey.Right;
+                var nextIndex = index + (isForward ? 1 : -1);
+                var timeOfDay = selectedDate!.Value.TimeOfDay;
+                if (args.Key is KeyboardKey.Up or KeyboardKey.Down)
+                {
+                    date = selectedDate.Value.AddMinutes(isForward ? SchedulerViewHelper.GetTimeInterval(this.DaysView) : -SchedulerViewHelper.GetTimeInterval(this.DaysView));
+                    if (date.Date != selectedDate.Value.Date || date.TimeOfDay.TotalHours < this.DaysView.StartHour || date.TimeOfDay.TotalHours >= this.DaysView.EndHour)
+                    {
+                        return;
+                    }
+                }
+                else if (nextIndex >= 0 && nextIndex < this.visibleDates.Count)
+                {
+                    date = this.visibleDates[nextIndex].Date.Add(timeOfDay);
+                }
+                else
+                {
+                    var previousVisibleDates = this.visibleDates;
+                    ((ISchedulerKeyListener)this).SwipeOnKeyNavigation(args, isForward ? previousVisibleDates[previousVisibleDates.Count - 1].AddDays(1) : previousVisibleDates[0].AddDays(-1));
+                    if (this.visibleDates == previousVisibleDates || this.visibleDates.Count == 0)
+                    {
+                        return;
+                    }
+
+                    date = (isForward ? this.visibleDates[0] : this.visibleDates[this.visibleDates.Count - 1]).Date.Add(timeOfDay);
+                }
+            }
+
+            if (SelectionHelper.CanSelectTimeSlot(date, this.GetDisabledDates(this.visibleDates), this.MinimumDateTime, this.MaximumDateTime, this.View, this.DaysView))
+            {
+                this.SelectedDate = date;
+                args.Handled = true;
+            }
         }
 
         void ISchedulerKeyListener.RemoveHeaderButtonFocus()

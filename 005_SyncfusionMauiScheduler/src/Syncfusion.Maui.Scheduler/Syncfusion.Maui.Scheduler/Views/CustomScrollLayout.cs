@@ -8,7 +8,7 @@ namespace Syncfusion.Maui.Scheduler;
 /// The day, week and work week views hold a <see cref="DayViewLayout"/>; the month, timeline and agenda view
 /// layouts, the swiping between views and their animation are part 2's work.
 /// </summary>
-internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScrollYPosition
+internal partial class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScrollYPosition
 {
     private readonly SfScheduler scheduler;
     private List<DateTime> visibleDates = new List<DateTime>();
@@ -21,6 +21,7 @@ internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScro
     internal CustomScrollLayout(SfScheduler scheduler)
     {
         this.scheduler = scheduler;
+        this.AddInteractionListeners();
         this.UpdateView(scheduler.View);
     }
 

@@ -123,5 +123,33 @@ internal class DayAppointmentsView : SfView
     {
         var appointments = this.visibleAppointments.Where(app => !app.IsAllDay && !app.IsSpanned).ToList();
         this.AppointmentViewInfos = AppointmentsViewHelper.UpdateDaysAppointmentsViewInfo(this.schedulerViewInfo, appointments);
+        this.UpdateAppointmentViewRects(this.Width, this.Height);
+    }
+
+    /// <inheritdoc/>
+    protected override Size ArrangeContent(Rect bounds)
+    {
+        this.UpdateAppointmentViewRects(bounds.Width, bounds.Height);
+        return base.ArrangeContent(bounds);
+    }
+
+    /// <summary>
+    /// Places the appointments in the view's size: their column of the date, their share of the column and their times.
+    /// </summary>
+    private void UpdateAppointmentViewRects(double width, double height)
+    {
+        var daysView = this.schedulerViewInfo.DaysView;
+        if (width <= 0 || this.visibleDates.Count == 0)
+        {
+            return;
+        }
+
+        var intervalSize = SchedulerViewHelper.GetTimeIntervalSize(daysView.TimeIntervalHeight, this.schedulerViewInfo.View, height, this.timeSlotCount);
+        var hourHeight = intervalSize * 60 / SchedulerViewHelper.GetTimeInterval(daysView);
+        var cellWidth = width / this.visibleDates.Count;
+        foreach (var info in this.AppointmentViewInfos)
+        {
+            info.AppointmentViewRect = AppointmentsViewHelper.GetDaysViewAppointmentViewPosition(this.schedulerViewInfo, this.visibleDates, info, daysView.MinimumAppointmentDuration, cellWidth, cellWidth, this.timeSlotCount * intervalSize, hourHeight, daysView.StartHour * hourHeight, width, TimeSpan.FromHours(daysView.StartHour), TimeSpan.FromHours(daysView.EndHour));
+        }
     }
 }

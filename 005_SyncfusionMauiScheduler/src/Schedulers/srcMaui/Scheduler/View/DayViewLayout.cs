@@ -300,6 +300,20 @@ namespace Syncfusion.Maui.Scheduler
 
             return false;
         }
+
+        internal List<Rect>? GetAppointmentViewRects(Point point, out SchedulerAppointment? appointment)
+        {
+            appointment = null;
+            return this.dayAppointmentsView?.GetSelectedAppointmentViewRect(new Point(schedulerViewInfo.IsRTLLayout ? point.X : point.X - schedulerViewInfo.DaysView.TimeRulerWidth, point.Y), out appointment);
+        }
+
+        internal DateTime GetPositionToDateTime(Rect appViewRect, Point dragStartPoint, Point draggingPoint)
+        {
+            var timeIntervalSize = SchedulerViewHelper.GetTimeIntervalSize(this.schedulerViewInfo.DaysView.TimeIntervalHeight, this.schedulerViewInfo.View, base.Height, timeSlotCount);
+            var top = Math.Max(0, appViewRect.Top + draggingPoint.Y - dragStartPoint.Y);
+            var slotDate = SelectionHelper.GetDayViewSelectedDate(new Point(draggingPoint.X, top), this.schedulerViewInfo.DaysView, this.visibleDates, this.visibleTimeRegions, base.Width, timeIntervalSize, schedulerViewInfo.IsRTLLayout, this.schedulerViewInfo.DaysView.TimeRulerWidth);
+            return slotDate == null ? DateTime.MinValue : slotDate.Value.AddMinutes(Math.Round(top % timeIntervalSize / timeIntervalSize * SchedulerViewHelper.GetTimeInterval(this.schedulerViewInfo.DaysView)));
+        }
         #endregion
 
         #region Override methods

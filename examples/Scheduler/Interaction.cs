@@ -1,0 +1,112 @@
+// Interaction part of the example: after the scheduler is measured and arranged at a size (size=WxH, default
+// 800x1250: a header of 50 above 24 hourly slots of 50), it is given, in the order written, taps, double taps and
+// long presses at points of the scheduler (tap=x,y doubletap=x,y longpress=x,y), drags of an appointment to a
+// date and time by a finger (drag=subject->2026-01-07T10:00), arrow keys (key=Down) and the busy indicator
+// (busy=on|off); it prints the events the scheduler raises. QueryAppointments is printed for each new range.
+using System.Globalization;
+using Syncfusion.Maui.Core.Internals;
+using Syncfusion.Maui.Scheduler;
+
+internal static class Interaction
+{
+    private static readonly string[] Inputs = ["size", "tap", "doubletap", "longpress", "drag", "key", "busy"];
+    private static List<DateTime> visibleDates = new();
+
+    internal static void Attach(SfScheduler scheduler)
+    {
+        scheduler.ViewChanged += (_, e) => visibleDates = e.NewVisibleDates!.ToList();
+        scheduler.QueryAppointments += (_, e) => Console.WriteLine($"QueryAppointments: {e.VisibleDates![0]:yyyy-MM-dd} .. {e.VisibleDates[^1]:yyyy-MM-dd}");
+        scheduler.Tapped += (_, e) => Console.WriteLine($"Tapped: {e.Element} {Time(e.Date)} appointments: {Subjects(e.Appointments)}");
+        scheduler.DoubleTapped += (_, e) => Console.WriteLine($"DoubleTapped: {e.Element} {Time(e.Date)} appointments: {Subjects(e.Appointments)}");
+        scheduler.LongPressed += (_, e) => Console.WriteLine($"LongPressed: {e.Element} {Time(e.Date)} appointments: {Subjects(e.Appointments)}");
+        scheduler.SelectionChanged += (_, e) => Console.WriteLine($"SelectionChanged: {Time(e.OldValue)} -> {Time(e.NewValue)}");
+        scheduler.AppointmentDragStarting += (_, e) => Console.WriteLine($"AppointmentDragStarting: {e.Appointment.Subject}");
+        scheduler.AppointmentDragOver += (_, e) => Console.WriteLine($"AppointmentDragOver: {e.Appointment.Subject} over {Time(e.DragTime)}");
+        scheduler.AppointmentDrop += (_, e) => Console.WriteLine($"AppointmentDrop: {e.Appointment.Subject} at {Time(e.DropTime)}");
+    }
+
+    internal static void Run(SfScheduler scheduler, string[] args, DateTime displayDate)
+    {
+        var inputs = args.Select(a => a.Split('=', 2)).Where(a => a.Length == 2 && Inputs.Contains(a[0])).ToList();
+        var size = inputs.LastOrDefault(a => a[0] == "size")?[1].Split('x').Select(double.Parse).ToArray() ?? [800, 1250];
+        if (inputs.Count == 0)
+        {
+            return;
+        }
+
+        scheduler.DisplayDate = displayDate;
+        scheduler.Measure(size[0], size[1]);
+        scheduler.Arrange(new Rect(0, 0, size[0], size[1]));
+        foreach (var (name, value) in inputs.Select(a => (a[0], a[1])))
+        {
+            Console.WriteLine($"{name}={value}");
+            var point = value.Contains(',') ? new Point(double.Parse(value.Split(',')[0], CultureInfo.InvariantCulture), double.Parse(value.Split(',')[1], CultureInfo.InvariantCulture)) : default;
+            var taken = name switch
+            {
+                "tap" => scheduler.Tap(point),
+                "doubletap" => scheduler.Tap(point, 2),
+                "longpress" => Hold(scheduler, point),
+                "drag" => Drag(scheduler, value, size[0]),
+                "key" => Key(scheduler, Enum.Parse<KeyboardKey>(value, true)),
+                "busy" => (scheduler.ShowBusyIndicator = value == "on") || true,
+                _ => true,
+            };
+            Console.WriteLine(taken ? $"  selected {Time(scheduler.SelectedDate)}" : "  not taken");
+        }
+    }
+
+    // A finger goes down at the point, holds (a long press), moves to the end point (if any) and goes up there.
+    private static bool Hold(SfScheduler scheduler, Point point, Point? end = null)
+    {
+        scheduler.Touch(PointerActions.Pressed, point);
+        var taken = scheduler.LongPress(point);
+        if (end != null)
+        {
+            scheduler.Touch(PointerActions.Moved, end.Value);
+        }
+
+        scheduler.Touch(PointerActions.Released, end ?? point);
+        return taken;
+    }
+
+    private static bool Key(SfScheduler scheduler, KeyboardKey key)
+    {
+        var args = new KeyEventArgs(key);
+        scheduler.KeyDown(args);
+        return args.Handled;
+    }
+
+    // A finger holds the appointment near its top left, moves it by the distance from its start to the time and drops it.
+    private static bool Drag(SfScheduler scheduler, string value, double width)
+    {
+        var parts = value.Split("->");
+        var appointment = scheduler.VisibleAppointments.OrderBy(a => a.ActualStartTime).FirstOrDefault(a => a.Subject == parts[0]);
+        if (appointment == null)
+        {
+            return false;
+        }
+
+        var from = PointOf(scheduler, appointment.ActualStartTime, width);
+        var to = PointOf(scheduler, DateTime.Parse(parts[1], CultureInfo.InvariantCulture), width);
+        var start = new Point(from.X + 3, from.Y + 3);
+        var end = new Point(start.X + to.X - from.X, start.Y + to.Y - from.Y);
+        Hold(scheduler, start, end);
+        var shown = scheduler.VisibleAppointments.Where(a => a.Subject == parts[0]).OrderBy(a => a.ActualStartTime);
+        Console.WriteLine($"  {parts[0]} shown at {string.Join(", ", shown.Select(a => $"{Time(a.ActualStartTime)} ({a.Type})"))}");
+        return true;
+    }
+
+    // The point of a date and time in the scheduler: below the header, right of the time ruler, in the date's column.
+    private static Point PointOf(SfScheduler scheduler, DateTime time, double width)
+    {
+        var dates = visibleDates;
+        var ruler = scheduler.DaysView.TimeRulerWidth;
+        var column = (width - ruler) / dates.Count;
+        var slot = scheduler.DaysView.TimeIntervalHeight / scheduler.DaysView.TimeInterval.TotalMinutes;
+        return new Point(ruler + (dates.IndexOf(time.Date) * column), scheduler.HeaderView.Height + ((time.TimeOfDay.TotalMinutes - (scheduler.DaysView.StartHour * 60)) * slot));
+    }
+
+    private static string Time(DateTime? date) => date == null || date == DateTime.MinValue ? "-" : date.Value.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
+
+    private static string Subjects(IEnumerable<object>? appointments) => appointments == null ? "-" : string.Join(", ", appointments.OfType<SchedulerAppointment>().Select(a => a.Subject));
+}
