@@ -9,6 +9,7 @@ public static class GestureExtensions
 {
     private static readonly ConditionalWeakTable<View, List<object>> Listeners = new();
 
+    [ThreadStatic]
     private static (ITouchListener Listener, Point Offset)? captured;
 
     public static void AddTouchListener(this View view, ITouchListener listener) => Add(view, listener);

@@ -1,0 +1,151 @@
+using System.Collections.ObjectModel;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Graphics;
+using Syncfusion.Maui.Core.Internals;
+using Syncfusion.Maui.Scheduler;
+
+namespace meinhaushalt.Tests;
+
+/// <summary> The scheduler's work week view taken by a finger and keys, headless: 800x1250, a header of 50, a time ruler of 50, five columns of 150, hourly slots of 50. </summary>
+public class SchedulerInteractionTests
+{
+    private static readonly DateTime Monday = new(2026, 1, 5);
+
+    private static SfScheduler WorkWeek(params SchedulerAppointment[] appointments) =>
+        Arranged(new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.WorkWeek, AppointmentsSource = new ObservableCollection<SchedulerAppointment>(appointments) });
+
+    private static SfScheduler Arranged(SfScheduler scheduler)
+    {
+        scheduler.Measure(800, 1250);
+        scheduler.Arrange(new Rect(0, 0, 800, 1250));
+        return scheduler;
+    }
+
+    // the point of a day (0 = Monday) and an hour, a little inside the slot
+    private static Point At(int day, double hour) => new(50 + (day * 150) + 10, 50 + (hour * 50) + 5);
+
+    [Fact]
+    public void A_tap_selects_the_time_slot_at_its_point_and_taps_raise_their_events_and_commands()
+    {
+        var scheduler = WorkWeek();
+        var raised = new List<string>();
+        scheduler.Tapped += (_, e) => raised.Add($"Tapped {e.Element} {e.Date:ddd HH:mm}");
+        scheduler.DoubleTapped += (_, e) => raised.Add($"DoubleTapped {e.Date:ddd HH:mm}");
+        scheduler.LongPressed += (_, e) => raised.Add($"LongPressed {e.Date:ddd HH:mm}");
+        scheduler.SelectionChanged += (_, e) => raised.Add($"SelectionChanged {e.OldValue:HH:mm} -> {e.NewValue:ddd HH:mm}");
+        scheduler.TappedCommand = new Command<SchedulerTappedEventArgs>(e => raised.Add("TappedCommand"));
+        scheduler.SelectionChangedCommand = new Command<SchedulerSelectionChangedEventArgs>(e => raised.Add("SelectionChangedCommand"));
+        scheduler.DoubleTappedCommand = new Command<SchedulerDoubleTappedEventArgs>(e => raised.Add("DoubleTappedCommand"), e => false);
+
+        scheduler.Tap(At(2, 10));
+        scheduler.Tap(At(2, 10), 2);
+        scheduler.LongPress(At(4, 23));
+
+        Assert.Equal(Monday.AddDays(2).AddHours(10), scheduler.SelectedDate);
+        Assert.Equal(new[] { "SelectionChanged  -> Wed 10:00", "SelectionChangedCommand", "Tapped SchedulerCell Wed 10:00", "TappedCommand", "DoubleTapped Wed 10:00", "LongPressed Fri 23:00" }, raised);
+    }
+
+    [Fact]
+    public void The_slot_of_a_point_is_refused_in_the_time_ruler_past_the_last_slot_and_on_disabled_dates()
+    {
+        // the predicate is asked for the visible dates when they are made
+        var scheduler = Arranged(new SfScheduler { SelectableDayPredicate = date => date.DayOfWeek != DayOfWeek.Tuesday, FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.WorkWeek, MaximumDateTime = Monday.AddDays(4).AddHours(12) });
+        var tapped = new List<DateTime?>();
+        scheduler.Tapped += (_, e) => tapped.Add(e.Date);
+
+        scheduler.Tap(new Point(30, 500)); // the time ruler
+        scheduler.Tap(At(1, 10)); // Tuesday: refused by SelectableDayPredicate
+        scheduler.Tap(At(4, 13)); // Friday 13:00: after the maximum date and time
+        scheduler.Tap(new Point(60, 1249)); // the last pixel row: the last slot
+        scheduler.Tap(new Point(799, 50)); // the last column's first slot
+
+        Assert.Equal(new DateTime?[] { Monday.AddHours(23), Monday.AddDays(4) }, tapped);
+    }
+
+    [Fact]
+    public void A_tap_on_an_appointment_hands_it_over_and_leaves_the_selected_slot()
+    {
+        var review = new SchedulerAppointment { Subject = "Review", StartTime = Monday.AddDays(1).AddHours(14), EndTime = Monday.AddDays(1).AddHours(15) };
+        var scheduler = WorkWeek(review);
+        SchedulerTappedEventArgs? tapped = null;
+        scheduler.Tapped += (_, e) => tapped = e;
+
+        scheduler.Tap(At(1, 14.5));
+
+        Assert.Equal((SchedulerElement.Appointment, null), (tapped!.Element, tapped.Date));
+        Assert.Same(review, Assert.Single(tapped.Appointments!));
+        Assert.Null(scheduler.SelectedDate);
+    }
+
+    [Fact]
+    public void QueryAppointments_asks_for_the_visible_dates_and_the_busy_indicator_holds_off_taps_until_it_is_off()
+    {
+        var scheduler = WorkWeek();
+        var asked = new List<string>();
+        scheduler.QueryAppointments += (_, e) =>
+        {
+            asked.Add($"event {e.VisibleDates![0]:dd.MM}-{e.VisibleDates[^1]:dd.MM}");
+            scheduler.ShowBusyIndicator = true;
+        };
+        scheduler.QueryAppointmentsCommand = new Command<SchedulerQueryAppointmentsEventArgs>(e => asked.Add($"command {e.VisibleDates!.Count} dates"));
+        var tapped = 0;
+        scheduler.Tapped += (_, e) => tapped++;
+
+        bool BusyIndicatorShown() => ((Layout)((IContentView)scheduler).PresentedContent!).Children.Any(view => view is SchedulerBusyIndicatorLayout);
+
+        scheduler.Forward();
+        scheduler.Tap(At(0, 9));
+        var busy = (tapped, BusyIndicatorShown());
+        scheduler.ShowBusyIndicator = false;
+        scheduler.Tap(At(0, 9));
+
+        Assert.Equal(new[] { "event 12.01-16.01", "command 5 dates" }, asked);
+        Assert.Equal((0, true), busy);
+        Assert.Equal((1, false), (tapped, BusyIndicatorShown()));
+        Assert.Equal(Monday.AddDays(7).AddHours(9), scheduler.SelectedDate);
+    }
+
+    [Fact]
+    public void Dragging_an_appointment_moves_it_to_the_dropped_time_unless_its_start_or_drop_is_cancelled()
+    {
+        var review = new SchedulerAppointment { Subject = "Review", StartTime = Monday.AddHours(9), EndTime = Monday.AddHours(10.5) };
+        var scheduler = WorkWeek(review);
+        var raised = new List<string>();
+        var cancel = "start";
+        scheduler.AppointmentDragStarting += (_, e) => e.Cancel = cancel == "start";
+        scheduler.AppointmentDragOver += (_, e) => raised.Add($"over {e.DragTime:ddd HH:mm}");
+        scheduler.AppointmentDrop += (_, e) => { raised.Add($"drop {e.Appointment.Subject} {e.DropTime:ddd HH:mm}"); e.Cancel = cancel == "drop"; };
+
+        void Drag(int days, double hours)
+        {
+            scheduler.Touch(PointerActions.Pressed, At(0, 9));
+            scheduler.LongPress(At(0, 9));
+            scheduler.Touch(PointerActions.Moved, new Point(At(0, 9).X + (days * 150), At(0, 9).Y + (hours * 50)));
+            scheduler.Touch(PointerActions.Released, new Point(At(0, 9).X + (days * 150), At(0, 9).Y + (hours * 50)));
+        }
+
+        Drag(1, 1);
+        cancel = "drop";
+        Drag(2, 1);
+        Assert.Equal(Monday.AddHours(9), review.StartTime);
+        cancel = string.Empty;
+        Drag(2, 1.25);
+
+        Assert.Equal(new[] { "over Wed 10:00", "drop Review Wed 10:00", "over Wed 10:15", "drop Review Wed 10:15" }, raised);
+        Assert.Equal((Monday.AddDays(2).AddHours(10.25), Monday.AddDays(2).AddHours(11.75)), (review.StartTime, review.EndTime));
+    }
+
+    [Fact]
+    public void Arrow_keys_move_the_selected_slot_within_its_day_and_past_the_last_visible_date_into_the_next_view()
+    {
+        var scheduler = WorkWeek();
+        scheduler.Tap(At(4, 23));
+
+        foreach (var key in new[] { KeyboardKey.Down, KeyboardKey.Up, KeyboardKey.Left, KeyboardKey.Right, KeyboardKey.Right })
+        {
+            scheduler.KeyDown(new KeyEventArgs(key));
+        }
+
+        Assert.Equal(Monday.AddDays(7).AddHours(22), scheduler.SelectedDate);
+    }
+}
