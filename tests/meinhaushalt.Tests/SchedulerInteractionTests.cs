@@ -136,6 +136,19 @@ public class SchedulerInteractionTests
     }
 
     [Fact]
+    public void Dropping_a_mapped_business_object_moves_the_object()
+    {
+        var plan = new Plan { Title = "Plan", From = Monday.AddHours(9), To = Monday.AddHours(10) };
+        var scheduler = Arranged(new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.WorkWeek, AppointmentMapping = new SchedulerAppointmentMapping { Subject = nameof(Plan.Title), StartTime = nameof(Plan.From), EndTime = nameof(Plan.To) }, AppointmentsSource = new ObservableCollection<Plan> { plan } });
+
+        scheduler.Touch(PointerActions.Pressed, At(0, 9));
+        scheduler.LongPress(At(0, 9));
+        scheduler.Touch(PointerActions.Released, At(1, 13));
+
+        Assert.Equal((Monday.AddDays(1).AddHours(13), Monday.AddDays(1).AddHours(14)), (plan.From, plan.To));
+    }
+
+    [Fact]
     public void Arrow_keys_move_the_selected_slot_within_its_day_and_past_the_last_visible_date_into_the_next_view()
     {
         var scheduler = WorkWeek();
@@ -147,5 +160,14 @@ public class SchedulerInteractionTests
         }
 
         Assert.Equal(Monday.AddDays(7).AddHours(22), scheduler.SelectedDate);
+    }
+
+    private sealed class Plan
+    {
+        public string Title { get; set; } = string.Empty;
+
+        public DateTime From { get; set; }
+
+        public DateTime To { get; set; }
     }
 }

@@ -3,8 +3,8 @@ namespace Syncfusion.Maui.Scheduler;
 /// <summary>
 /// Drags an appointment to another time: started on the appointment (AppointmentDragStarting, which can cancel it),
 /// followed while the finger moves (AppointmentDragOver with the time under the appointment) and dropped
-/// (AppointmentDrop, which can cancel it), when the appointment (or, for an occurrence, a changed occurrence)
-/// takes the dropped time if that time can be selected.
+/// (AppointmentDrop, which can cancel it), when the appointment (its business object too, or for an occurrence
+/// a changed occurrence) takes the dropped time if that time can be selected.
 /// </summary>
 internal class DragAndDropController
 {
@@ -94,6 +94,15 @@ internal class DragAndDropController
         var timeZone = this.dragAndDropInfo.SchedulerTimeZoneInfo;
         appointment.StartTime = appointment.IsAllDay ? dropTime : AppointmentHelper.ConvertTimeToSchedulerTimeZone(dropTime, appointment.StartTimeZone, timeZone);
         appointment.EndTime = appointment.IsAllDay ? dropTime.Add(duration) : AppointmentHelper.ConvertTimeToSchedulerTimeZone(dropTime.Add(duration), appointment.EndTimeZone, timeZone);
+
+        // a business object takes the times through its mapping
+        foreach (var propertyName in new[] { nameof(SchedulerAppointment.StartTime), nameof(SchedulerAppointment.EndTime) })
+        {
+            if (appointment.DataItem != null && this.dragAndDropInfo.PropertyInfoCache != null && this.dragAndDropInfo.PropertyInfoCache.TryGetValue(propertyName, out var propertyInfo))
+            {
+                propertyInfo.ObjectInfo?.SetValue(appointment.DataItem, propertyInfo.AppointmentInfo.GetValue(appointment)!);
+            }
+        }
     }
 
     /// <summary>
