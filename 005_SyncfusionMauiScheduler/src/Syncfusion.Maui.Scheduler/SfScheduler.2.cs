@@ -578,6 +578,7 @@ namespace Syncfusion.Maui.Scheduler
 
             layout = new SchedulerVerticalStackLayout(HeaderView.Height, this);
             layout.Parent = this;
+            dragAndDropController = new DragAndDropController(this);
         }
 
         #endregion

@@ -10,7 +10,7 @@ namespace Syncfusion.Maui.Scheduler;
 /// <see cref="MonthViewLayout"/> and the agenda view an <see cref="AgendaScrollView"/>. Swiping between views
 /// and its animation are not done here.
 /// </summary>
-internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScrollYPosition
+internal partial class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScrollYPosition
 {
     private readonly SfScheduler scheduler;
     private List<DateTime> visibleDates = new List<DateTime>();
@@ -26,6 +26,7 @@ internal class CustomScrollLayout : SchedulerLayout, IDaysViewInteraction, IScro
     internal CustomScrollLayout(SfScheduler scheduler)
     {
         this.scheduler = scheduler;
+        this.AddInteractionListeners();
         this.UpdateView(scheduler.View);
     }
 
