@@ -108,7 +108,7 @@ public sealed partial class Device(TextReader input, TextWriter output)
         return message == null ? Render() : message + Environment.NewLine + Render();
     }
 
-    /// <summary>Waits until the app is quiet: no alert waits and the screen stayed the same for a while.</summary>
+    /// <summary>Waits until the app is quiet: no alert waits, nothing shows it is busy and the screen stayed the same for a while.</summary>
     private void Settle()
     {
         var last = string.Empty;
@@ -125,7 +125,7 @@ public sealed partial class Device(TextReader input, TextWriter output)
 
             Thread.Sleep(100);
             var now = TryRender();
-            quiet = now == last ? quiet + 1 : 0;
+            quiet = now == last && !now.Contains("(busy)") ? quiet + 1 : 0;
             last = now;
             if (quiet >= 6)
             {
