@@ -18,11 +18,12 @@ namespace Syncfusion.Maui.ImageEditor
                 "TextStyle",
                 typeof(ImageEditorTextStyle),
                 typeof(ImageEditorTextSettings),
-                new ImageEditorTextStyle()
+                null,
+                BindingMode.TwoWay,
+                defaultValueCreator: bindable => new ImageEditorTextStyle()
                 {
                     TextColor = ImageHelper.GetAnnotationDefaultColor(),
-                },
-                BindingMode.TwoWay);
+                });
 
         /// <summary>
         /// Identifies the <see cref="TextAlignment"/> bindable property.

@@ -6,10 +6,23 @@
 //   | apply (SaveEdits) | cancel (CancelEdits) | zoom:level | maxzoom:level | nozoom | undo | redo | reset
 //   | save:png|jpeg|bmp (the type; default png) | out:folder (default: the picture's folder; out:picker asks the system's
 //   save picker, which puts it in ~/Pictures) | name:file name
-//   | size:widthxheight (scaled on save) | saving:type=bmp|name=x|path=folder|cancel (what the ImageSaving handler does).
+//   | size:widthxheight (scaled on save) | saving:type=bmp|name=x|path=folder|cancel (what the ImageSaving handler does)
+// Annotations (bounds and points in percent of the picture; options after '/'):
+//   | shape:Rectangle|Circle|Line|Arrow|DoubleArrow|Dotted|DottedArrow|DottedDoubleArrow|Polygon|Polyline|Pen[=x,y,w,h | =x,y;x,y;...]
+//     [/fill][/color=#rrggbb][/thickness=n][/opacity=v] | text:words[=x,y,w,h][/size=n][/color=#rrggbb][/background=#rrggbb][/bold]
+//   | custom:words (a Label as annotation) | touch:x,y;x,y;... (a finger pressed at the first point, moved, lifted at the last;
+//     in pixels of the picture as shown: with a pen it draws a stroke, otherwise it drags the annotation under it)
+//   | select[:id] | delete | clear | front | back | forward | backward | serialize:file | deserialize:file
+// Toolbar: toolbar (prints the visible items) | tap:item (a finger on the visible toolbar item) | refuse:item (the ToolbarItemSelected
+//   handler cancels taps on it) | hide:item | show:item | slider:value (the visible slider) | browse:file (the picture the device's
+//   picker gives for the Browse item) | culture:name (the texts from examples/ImageEditor/Resources, e.g. culture:de).
 // Example: dotnet run --project examples/ImageEditor -- photo.jpg rotate crop:square apply effect:brightness=0.2 apply save:png out:/tmp
 using System.Globalization;
+using System.Xml.Linq;
+using Microsoft.Maui.Hosting;
+using Syncfusion.Maui.Core.Internals;
 using Syncfusion.Maui.ImageEditor;
+using Syncfusion.Maui.Sliders;
 
 if (args.Length == 0)
 {
@@ -38,6 +51,15 @@ Size? size = null;
 var saved = new TaskCompletionSource<string?>();
 editor.ImageSaving += (_, e) => Console.WriteLine($"ImageSaving: {e.FileName} ({e.FileType}) in {e.FilePath}, {e.ImageStream.Length} bytes");
 editor.ImageSaved += (_, e) => saved.TrySetResult(e.Location);
+editor.AnnotationSelected += (_, e) => Console.WriteLine($"  AnnotationSelected: {e.AnnotationSettings.GetType().Name}");
+editor.AnnotationUnselected += (_, e) => Console.WriteLine($"  AnnotationUnselected: {e.AnnotationSettings.GetType().Name}");
+var refused = new HashSet<string>();
+editor.ToolbarItemSelected += (_, e) =>
+{
+    e.Cancel = refused.Contains(e.ToolbarItem?.Name ?? string.Empty);
+    Console.WriteLine($"  ToolbarItemSelected: {e.ToolbarItem?.Name}{(e.Cancel ? " (cancelled)" : string.Empty)}");
+};
+editor.BrowseImage += (_, _) => Console.WriteLine("  BrowseImage");
 
 foreach (var operation in args.Skip(1))
 {
@@ -116,6 +138,139 @@ foreach (var operation in args.Skip(1))
                 Console.WriteLine($"  handler: {value}");
             };
             continue;
+        case "shape":
+        case "text":
+            var parts = value.Split('/');
+            var (what, where) = parts[0].Contains('=') ? (parts[0][..parts[0].IndexOf('=')], parts[0][(parts[0].IndexOf('=') + 1)..]) : (parts[0], string.Empty);
+            ImageEditorAnnotationSettings settings = verb == "text" ? new ImageEditorTextSettings() : new ImageEditorShapeSettings();
+            if (where.Contains(';'))
+            {
+                var points = new PointCollection();
+                foreach (var point in where.Split(';').Select(p => p.Split(',')))
+                {
+                    points.Add(new Point(Number(point[0]), Number(point[1])));
+                }
+
+                ((ImageEditorShapeSettings)settings).Points = points;
+            }
+            else if (where != string.Empty)
+            {
+                var b = where.Split(',').Select(Number).ToArray();
+                settings.Bounds = new Rect(b[0], b[1], b[2], b[3]);
+            }
+
+            foreach (var option in parts.Skip(1).Select(o => o.Split('=')))
+            {
+                switch (option[0], settings)
+                {
+                    case ("fill", ImageEditorShapeSettings shape): shape.IsFilled = true; break;
+                    case ("color", ImageEditorShapeSettings shape): shape.Color = Color.FromArgb(option[1]); break;
+                    case ("thickness", ImageEditorShapeSettings shape): shape.StrokeThickness = Number(option[1]); break;
+                    case ("opacity", _): settings.Opacity = Number(option[1]); break;
+                    case ("size", ImageEditorTextSettings text): text.TextStyle.FontSize = Number(option[1]); break;
+                    case ("color", ImageEditorTextSettings text): text.TextStyle.TextColor = Color.FromArgb(option[1]); break;
+                    case ("background", ImageEditorTextSettings text): text.Background = Color.FromArgb(option[1]); break;
+                    case ("bold", ImageEditorTextSettings text): text.TextStyle.FontAttributes = FontAttributes.Bold; break;
+                }
+            }
+
+            if (settings is ImageEditorTextSettings textSettings)
+            {
+                editor.AddText(what, textSettings);
+            }
+            else
+            {
+                editor.AddShape(Enum.Parse<AnnotationShape>(what, true), (ImageEditorShapeSettings)settings);
+            }
+
+            break;
+        case "custom":
+            editor.AddCustomAnnotationView(new Label { Text = value });
+            break;
+        case "touch":
+            var picture = Views(editor).OfType<Image>().First();
+            var offset = new Point(0, 0);
+            for (View? v = picture; v != null && v != editor; v = v.Parent as View)
+            {
+                offset = offset.Offset(v.Frame.X, v.Frame.Y);
+            }
+
+            var touches = value.Split(';').Select(p => p.Split(',')).Select(p => offset.Offset(Number(p[0]), Number(p[1]))).ToList();
+            for (var i = 0; i < touches.Count; i++)
+            {
+                editor.Touch(i == 0 ? PointerActions.Pressed : i == touches.Count - 1 ? PointerActions.Released : PointerActions.Moved, touches[i]);
+            }
+
+            break;
+        case "select":
+            editor.SelectAnnotation(value == string.Empty ? null : int.Parse(value));
+            break;
+        case "delete":
+            editor.DeleteAnnotation();
+            break;
+        case "clear":
+            editor.ClearAnnotations();
+            break;
+        case "front":
+            editor.BringToFront();
+            break;
+        case "back":
+            editor.SendToBack();
+            break;
+        case "forward":
+            editor.BringForward();
+            break;
+        case "backward":
+            editor.SendBackward();
+            break;
+        case "serialize":
+            using (var stream = File.Create(value))
+            {
+                editor.Serialize(stream);
+                Console.WriteLine($"  serialized: {stream.Length} bytes");
+            }
+
+            break;
+        case "deserialize":
+            using (var stream = File.OpenRead(value))
+            {
+                editor.Deserialize(stream);
+            }
+
+            break;
+        case "toolbar":
+            Console.WriteLine("  " + string.Join("\n  ", Toolbars(editor).Select(t => $"{t.Name}: {string.Join(", ", Visible(t).Select(i => i.Name))}")));
+            continue;
+        case "tap":
+            var item = Toolbars(editor).SelectMany(Visible).FirstOrDefault(i => i.Name == value);
+            var toolbar = Toolbars(editor).FirstOrDefault(t => item != null && t.Items.Contains(item));
+            Console.WriteLine(toolbar?.Tap(item!) == true ? $"  tapped {value}" : $"  no visible item {value}");
+            Layout();
+            Console.WriteLine("  now shown: " + string.Join(", ", Toolbars(editor).Select(t => t.Name)));
+            break;
+        case "refuse":
+            refused.Add(value);
+            continue;
+        case "hide":
+        case "show":
+            editor.SetToolbarItemVisibility(value, verb == "show");
+            continue;
+        case "slider":
+            var slider = Views(editor).OfType<SfSlider>().FirstOrDefault(v => Shown(v));
+            if (slider != null)
+            {
+                slider.Value = Number(value);
+            }
+
+            Console.WriteLine(slider == null ? "  no slider shown" : $"  slider {slider.Minimum}..{slider.Maximum} set to {slider.Value}");
+            break;
+        case "browse":
+            DeviceHost.PickFile = title => Task.FromResult<string?>(Path.GetFullPath(value));
+            continue;
+        case "culture":
+            CultureInfo.CurrentUICulture = new CultureInfo(value);
+            SfImageEditorResources.ResourceManager = new System.Resources.ResourceManager("ImageEditor.Example.Resources.SfImageEditor", typeof(Program).Assembly);
+            continue;
         default:
             Console.WriteLine($"unknown operation {operation}");
             continue;
@@ -124,6 +279,7 @@ foreach (var operation in args.Skip(1))
     Layout();
     Console.WriteLine($"{operation}: zoom {editor.ZoomLevel}, unsaved edits {editor.HasUnsavedEdits}");
     Sizes();
+    Annotations();
 }
 
 using (var stream = await editor.GetImageStream())
@@ -145,4 +301,29 @@ void Layout()
 
 void Sizes() => Console.WriteLine($"  original size {editor.OriginalImageSize.Width}x{editor.OriginalImageSize.Height}, rendered {editor.ImageRenderedSize.Width:0.#}x{editor.ImageRenderedSize.Height:0.#}");
 
+// The annotations, bottom first, as the editor serializes them (custom views are not serialized).
+void Annotations()
+{
+    using var stream = new MemoryStream();
+    editor.Serialize(stream);
+    stream.Position = 0;
+    var all = stream.Length == 0 ? [] : XDocument.Load(stream).Descendants().Where(e => e.Name.LocalName == "AnnotationDetails").ToList();
+    foreach (var (annotation, z) in all.Select((a, z) => (a, z)))
+    {
+        string Field(string name) => annotation.Elements().First(e => e.Name.LocalName == name).Value;
+        var rect = annotation.Elements().First(e => e.Name.LocalName == "Bounds").Elements().ToDictionary(e => e.Name.LocalName, e => double.Parse(e.Value, CultureInfo.InvariantCulture).ToString("0.#", CultureInfo.InvariantCulture));
+        var bounds = new[] { "X", "Y", "Width", "Height" }.Select(n => rect[n]);
+        Console.WriteLine($"  z {z}: {Field("AnnotationType")} #{Field("AnnotationId")} bounds {string.Join(",", bounds)}% {Field("Text")}");
+    }
+}
+
 static double Number(string text) => double.Parse(text, CultureInfo.InvariantCulture);
+
+// What is on the screen: the views in the editor, the toolbars shown and their visible items.
+static IEnumerable<View> Views(Element element) => element.LogicalChildren.OfType<View>().SelectMany(v => Views(v).Prepend(v));
+
+static bool Shown(View view) => view.IsVisible && (view.Parent is not View parent || Shown(parent));
+
+static IEnumerable<SfToolbar> Toolbars(SfImageEditor editor) => Views(editor).OfType<SfToolbar>().Where(Shown);
+
+static IEnumerable<SfToolbarItem> Visible(SfToolbar toolbar) => toolbar.Items.Where(i => i.View?.IsVisible == true);

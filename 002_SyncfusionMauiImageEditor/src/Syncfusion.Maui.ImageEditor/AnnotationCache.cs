@@ -62,7 +62,33 @@ namespace Syncfusion.Maui.ImageEditor
             }
 
             clone.PathList = this.PathList == null ? null : new List<PathF>(this.PathList);
+            clone.AnnotationSettings = CopySettings(this.AnnotationSettings);
             return clone;
+        }
+
+        /// <summary>Gets a copy of the settings, so that later changes of the annotation leave this state as it is.</summary>
+        private static ImageEditorAnnotationSettings? CopySettings(ImageEditorAnnotationSettings? settings)
+        {
+            ImageEditorAnnotationSettings? copy = settings switch
+            {
+                null => null,
+                ImageEditorShapeSettings shape => new ImageEditorShapeSettings { Color = shape.Color, StrokeThickness = shape.StrokeThickness, IsFilled = shape.IsFilled, Points = shape.Points },
+                ImageEditorTextSettings text => new ImageEditorTextSettings
+                {
+                    TextAlignment = text.TextAlignment,
+                    IsEditable = text.IsEditable,
+                    Background = text.Background,
+                    TextStyle = new ImageEditorTextStyle { TextColor = text.TextStyle.TextColor, FontSize = text.TextStyle.FontSize, FontFamily = text.TextStyle.FontFamily, FontAttributes = text.TextStyle.FontAttributes },
+                },
+                _ => new ImageEditorAnnotationSettings(),
+            };
+            if (copy != null)
+            {
+                (copy.Bounds, copy.AllowDrag, copy.AllowResize, copy.Opacity) = (settings!.Bounds, settings.AllowDrag, settings.AllowResize, settings.Opacity);
+                (copy.RotationAngle, copy.IsRotatable, copy.Id) = (settings.RotationAngle, settings.IsRotatable, settings.Id);
+            }
+
+            return copy;
         }
     }
 }

@@ -82,6 +82,7 @@ namespace Syncfusion.Maui.ImageEditor
                 var view = this.selectedView;
                 this.selectedView = null;
                 view.EnableEditing(false, false, false, isSaveEdit);
+                this.toolbarActions.UpdateShapeSettings(null, null!);
                 view.RaiseAnnotationSelectedEvents(false);
             }
         }
@@ -150,6 +151,11 @@ namespace Syncfusion.Maui.ImageEditor
         /// <summary>Ends the drawing of a pen stroke.</summary>
         public void ResetPathSelection()
         {
+            foreach (var view in this.Annotations)
+            {
+                view.IsDrawing = false;
+            }
+
             this.ClearSelection();
         }
 
@@ -162,7 +168,7 @@ namespace Syncfusion.Maui.ImageEditor
         /// <summary>Hands a pointer event to the annotation under it (or unselects).</summary>
         internal void OnTouch(PointerEventArgs e)
         {
-            if (e.Action == PointerActions.Pressed)
+            if (e.Action == PointerActions.Pressed && this.selectedView?.IsDrawing != true)
             {
                 this.Select(this.Annotations.LastOrDefault(a => a.ContainsTouchPoint(e.TouchPoint)));
             }
@@ -206,11 +212,15 @@ namespace Syncfusion.Maui.ImageEditor
         private void AddView(AnnotationView view, ToolbarAction action, bool isNew)
         {
             this.Add(view);
-            if (isNew)
+            if (isNew && !view.IsDrawing)
             {
                 var cache = view.GetAnnotationDetails();
                 cache.CacheAction = AnnotationCacheAction.AddNew;
                 this.toolbarActions.PushUndoStack(new EditorAction { Action = action, AnnotationCache = cache });
+            }
+
+            if (isNew)
+            {
                 this.Select(view);
             }
         }
@@ -227,6 +237,7 @@ namespace Syncfusion.Maui.ImageEditor
             if (view != null)
             {
                 view.EnableEditing(true, false);
+                this.toolbarActions.UpdateShapeSettings(view, view.Settings!);
                 view.RaiseAnnotationSelectedEvents(true);
             }
         }

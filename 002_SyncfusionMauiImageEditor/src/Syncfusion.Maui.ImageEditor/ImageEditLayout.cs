@@ -7,6 +7,7 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Media;
+using Syncfusion.Maui.Core.Internals;
 
 namespace Syncfusion.Maui.ImageEditor
 {
@@ -35,6 +36,10 @@ namespace Syncfusion.Maui.ImageEditor
             this.imageEditorInfo = imageEditorInfo;
             this.imageLayout = new ImageLayout(imageEditorInfo, this);
             this.Add(this.imageLayout);
+
+            // the picture's layer takes the touches on the editing area, in the area's coordinates
+            this.AddTouchListener(this.imageLayout);
+            this.AddGestureListener(this.imageLayout);
             if (imageEditorInfo.AllowZoom)
             {
                 this.ZoomTo(imageEditorInfo.ZoomLevel);
