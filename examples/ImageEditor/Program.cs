@@ -103,9 +103,11 @@ foreach (var operation in args.Skip(1))
             break;
         case "undo":
             editor.Undo();
+            await Task.Delay(100); // the editor brings back the annotations of an undone crop or deserialize a moment later
             break;
         case "redo":
             editor.Redo();
+            await Task.Delay(100);
             break;
         case "reset":
             editor.Reset();

@@ -19,7 +19,7 @@ namespace Syncfusion.Maui.ImageEditor
         private AnnotationCache cache;
         private Point? lastTouch;
         private AnnotationCache? touchStart;
-        private PathF? stroke;
+        private List<PointF>? stroke;
 
         internal AnnotationView(AnnotationsLayout layout, AnnotationCache cache)
         {
@@ -347,18 +347,26 @@ namespace Syncfusion.Maui.ImageEditor
             if (e.Action == PointerActions.Pressed)
             {
                 this.touchStart = this.cache.PathList == null ? null : this.GetAnnotationDetails();
-                this.stroke = new PathF();
-                this.stroke.MoveTo(point);
-                this.cache.PathList = new List<PathF>(this.cache.PathList ?? new()) { this.stroke };
+                this.stroke = new List<PointF> { point };
+                this.cache.PathList = new List<PathF>(this.cache.PathList ?? new()) { Stroke(this.stroke) };
                 this.cache.ViewSize = new Size(this.layout.Width, this.layout.Height);
+                return;
             }
-            else if (this.stroke != null && e.Action == PointerActions.Moved)
+
+            if (this.stroke == null)
             {
-                this.stroke.LineTo(point);
+                return;
             }
-            else if (this.stroke != null && e.Action == PointerActions.Released)
+
+            this.stroke.Add(point);
+            if (e.Action == PointerActions.Released && this.stroke.Count % 2 == 1)
             {
-                this.stroke.LineTo(point);
+                this.stroke.Add(point);
+            }
+
+            this.cache.PathList![^1] = Stroke(this.stroke);
+            if (e.Action == PointerActions.Released)
+            {
                 this.stroke = null;
                 var view = this.cache.ViewSize;
                 this.cache.RelativeRect = GetBounds(this.cache.PathList!.SelectMany(p => p.Points).Select(p => new Point(p.X / view.Width * 100, p.Y / view.Height * 100)));
@@ -375,6 +383,29 @@ namespace Syncfusion.Maui.ImageEditor
 
                 this.touchStart = null;
             }
+        }
+
+        /// <summary>
+        /// Gets the stroke through the points as the pen's paths are kept (and read back when deserialized): a move to
+        /// the first, a line to the second, then quadratic curves through each further pair.
+        /// </summary>
+        private static PathF Stroke(IList<PointF> points)
+        {
+            var path = new PathF();
+            path.MoveTo(points[0]);
+            for (int i = 1; i < points.Count; i++)
+            {
+                if (i == 1)
+                {
+                    path.LineTo(points[i]);
+                }
+                else if (i + 1 < points.Count)
+                {
+                    path.QuadTo(points[i], points[++i]);
+                }
+            }
+
+            return path;
         }
 
         /// <summary>Pushes the state before a change of the annotation to the undo stack.</summary>
@@ -418,24 +449,9 @@ namespace Syncfusion.Maui.ImageEditor
             {
                 var view = this.cache.ViewSize;
                 var turned = isQuarterTurn ? new Size(view.Height, view.Width) : view;
-                this.cache.PathList = this.cache.PathList.Select(path =>
-                {
-                    var moved = new PathF();
-                    foreach (var point in path.Points.Select(p => map(new Point(p.X / view.Width * 100, p.Y / view.Height * 100))))
-                    {
-                        var pixel = new PointF((float)(point.X / 100 * turned.Width), (float)(point.Y / 100 * turned.Height));
-                        if (moved.Count == 0)
-                        {
-                            moved.MoveTo(pixel);
-                        }
-                        else
-                        {
-                            moved.LineTo(pixel);
-                        }
-                    }
-
-                    return moved;
-                }).ToList();
+                this.cache.PathList = this.cache.PathList.Select(path => Stroke(path.Points
+                    .Select(p => map(new Point(p.X / view.Width * 100, p.Y / view.Height * 100)))
+                    .Select(p => new PointF((float)(p.X / 100 * turned.Width), (float)(p.Y / 100 * turned.Height))).ToList())).ToList();
                 this.cache.ViewSize = turned;
             }
         }
