@@ -30,6 +30,7 @@ if (args.Length == 0)
     return 1;
 }
 
+MauiApp.CreateBuilder(); // as an app starts: the device's services (the photo picker) are plugged in
 var file = Path.GetFullPath(args[0]);
 var editor = new SfImageEditor { Source = ImageSource.FromFile(file) };
 var page = new ContentPage { Title = "Image editor", Content = editor };
@@ -247,6 +248,7 @@ foreach (var operation in args.Skip(1))
             var item = Toolbars(editor).SelectMany(Visible).FirstOrDefault(i => i.Name == value);
             var toolbar = Toolbars(editor).FirstOrDefault(t => item != null && t.Items.Contains(item));
             Console.WriteLine(toolbar?.Tap(item!) == true ? $"  tapped {value}" : $"  no visible item {value}");
+            await Task.Delay(100); // what a tap starts (a picker, a save) goes on a moment later
             Layout();
             Console.WriteLine("  now shown: " + string.Join(", ", Toolbars(editor).Select(t => t.Name)));
             break;
@@ -267,7 +269,11 @@ foreach (var operation in args.Skip(1))
             Console.WriteLine(slider == null ? "  no slider shown" : $"  slider {slider.Minimum}..{slider.Maximum} set to {slider.Value}");
             break;
         case "browse":
-            DeviceHost.PickFile = title => Task.FromResult<string?>(Path.GetFullPath(value));
+            DeviceHost.PickFile = title =>
+            {
+                Console.WriteLine($"  [picker {title}] {value}");
+                return Task.FromResult<string?>(Path.GetFullPath(value));
+            };
             continue;
         case "culture":
             CultureInfo.CurrentUICulture = new CultureInfo(value);
@@ -292,6 +298,7 @@ using (var stream = await editor.GetImageStream())
 editor.Save(type, folder, name, size);
 var location = await Task.WhenAny(saved.Task, Task.Delay(3000)) == saved.Task ? saved.Task.Result : null;
 Console.WriteLine(location == null ? "nothing saved (no ImageSaved)" : $"ImageSaved: {location}, {new FileInfo(location).Length} bytes");
+Console.WriteLine("  shown: " + string.Join(" | ", Views(editor).OfType<Label>().Where(Shown).Select(l => l.Text)));
 return 0;
 
 // The page's layout pass: the editor gets the window's size.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
@@ -30,6 +31,7 @@ namespace Syncfusion.Maui.ImageEditor
         private Rect? cropRect;
         private ImageCropType cropType;
         private ImageEffect? currentEffect;
+        private SavePopup? savePopup;
 
         internal ImageEditLayout(IImageEditor imageEditorInfo)
         {
@@ -348,9 +350,13 @@ namespace Syncfusion.Maui.ImageEditor
         /// <inheritdoc/>
         public void UpdateShapeSettings(IAnnotationView? selectedAnnotation, ImageEditorAnnotationSettings annotationSettings)
         {
+            // the toolbars of the annotation tools show the annotation's settings (the header shows its tick through them)
             foreach (var toolbar in this.imageEditorInfo.Toolbars ?? new List<ImageEditorToolbar>())
             {
-                (toolbar.ToolbarView as IToolbarLayoutActions)?.UpdateSelectedAnnotation(selectedAnnotation, annotationSettings);
+                if (toolbar.ToolbarView is IToolbarLayoutActions layout && new[] { "Shape", "Text", "Pen" }.Any(layout.ContainsToolbarItem))
+                {
+                    layout.UpdateSelectedAnnotation(selectedAnnotation, annotationSettings);
+                }
             }
         }
 
@@ -372,9 +378,17 @@ namespace Syncfusion.Maui.ImageEditor
             return this.redoStack.Count > 0;
         }
 
-        /// <summary>Shows that the picture was saved (the save popup belongs to the toolbar UI; headless nothing is shown).</summary>
+        /// <summary>Shows the popup that tells the picture was saved, at the bottom of the editing area; it hides itself a moment later.</summary>
         public void ShowSavePopup()
         {
+            if (this.savePopup == null)
+            {
+                this.savePopup = new SavePopup();
+                this.Add(this.savePopup);
+            }
+
+            this.savePopup.ShowPopup();
+            this.InvalidateMeasure();
         }
 
         /// <inheritdoc/>
@@ -423,6 +437,7 @@ namespace Syncfusion.Maui.ImageEditor
             var height = double.IsFinite(heightConstraint) ? heightConstraint : 0;
             this.imageLayout.UpdateAvailableSize(new Size(width, height));
             this.imageLayout.Measure(width, height);
+            (this.savePopup as IView)?.Measure(width, height);
             return new Size(width, height);
         }
 
@@ -431,6 +446,12 @@ namespace Syncfusion.Maui.ImageEditor
         {
             var size = this.imageLayout.DesiredSize;
             this.imageLayout.Arrange(new Rect((bounds.Width - size.Width) / 2, (bounds.Height - size.Height) / 2, size.Width, size.Height));
+            if (this.savePopup is IView popup)
+            {
+                var popupSize = popup.DesiredSize;
+                popup.Arrange(new Rect((bounds.Width - popupSize.Width) / 2, bounds.Height - popupSize.Height, popupSize.Width, popupSize.Height));
+            }
+
             return bounds.Size;
         }
 

@@ -267,7 +267,7 @@ internal static partial class ToolbarHelper
         {
             if (imageEditorToolbarItem.Name == name)
             {
-                imageEditorToolbarItem.IsVisible = false;
+                imageEditorToolbarItem.IsVisible = isVisble;
                 break;
             }
 
