@@ -7,7 +7,7 @@ namespace meinhaushalt.Tests;
 /// The image editor's jobs on a small picture the test makes (40x20, left half red, right half blue): load, rotate and
 /// flip, crop, effects, zoom, undo/redo/reset, save and the picture's stream.
 /// </summary>
-public class ImageEditorTests : IDisposable
+public partial class ImageEditorTests : IDisposable
 {
     private static readonly SKColor Red = new(200, 0, 0), Blue = new(0, 0, 200);
     private readonly string folder = Directory.CreateTempSubdirectory("imageeditor").FullName;

@@ -102,6 +102,7 @@ namespace Syncfusion.Maui.ImageEditor
             if (view != null && cache != null)
             {
                 var current = view.GetAnnotationDetails();
+                current.CacheAction = cache.CacheAction;
                 view.ResetEdit(cache);
                 editorAction.AnnotationCache = current;
             }
