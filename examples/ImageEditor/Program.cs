@@ -13,7 +13,7 @@
 //   | custom:words (a Label as annotation) | touch:x,y;x,y;... (a finger pressed at the first point, moved, lifted at the last;
 //     in pixels of the picture as shown: with a pen it draws a stroke, otherwise it drags the annotation under it)
 //   | select[:id] | delete | clear | front | back | forward | backward | serialize:file | deserialize:file
-// Toolbar: toolbar (prints the visible items) | tap:item (a finger on the visible toolbar item) | refuse:item (the ToolbarItemSelected
+// Toolbar: toolbar (prints the visible items) | tap:item[#n] (a finger on the (n-th) visible toolbar item) | refuse:item (the ToolbarItemSelected
 //   handler cancels taps on it) | hide:item | show:item | slider:value (the visible slider) | browse:file (the picture the device's
 //   picker gives for the Browse item) | culture:name (the texts from examples/ImageEditor/Resources, e.g. culture:de).
 // Example: dotnet run --project examples/ImageEditor -- photo.jpg rotate crop:square apply effect:brightness=0.2 apply save:png out:/tmp
@@ -189,6 +189,7 @@ foreach (var operation in args.Skip(1))
             break;
         case "custom":
             editor.AddCustomAnnotationView(new Label { Text = value });
+            Console.WriteLine("  (a custom view is a view only a platform renders: headless it is not drawn into the picture, and Serialize leaves it out)");
             break;
         case "touch":
             var picture = Views(editor).OfType<Image>().First();
@@ -245,7 +246,9 @@ foreach (var operation in args.Skip(1))
             Console.WriteLine("  " + string.Join("\n  ", Toolbars(editor).Select(t => $"{t.Name}: {string.Join(", ", Visible(t).Select(i => i.Name))}")));
             continue;
         case "tap":
-            var item = Toolbars(editor).SelectMany(Visible).FirstOrDefault(i => i.Name == value);
+            var nth = value.Contains('#') ? int.Parse(value[(value.IndexOf('#') + 1)..]) : 1; // Color#3: the third Color item
+            value = value.Split('#')[0];
+            var item = Toolbars(editor).SelectMany(Visible).Where(i => i.Name == value).ElementAtOrDefault(nth - 1);
             var toolbar = Toolbars(editor).FirstOrDefault(t => item != null && t.Items.Contains(item));
             Console.WriteLine(toolbar?.Tap(item!) == true ? $"  tapped {value}" : $"  no visible item {value}");
             await Task.Delay(100); // what a tap starts (a picker, a save) goes on a moment later
@@ -322,7 +325,8 @@ void Annotations()
         string Field(string name) => annotation.Elements().First(e => e.Name.LocalName == name).Value;
         var rect = annotation.Elements().First(e => e.Name.LocalName == "Bounds").Elements().ToDictionary(e => e.Name.LocalName, e => double.Parse(e.Value, CultureInfo.InvariantCulture).ToString("0.#", CultureInfo.InvariantCulture));
         var bounds = new[] { "X", "Y", "Width", "Height" }.Select(n => rect[n]);
-        Console.WriteLine($"  z {z}: {Field("AnnotationType")} #{Field("AnnotationId")} bounds {string.Join(",", bounds)}% {Field("Text")}");
+        var color = Field(Field("AnnotationType") == "Text" ? "TextColor" : "Color");
+        Console.WriteLine($"  z {z}: {Field("AnnotationType")} #{Field("AnnotationId")} bounds {string.Join(",", bounds)}% {color}{(Field("IsFilled") == "true" ? " filled" : string.Empty)} {Field("Text")}");
     }
 }
 

@@ -496,7 +496,7 @@ namespace Syncfusion.Maui.ImageEditor
             var style = settings.TextStyle;
             var scale = (this.Layer.Width > 0 ? size.Width / this.Layer.Width : 1) * this.Cache.TextScale;
             using var typeface = SKTypeface.FromFamilyName(
-                string.IsNullOrEmpty(style.FontFamily) ? null : style.FontFamily,
+                string.IsNullOrEmpty(style.FontFamily) ? SKTypeface.Default.FamilyName : style.FontFamily,
                 style.FontAttributes.HasFlag(FontAttributes.Bold) ? SKFontStyleWeight.Bold : SKFontStyleWeight.Normal,
                 SKFontStyleWidth.Normal,
                 style.FontAttributes.HasFlag(FontAttributes.Italic) ? SKFontStyleSlant.Italic : SKFontStyleSlant.Upright);
