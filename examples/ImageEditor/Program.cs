@@ -55,6 +55,7 @@ editor.ImageSaved += (_, e) => saved.TrySetResult(e.Location);
 editor.AnnotationSelected += (_, e) => Console.WriteLine($"  AnnotationSelected: {e.AnnotationSettings.GetType().Name}");
 editor.AnnotationUnselected += (_, e) => Console.WriteLine($"  AnnotationUnselected: {e.AnnotationSettings.GetType().Name}");
 var refused = new HashSet<string>();
+var lastListing = string.Empty;
 editor.ToolbarItemSelected += (_, e) =>
 {
     e.Cancel = refused.Contains(e.ToolbarItem?.Name ?? string.Empty);
@@ -243,7 +244,7 @@ foreach (var operation in args.Skip(1))
 
             break;
         case "toolbar":
-            Console.WriteLine("  " + string.Join("\n  ", Toolbars(editor).Select(t => $"{t.Name}: {string.Join(", ", Visible(t).Select(i => i.Name))}")));
+            Console.WriteLine("  " + string.Join("\n  ", Toolbars(editor).Select(t => $"{Name(t)}: {string.Join(", ", Visible(t).Select(i => i.Name))}")));
             continue;
         case "tap":
             var nth = value.Contains('#') ? int.Parse(value[(value.IndexOf('#') + 1)..]) : 1; // Color#3: the third Color item
@@ -253,7 +254,7 @@ foreach (var operation in args.Skip(1))
             Console.WriteLine(toolbar?.Tap(item!) == true ? $"  tapped {value}" : $"  no visible item {value}");
             await Task.Delay(100); // what a tap starts (a picker, a save) goes on a moment later
             Layout();
-            Console.WriteLine("  now shown: " + string.Join(", ", Toolbars(editor).Select(t => t.Name)));
+            Console.WriteLine("  now shown: " + string.Join(", ", Toolbars(editor).Select(Name)));
             break;
         case "refuse":
             refused.Add(value);
@@ -313,9 +314,10 @@ void Layout()
 
 void Sizes() => Console.WriteLine($"  original size {editor.OriginalImageSize.Width}x{editor.OriginalImageSize.Height}, rendered {editor.ImageRenderedSize.Width:0.#}x{editor.ImageRenderedSize.Height:0.#}");
 
-// The annotations, bottom first, as the editor serializes them (custom views are not serialized).
+// The annotations, bottom first, as the editor serializes them (custom views are not serialized), when they changed.
 void Annotations()
 {
+    var listing = new StringWriter();
     using var stream = new MemoryStream();
     editor.Serialize(stream);
     stream.Position = 0;
@@ -326,7 +328,13 @@ void Annotations()
         var rect = annotation.Elements().First(e => e.Name.LocalName == "Bounds").Elements().ToDictionary(e => e.Name.LocalName, e => double.Parse(e.Value, CultureInfo.InvariantCulture).ToString("0.#", CultureInfo.InvariantCulture));
         var bounds = new[] { "X", "Y", "Width", "Height" }.Select(n => rect[n]);
         var color = Field(Field("AnnotationType") == "Text" ? "TextColor" : "Color");
-        Console.WriteLine($"  z {z}: {Field("AnnotationType")} #{Field("AnnotationId")} bounds {string.Join(",", bounds)}% {color}{(Field("IsFilled") == "true" ? " filled" : string.Empty)} {Field("Text")}");
+        listing.WriteLine($"  z {z}: {Field("AnnotationType")} #{Field("AnnotationId")} bounds {string.Join(",", bounds)}% {color}{(Field("IsFilled") == "true" ? " filled" : string.Empty)} {Field("Text")}");
+    }
+
+    if (listing.ToString() != lastListing)
+    {
+        Console.Write(listing.ToString().Length == 0 ? "  (no annotations)\n" : listing.ToString());
+        lastListing = listing.ToString();
     }
 }
 
@@ -338,5 +346,7 @@ static IEnumerable<View> Views(Element element) => element.LogicalChildren.OfTyp
 static bool Shown(View view) => view.IsVisible && (view.Parent is not View parent || Shown(parent));
 
 static IEnumerable<SfToolbar> Toolbars(SfImageEditor editor) => Views(editor).OfType<SfToolbar>().Where(Shown);
+
+static string Name(SfToolbar toolbar) => string.IsNullOrEmpty(toolbar.Name) ? "(unnamed)" : toolbar.Name;
 
 static IEnumerable<SfToolbarItem> Visible(SfToolbar toolbar) => toolbar.Items.Where(i => i.View?.IsVisible == true);

@@ -20,7 +20,7 @@ namespace Syncfusion.Maui.ImageEditor
         private readonly IImageEditor imageEditorInfo;
         private readonly IToolbarActions toolbarActions;
         private AnnotationView? selectedView;
-        private int nextId;
+        private static int nextId;
 
         internal AnnotationsLayout(IImageEditor imageEditorInfo, IToolbarActions toolbarActions)
         {
@@ -194,10 +194,16 @@ namespace Syncfusion.Maui.ImageEditor
             }
         }
 
-        /// <summary>Gets a new annotation id.</summary>
+        /// <summary>Gets a new annotation id, one no annotation has (deserialized ones bring their own ids).</summary>
         internal object NewId()
         {
-            return ++this.nextId;
+            do
+            {
+                nextId++;
+            }
+            while (this.Annotations.Any(a => Equals(a.AnnotationId, nextId)));
+
+            return nextId;
         }
 
         internal IImageEditor ImageEditorInfo => this.imageEditorInfo;
