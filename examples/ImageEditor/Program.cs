@@ -12,7 +12,8 @@
 //     [/fill][/color=#rrggbb][/thickness=n][/opacity=v] | text:words[=x,y,w,h][/size=n][/color=#rrggbb][/background=#rrggbb][/bold]
 //   | custom:words (a Label as annotation) | touch:x,y;x,y;... (a finger pressed at the first point, moved, lifted at the last;
 //     in pixels of the picture as shown: with a pen it draws a stroke, otherwise it drags the annotation under it)
-//   | select[:id] | delete | clear | front | back | forward | backward | serialize:file | deserialize:file
+//   | select[:id] (no id: none selected) | delete | clear | front | back | forward | backward | serialize:file | deserialize:file
+//   (apply/cancel also keep/take back the selected annotation's edits; a new one cancelled goes away)
 // Toolbar: toolbar (prints the visible items) | tap:item[#n] (a finger on the (n-th) visible toolbar item) | refuse:item (the ToolbarItemSelected
 //   handler cancels taps on it) | hide:item | show:item | slider:value (the visible slider) | browse:file (the picture the device's
 //   picker gives for the Browse item) | culture:name (the texts from examples/ImageEditor/Resources, e.g. culture:de).

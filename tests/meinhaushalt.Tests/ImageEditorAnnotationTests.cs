@@ -126,6 +126,24 @@ public partial class ImageEditorTests
     }
 
     [Fact]
+    public void CancelTakesBackTheSelectedAnnotationsEditsAndANewOne()
+    {
+        var editor = Show(Picture("a.png", 100, 50));
+        editor.AddShape(AnnotationShape.Rectangle, new ImageEditorShapeSettings { Id = "kept", Bounds = new(10, 10, 20, 20) });
+        editor.SelectAnnotation();
+        editor.SelectAnnotation("kept");
+        Stroke(editor, new(20, 10), new(40, 10));
+        editor.AddShape(AnnotationShape.Circle);
+        editor.CancelEdits();
+        Assert.Equal(["30,10,20,20"], Annotations(editor).Select(a => a.Bounds));
+
+        editor.SelectAnnotation("kept");
+        Stroke(editor, new(40, 10), new(60, 10));
+        editor.CancelEdits();
+        Assert.Equal(["30,10,20,20"], Annotations(editor).Select(a => a.Bounds));
+    }
+
+    [Fact]
     public void ToolbarsAreGeneratedFromTheSettingsAndItemsHideAndShowAgain()
     {
         var editor = Show(Picture("a.png", 100, 50), e => e.ToolbarSettings.Shapes = AnnotationShape.Circle | AnnotationShape.Arrow);

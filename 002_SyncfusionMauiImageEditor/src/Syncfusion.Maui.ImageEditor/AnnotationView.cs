@@ -66,6 +66,9 @@ namespace Syncfusion.Maui.ImageEditor
         /// <summary>Gets or sets a value indicating whether touches draw strokes (a pen not yet ended) instead of moving the annotation.</summary>
         internal bool IsDrawing { get; set; }
 
+        /// <summary>Gets the state the annotation was left in when it was last unselected (null while it is new).</summary>
+        internal AnnotationCache? SavedState { get; private set; }
+
         /// <summary>Gets the settings of the annotation.</summary>
         internal ImageEditorAnnotationSettings? Settings => this.cache.AnnotationSettings;
 
@@ -211,6 +214,10 @@ namespace Syncfusion.Maui.ImageEditor
         {
             this.IsEditing = isEnable;
             this.IsDrawing &= isEnable;
+            if (!isEnable)
+            {
+                this.SavedState = this.GetAnnotationDetails();
+            }
         }
 
         /// <inheritdoc/>

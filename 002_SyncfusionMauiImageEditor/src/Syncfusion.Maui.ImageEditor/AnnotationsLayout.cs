@@ -90,7 +90,20 @@ namespace Syncfusion.Maui.ImageEditor
         /// <summary>Takes back the unsaved change of the selected annotation; true when an annotation was removed.</summary>
         internal bool ResetAnnotation()
         {
+            var view = this.selectedView;
+            var saved = view?.SavedState;
+            if (saved != null)
+            {
+                view!.ResetEdit(saved);
+            }
+
             this.ClearSelection();
+            if (view != null && saved == null)
+            {
+                this.Remove(view);
+                return true;
+            }
+
             return false;
         }
 
@@ -127,10 +140,10 @@ namespace Syncfusion.Maui.ImageEditor
             }
         }
 
-        /// <summary>Selects the annotation with the id (the last one when no id is given).</summary>
+        /// <summary>Selects the annotation with the id; no id clears the selection (as SfImageEditor.SelectAnnotation says).</summary>
         internal void SelectAnnotation(object? annotationId)
         {
-            var view = annotationId == null ? this.Annotations.LastOrDefault() : this.Annotations.FirstOrDefault(a => Equals(a.AnnotationId, annotationId));
+            var view = annotationId == null ? null : this.Annotations.FirstOrDefault(a => Equals(a.AnnotationId, annotationId));
             this.Select(view);
         }
 
@@ -229,6 +242,10 @@ namespace Syncfusion.Maui.ImageEditor
             if (isNew)
             {
                 this.Select(view);
+            }
+            else
+            {
+                view.EnableEditing(false, false);
             }
         }
 

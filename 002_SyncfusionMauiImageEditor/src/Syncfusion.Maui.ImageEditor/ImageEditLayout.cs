@@ -99,7 +99,7 @@ namespace Syncfusion.Maui.ImageEditor
                 return;
             }
 
-            this.CancelEdit();
+            this.EndPendingEdits();
             var action = this.undoStack.Pop();
             this.UndoRedo(action, true);
             this.redoStack.Push(action);
@@ -114,7 +114,7 @@ namespace Syncfusion.Maui.ImageEditor
                 return;
             }
 
-            this.CancelEdit();
+            this.EndPendingEdits();
             var action = this.redoStack.Pop();
             this.UndoRedo(action, false);
             this.PushUndoStack(action, true);
@@ -508,6 +508,15 @@ namespace Syncfusion.Maui.ImageEditor
             }
 
             this.InvalidateImageLayout();
+        }
+
+        /// <summary>Before an undo or redo: a pending crop or effect is dropped, the selected annotation is left as it is.</summary>
+        private void EndPendingEdits()
+        {
+            this.EndModes();
+            this.imageLayout.ClearSelection();
+            this.Actions.HasUnsavedEdits = false;
+            this.Actions.HasUnsavedDrawnAnnotations = false;
         }
 
         /// <summary>Ends a pending crop (dropped) or effect (taken back).</summary>
