@@ -20,7 +20,7 @@ namespace Syncfusion.Maui.ImageEditor
         private readonly IImageEditor imageEditorInfo;
         private readonly IToolbarActions toolbarActions;
         private AnnotationView? selectedView;
-        private int nextId;
+        private static int nextId;
 
         internal AnnotationsLayout(IImageEditor imageEditorInfo, IToolbarActions toolbarActions)
         {
@@ -82,6 +82,7 @@ namespace Syncfusion.Maui.ImageEditor
                 var view = this.selectedView;
                 this.selectedView = null;
                 view.EnableEditing(false, false, false, isSaveEdit);
+                this.toolbarActions.UpdateShapeSettings(null, null!);
                 view.RaiseAnnotationSelectedEvents(false);
             }
         }
@@ -89,7 +90,20 @@ namespace Syncfusion.Maui.ImageEditor
         /// <summary>Takes back the unsaved change of the selected annotation; true when an annotation was removed.</summary>
         internal bool ResetAnnotation()
         {
+            var view = this.selectedView;
+            var saved = view?.SavedState;
+            if (saved != null)
+            {
+                view!.ResetEdit(saved);
+            }
+
             this.ClearSelection();
+            if (view != null && saved == null)
+            {
+                this.Remove(view);
+                return true;
+            }
+
             return false;
         }
 
@@ -101,6 +115,7 @@ namespace Syncfusion.Maui.ImageEditor
             if (view != null && cache != null)
             {
                 var current = view.GetAnnotationDetails();
+                current.CacheAction = cache.CacheAction;
                 view.ResetEdit(cache);
                 editorAction.AnnotationCache = current;
             }
@@ -125,10 +140,10 @@ namespace Syncfusion.Maui.ImageEditor
             }
         }
 
-        /// <summary>Selects the annotation with the id (the last one when no id is given).</summary>
+        /// <summary>Selects the annotation with the id; no id clears the selection (as SfImageEditor.SelectAnnotation says).</summary>
         internal void SelectAnnotation(object? annotationId)
         {
-            var view = annotationId == null ? this.Annotations.LastOrDefault() : this.Annotations.FirstOrDefault(a => Equals(a.AnnotationId, annotationId));
+            var view = annotationId == null ? null : this.Annotations.FirstOrDefault(a => Equals(a.AnnotationId, annotationId));
             this.Select(view);
         }
 
@@ -150,6 +165,11 @@ namespace Syncfusion.Maui.ImageEditor
         /// <summary>Ends the drawing of a pen stroke.</summary>
         public void ResetPathSelection()
         {
+            foreach (var view in this.Annotations)
+            {
+                view.IsDrawing = false;
+            }
+
             this.ClearSelection();
         }
 
@@ -162,7 +182,7 @@ namespace Syncfusion.Maui.ImageEditor
         /// <summary>Hands a pointer event to the annotation under it (or unselects).</summary>
         internal void OnTouch(PointerEventArgs e)
         {
-            if (e.Action == PointerActions.Pressed)
+            if (e.Action == PointerActions.Pressed && this.selectedView?.IsDrawing != true)
             {
                 this.Select(this.Annotations.LastOrDefault(a => a.ContainsTouchPoint(e.TouchPoint)));
             }
@@ -187,10 +207,16 @@ namespace Syncfusion.Maui.ImageEditor
             }
         }
 
-        /// <summary>Gets a new annotation id.</summary>
+        /// <summary>Gets a new annotation id, one no annotation has (deserialized ones bring their own ids).</summary>
         internal object NewId()
         {
-            return ++this.nextId;
+            do
+            {
+                nextId++;
+            }
+            while (this.Annotations.Any(a => Equals(a.AnnotationId, nextId)));
+
+            return nextId;
         }
 
         internal IImageEditor ImageEditorInfo => this.imageEditorInfo;
@@ -206,12 +232,20 @@ namespace Syncfusion.Maui.ImageEditor
         private void AddView(AnnotationView view, ToolbarAction action, bool isNew)
         {
             this.Add(view);
-            if (isNew)
+            if (isNew && !view.IsDrawing)
             {
                 var cache = view.GetAnnotationDetails();
                 cache.CacheAction = AnnotationCacheAction.AddNew;
                 this.toolbarActions.PushUndoStack(new EditorAction { Action = action, AnnotationCache = cache });
+            }
+
+            if (isNew)
+            {
                 this.Select(view);
+            }
+            else
+            {
+                view.EnableEditing(false, false);
             }
         }
 
@@ -227,6 +261,7 @@ namespace Syncfusion.Maui.ImageEditor
             if (view != null)
             {
                 view.EnableEditing(true, false);
+                this.toolbarActions.UpdateShapeSettings(view, view.Settings!);
                 view.RaiseAnnotationSelectedEvents(true);
             }
         }

@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Media;
+using Syncfusion.Maui.Core.Internals;
 
 namespace Syncfusion.Maui.ImageEditor
 {
@@ -29,12 +31,17 @@ namespace Syncfusion.Maui.ImageEditor
         private Rect? cropRect;
         private ImageCropType cropType;
         private ImageEffect? currentEffect;
+        private SavePopup? savePopup;
 
         internal ImageEditLayout(IImageEditor imageEditorInfo)
         {
             this.imageEditorInfo = imageEditorInfo;
             this.imageLayout = new ImageLayout(imageEditorInfo, this);
             this.Add(this.imageLayout);
+
+            // the picture's layer takes the touches on the editing area, in the area's coordinates
+            this.AddTouchListener(this.imageLayout);
+            this.AddGestureListener(this.imageLayout);
             if (imageEditorInfo.AllowZoom)
             {
                 this.ZoomTo(imageEditorInfo.ZoomLevel);
@@ -92,7 +99,7 @@ namespace Syncfusion.Maui.ImageEditor
                 return;
             }
 
-            this.CancelEdit();
+            this.EndPendingEdits();
             var action = this.undoStack.Pop();
             this.UndoRedo(action, true);
             this.redoStack.Push(action);
@@ -107,7 +114,7 @@ namespace Syncfusion.Maui.ImageEditor
                 return;
             }
 
-            this.CancelEdit();
+            this.EndPendingEdits();
             var action = this.redoStack.Pop();
             this.UndoRedo(action, false);
             this.PushUndoStack(action, true);
@@ -343,9 +350,13 @@ namespace Syncfusion.Maui.ImageEditor
         /// <inheritdoc/>
         public void UpdateShapeSettings(IAnnotationView? selectedAnnotation, ImageEditorAnnotationSettings annotationSettings)
         {
+            // the toolbars of the annotation tools show the annotation's settings (the header shows its tick through them)
             foreach (var toolbar in this.imageEditorInfo.Toolbars ?? new List<ImageEditorToolbar>())
             {
-                (toolbar.ToolbarView as IToolbarLayoutActions)?.UpdateSelectedAnnotation(selectedAnnotation, annotationSettings);
+                if (toolbar.ToolbarView is IToolbarLayoutActions layout && new[] { "Shape", "Text", "Pen" }.Any(layout.ContainsToolbarItem))
+                {
+                    layout.UpdateSelectedAnnotation(selectedAnnotation, annotationSettings);
+                }
             }
         }
 
@@ -367,9 +378,17 @@ namespace Syncfusion.Maui.ImageEditor
             return this.redoStack.Count > 0;
         }
 
-        /// <summary>Shows that the picture was saved (the save popup belongs to the toolbar UI; headless nothing is shown).</summary>
+        /// <summary>Shows the popup that tells the picture was saved, at the bottom of the editing area; it hides itself a moment later.</summary>
         public void ShowSavePopup()
         {
+            if (this.savePopup == null)
+            {
+                this.savePopup = new SavePopup();
+                this.Add(this.savePopup);
+            }
+
+            this.savePopup.ShowPopup();
+            this.InvalidateMeasure();
         }
 
         /// <inheritdoc/>
@@ -418,6 +437,7 @@ namespace Syncfusion.Maui.ImageEditor
             var height = double.IsFinite(heightConstraint) ? heightConstraint : 0;
             this.imageLayout.UpdateAvailableSize(new Size(width, height));
             this.imageLayout.Measure(width, height);
+            (this.savePopup as IView)?.Measure(width, height);
             return new Size(width, height);
         }
 
@@ -426,6 +446,12 @@ namespace Syncfusion.Maui.ImageEditor
         {
             var size = this.imageLayout.DesiredSize;
             this.imageLayout.Arrange(new Rect((bounds.Width - size.Width) / 2, (bounds.Height - size.Height) / 2, size.Width, size.Height));
+            if (this.savePopup is IView popup)
+            {
+                var popupSize = popup.DesiredSize;
+                popup.Arrange(new Rect((bounds.Width - popupSize.Width) / 2, bounds.Height - popupSize.Height, popupSize.Width, popupSize.Height));
+            }
+
             return bounds.Size;
         }
 
@@ -482,6 +508,15 @@ namespace Syncfusion.Maui.ImageEditor
             }
 
             this.InvalidateImageLayout();
+        }
+
+        /// <summary>Before an undo or redo: a pending crop or effect is dropped, the selected annotation is left as it is.</summary>
+        private void EndPendingEdits()
+        {
+            this.EndModes();
+            this.imageLayout.ClearSelection();
+            this.Actions.HasUnsavedEdits = false;
+            this.Actions.HasUnsavedDrawnAnnotations = false;
         }
 
         /// <summary>Ends a pending crop (dropped) or effect (taken back).</summary>

@@ -79,7 +79,8 @@ public static class GestureExtensions
 
     /// <summary>
     /// The deepest visible, enabled view under the point (taking input) or its nearest parent that listens,
-    /// with the point in the listener's coordinates.
+    /// with the point in the listener's coordinates; a view on top that takes no touch lets it through to the views
+    /// below it, as a platform offers a touch to the children under it from the top down.
     /// </summary>
     private static (T Listener, Point Point)? Find<T>(View view, Point point)
         where T : class
@@ -99,8 +100,6 @@ public static class GestureExtensions
                 {
                     return found;
                 }
-
-                break;
             }
         }
 
