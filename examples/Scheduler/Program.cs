@@ -129,7 +129,7 @@ void Layout(string size)
     scheduler.Arrange(new Rect(0, 0, width, height));
     var views = Tree((Element)((IContentView)scheduler).Content!).ToList();
     var header = views.OfType<HeaderLayout>().Single();
-    Console.WriteLine($"Layout {width}x{height}: header \"{header.HeaderText}\", week number {Week(views)}, back {Arrow(views, "<")}, forward {Arrow(views, ">")}, today button {views.OfType<Label>().Any(l => l.Text == "Today")}");
+    Console.WriteLine($"Layout {width}x{height}: header \"{Tree(header).OfType<Label>().FirstOrDefault(l => !Under<SchedulerHeaderArrow>(l) && !Under<HeaderAllowedViews>(l))?.Text}\", week number {Week(views)}, back {Arrow(views, "<")}, forward {Arrow(views, ">")}, today button {views.OfType<Label>().Any(l => l.Text == "Today")}");
     var infos = views.OfType<DayAppointmentsView>().SelectMany(v => v.AppointmentViewInfos).Concat(views.OfType<AllDayAppointmentsView>().SelectMany(v => v.AppointmentViewInfos))
         .Concat(views.OfType<TimelineViewLayout>().SelectMany(v => v.AppointmentViewInfos)).Concat(views.OfType<MonthViewLayout>().SelectMany(v => v.AppointmentViewInfos));
     foreach (var info in infos)
@@ -160,8 +160,9 @@ static string R(Rect rect) => string.Format(CultureInfo.InvariantCulture, "({0:0
 
 static IEnumerable<Element> Tree(Element element) => new[] { element }.Concat(element.LogicalChildren.SelectMany(Tree));
 
-static string Week(List<Element> views) => views.OfType<Syncfusion.Maui.Core.SfIconView>().FirstOrDefault()?.Text
-    ?? views.OfType<CustomScrollLayout>().Select(v => v.ViewHeaderWeekNumber).Where(n => n > 0).Select(n => $"{n} (view header)").FirstOrDefault() ?? "-";
+static bool Under<T>(Element element) => element.Parent != null && (element.Parent is T || Under<T>(element.Parent));
+
+static string Week(List<Element> views) => views.OfType<Syncfusion.Maui.Core.SfIconView>().FirstOrDefault()?.Text ?? "-";
 
 static string Arrow(List<Element> views, string text) => views.OfType<Label>().Where(l => l.Text == text).Select(l => ((View)l.Parent!).IsEnabled ? "enabled" : "disabled").FirstOrDefault() ?? "-";
 

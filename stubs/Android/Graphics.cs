@@ -22,8 +22,6 @@ namespace Android.Graphics
 
         public int Density { get; set; } = 160;
 
-        public bool IsRecycled { get; private set; }
-
         public static Bitmap? CreateBitmap(int width, int height, Config config)
         {
             var pixels = new SKBitmap(new SKImageInfo(width, height, SKColorType.Bgra8888, SKAlphaType.Premul));
@@ -45,12 +43,6 @@ namespace Android.Graphics
             return pixels == null ? null : new Bitmap(pixels);
         }
 
-        public static Bitmap? DecodeByteArray(byte[] data, int offset, int length)
-        {
-            var pixels = SKBitmap.Decode(new ReadOnlySpan<byte>(data, offset, length));
-            return pixels == null ? null : new Bitmap(pixels);
-        }
-
         public Config? GetConfig() => Config.Argb8888;
 
         public Bitmap Copy(Config config, bool isMutable) => new Bitmap(this.Pixels.Copy());
@@ -61,9 +53,6 @@ namespace Android.Graphics
             var c = this.Pixels.GetPixel(x, y);
             return (c.Alpha << 24) | (c.Red << 16) | (c.Green << 8) | c.Blue;
         }
-
-        public void SetPixel(int x, int y, int color) =>
-            this.Pixels.SetPixel(x, y, new SKColor((byte)(color >> 16), (byte)(color >> 8), (byte)color, (byte)(color >> 24)));
 
         /// <summary>Writes the picture in the format to the stream.</summary>
         public bool Compress(CompressFormat format, int quality, Stream stream)
@@ -79,15 +68,12 @@ namespace Android.Graphics
             return true;
         }
 
-        public void Recycle() => this.IsRecycled = true;
-
         public void Dispose() => this.Pixels.Dispose();
 
         /// <summary>Pixel layout of a bitmap.</summary>
         public sealed class Config
         {
             public static readonly Config Argb8888 = new("ARGB_8888");
-            public static readonly Config Rgb565 = new("RGB_565");
 
             private readonly string name;
 
@@ -101,7 +87,6 @@ namespace Android.Graphics
         {
             public static readonly CompressFormat Png = new(SKEncodedImageFormat.Png);
             public static readonly CompressFormat Jpeg = new(SKEncodedImageFormat.Jpeg);
-            public static readonly CompressFormat Webp = new(SKEncodedImageFormat.Webp);
 
             private CompressFormat(SKEncodedImageFormat format) => this.Format = format;
 

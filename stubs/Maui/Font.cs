@@ -23,8 +23,6 @@ public readonly struct Font
 
     public static Font OfSize(string? name, double size, FontWeight weight = FontWeight.Regular, FontSlant fontSlant = FontSlant.Default) =>
         new(name, size, weight, fontSlant == FontSlant.Italic);
-
-    public static Font SystemFontOfSize(double size, FontWeight weight = FontWeight.Regular) => new(null, size, weight, false);
 }
 
 public enum FontWeight

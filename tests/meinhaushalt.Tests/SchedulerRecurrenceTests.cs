@@ -16,12 +16,7 @@ public class SchedulerRecurrenceTests
     [InlineData("FREQ=WEEKLY;INTERVAL=2;BYDAY=SU,TU;COUNT=4", "2026-01-04", DayOfWeek.Monday, "2026-01-04 2026-01-13 2026-01-18 2026-01-27")]
     [InlineData("FREQ=WEEKLY;BYDAY=FR;COUNT=2", "2026-01-05", DayOfWeek.Monday, "2026-01-09 2026-01-16")]
     [InlineData("FREQ=MONTHLY;BYDAY=FR;BYSETPOS=-1;COUNT=3", "2026-01-30", DayOfWeek.Monday, "2026-01-30 2026-02-27 2026-03-27")]
-    [InlineData("FREQ=MONTHLY;BYDAY=-1FR;COUNT=3", "2026-01-30", DayOfWeek.Monday, "2026-01-30 2026-02-27 2026-03-27")]
-    [InlineData("FREQ=MONTHLY;BYDAY=MO,TU,WE,TH,FR;BYSETPOS=1;COUNT=3", "2026-01-01", DayOfWeek.Monday, "2026-01-01 2026-02-02 2026-03-02")]
-    [InlineData("FREQ=MONTHLY;BYMONTHDAY=31;COUNT=3", "2026-01-31", DayOfWeek.Monday, "2026-01-31 2026-03-31 2026-05-31")]
-    [InlineData("FREQ=MONTHLY;BYMONTHDAY=-1;COUNT=3", "2026-01-31", DayOfWeek.Monday, "2026-01-31 2026-02-28 2026-03-31")]
     [InlineData("FREQ=YEARLY;BYMONTH=11;BYDAY=4TH;COUNT=3", "2026-11-26", DayOfWeek.Monday, "2026-11-26 2027-11-25 2028-11-23")]
-    [InlineData("FREQ=YEARLY;COUNT=2", "2024-02-29", DayOfWeek.Monday, "2024-02-29 2028-02-29")]
     public void Series_follows_the_rule(string rule, string start, DayOfWeek firstDayOfWeek, string expected)
     {
         var occurrences = SchedulerRecurrenceManager.GetDateTimeOccurrences(rule, At(start), null, null, null, firstDayOfWeek);

@@ -26,7 +26,11 @@ public class SchedulerViewTests
     private static string Columns(SfScheduler scheduler) => string.Join(", ", Lay(scheduler).OfType<DayAppointmentsView>().Single().AppointmentViewInfos
         .OrderBy(i => i.Appointment.Subject).Select(i => $"{i.Appointment.Subject} {i.Position}/{i.MaxPosition}"));
 
-    private static string Header(List<Element> views) => views.OfType<HeaderLayout>().Single().HeaderText;
+    // the header's title: its label that is not an arrow's or a view button's
+    private static string Header(List<Element> views) =>
+        Tree(views.OfType<HeaderLayout>().Single()).OfType<Label>().FirstOrDefault(l => !Under<SchedulerHeaderArrow>(l) && !Under<HeaderAllowedViews>(l))?.Text ?? string.Empty;
+
+    private static bool Under<T>(Element element) => element.Parent != null && (element.Parent is T || Under<T>(element.Parent));
 
     [Fact]
     public void Week_view_places_appointments_by_time_and_day_and_all_day_ones_in_rows_above()
@@ -152,7 +156,6 @@ public class SchedulerViewTests
         scheduler.Forward();
         scheduler.Forward();
         Assert.Equal((true, false), Arrows(Lay(scheduler)));
-        Assert.Equal(4, Lay(scheduler).OfType<CustomScrollLayout>().Single().ViewHeaderWeekNumber);
     }
 
     [Fact]

@@ -734,8 +734,10 @@ namespace Syncfusion.Maui.ImageEditor
                 return;
             }
 
+#if ANDROID
             imageView.ImageLoaded -= OnImageLoaded;
             imageView.ImageLoaded += OnImageLoaded;
+#endif
         }
 
         /// <summary>
@@ -766,7 +768,9 @@ namespace Syncfusion.Maui.ImageEditor
         {
             if (imageView != null)
             {
+#if ANDROID
                 this.imageView.ImageLoaded -= OnImageLoaded;
+#endif
                 this.imageEditorInfo.RaiseImageLoaded();
             }
         }

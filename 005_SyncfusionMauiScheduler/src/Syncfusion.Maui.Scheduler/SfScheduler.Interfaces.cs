@@ -288,7 +288,8 @@ namespace Syncfusion.Maui.Scheduler
         void IAppointmentViewInfo.AddChangedOcurrenceAppointment(SchedulerAppointment appointment, DateTime droppingTime, bool isAllDay)
         {
             var parent = ((IAppointmentViewInfo)this).GetParentAppointment(appointment);
-            if (parent == null || this.AppointmentsSource is not System.Collections.IList source)
+            // a changed occurrence is a SchedulerAppointment: a source of business objects cannot take it
+            if (parent == null || parent.DataItem != null || this.AppointmentsSource is not System.Collections.IList source)
             {
                 return;
             }
@@ -296,8 +297,8 @@ namespace Syncfusion.Maui.Scheduler
             var changedOccurrence = AppointmentHelper.CreateNewChangedOccurrence(appointment);
             var duration = appointment.ActualEndTime - appointment.ActualStartTime;
             changedOccurrence.IsAllDay = isAllDay;
-            changedOccurrence.StartTime = droppingTime;
-            changedOccurrence.EndTime = droppingTime.Add(duration);
+            changedOccurrence.StartTime = isAllDay ? droppingTime : AppointmentHelper.ConvertTimeToSchedulerTimeZone(droppingTime, changedOccurrence.StartTimeZone, this.TimeZone);
+            changedOccurrence.EndTime = isAllDay ? droppingTime.Add(duration) : AppointmentHelper.ConvertTimeToSchedulerTimeZone(droppingTime.Add(duration), changedOccurrence.EndTimeZone, this.TimeZone);
             changedOccurrence.RecurrenceId = parent.Id;
             parent.RecurrenceExceptionDates ??= new ObservableCollection<DateTime>();
             parent.RecurrenceExceptionDates.Add(appointment.StartTime.Date);

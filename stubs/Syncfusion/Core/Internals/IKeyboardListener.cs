@@ -1,5 +1,5 @@
 // Stand-in for Syncfusion.Maui.Core.Internals.IKeyboardListener and its AddKeyboardListener extension: a view that
-// takes the key presses of the focused window; the listeners are kept per view and handed the keys by KeyDown/KeyUp.
+// takes the key presses of the focused window; the listeners are kept per view and handed the keys by KeyDown.
 using System.Runtime.CompilerServices;
 
 namespace Syncfusion.Maui.Core.Internals;
@@ -23,25 +23,12 @@ public static class KeyboardListenerExtension
     public static void AddKeyboardListener(this View target, IKeyboardListener listener) =>
         Listeners.GetOrCreateValue(target).Add(listener);
 
-    /// <summary>Stops handing the key presses of the view to the listener.</summary>
-    public static void RemoveKeyboardListener(this View target, IKeyboardListener listener) =>
-        Listeners.GetOrCreateValue(target).Remove(listener);
-
     /// <summary>A key went down on the view: its listeners take it.</summary>
     public static void KeyDown(this View target, KeyEventArgs args)
     {
         if (Listeners.TryGetValue(target, out var listeners))
         {
             listeners.ToList().ForEach(l => l.OnKeyDown(args));
-        }
-    }
-
-    /// <summary>A key went up on the view: its listeners take it.</summary>
-    public static void KeyUp(this View target, KeyEventArgs args)
-    {
-        if (Listeners.TryGetValue(target, out var listeners))
-        {
-            listeners.ToList().ForEach(l => l.OnKeyUp(args));
         }
     }
 }

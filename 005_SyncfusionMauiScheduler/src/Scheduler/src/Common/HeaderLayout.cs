@@ -87,8 +87,6 @@ namespace Syncfusion.Maui.Scheduler
 
         bool IGestureListener.IsRequiredSingleTapGestureRecognizerToFail => false;
 
-        internal string HeaderText => this.headerInfo.HeaderView.HeaderTemplate != null || this.headerInfo.VisibleDates.Count == 0 ? string.Empty : GetHeaderText();
-
         private bool ShowNavigationArrows
         {
             get

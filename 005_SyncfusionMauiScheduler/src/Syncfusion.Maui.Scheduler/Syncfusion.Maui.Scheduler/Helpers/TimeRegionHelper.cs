@@ -32,7 +32,7 @@ internal static class TimeRegionHelper
             }
 
             var duration = region.EndTime - region.StartTime;
-            var occurrences = SchedulerRecurrenceManager.GetDateTimeOccurrences(region.RecurrenceRule, region.StartTime, visibleStart, visibleEnd, null, firstDayOfWeek);
+            var occurrences = SchedulerRecurrenceManager.GetDateTimeOccurrences(region.RecurrenceRule, region.StartTime, visibleStart, visibleEnd, region.EndTime, firstDayOfWeek);
             foreach (var occurrence in occurrences)
             {
                 if (region.RecurrenceExceptionDates != null && region.RecurrenceExceptionDates.Any(date => date.Date == occurrence.Date))

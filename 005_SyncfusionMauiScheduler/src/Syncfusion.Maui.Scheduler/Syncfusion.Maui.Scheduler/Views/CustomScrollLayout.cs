@@ -106,11 +106,6 @@ internal partial class CustomScrollLayout : SchedulerLayout, IDaysViewInteractio
     }
 
     /// <summary>
-    /// Gets the layout of the current view (day view layout, timeline, month or agenda).
-    /// </summary>
-    internal View? CurrentViewLayout => (View?)this.dayViewLayout ?? (View?)this.timelineViewLayout ?? (View?)this.monthViewLayout ?? this.scheduler.agendaScrollView;
-
-    /// <summary>
     /// Gets the all-day panel of the day, week and work week views.
     /// </summary>
     internal AllDayAppointmentsView? AllDayAppointmentsView => this.allDayAppointmentsView;
@@ -119,12 +114,6 @@ internal partial class CustomScrollLayout : SchedulerLayout, IDaysViewInteractio
     /// Gets the height of the view header of the day, week and work week views, as last arranged.
     /// </summary>
     internal double ViewHeaderHeight { get; private set; }
-
-    /// <summary>
-    /// Gets the week number the view header of the day, week and work week views shows (-1 when none is shown).
-    /// </summary>
-    internal int ViewHeaderWeekNumber => this.dayViewLayout != null && this.scheduler.ShowWeekNumber && !SchedulerViewHelper.IsSingleNumberOfDay(this.scheduler.View, this.scheduler.DaysView.NumberOfVisibleDays) && this.visibleDates.Count > 0
-        ? SchedulerViewHelper.GetWeekNumber(this.scheduler.CalendarType, SchedulerDateTimeHelper.GetWeekStartDate(this.visibleDates), this.scheduler.FirstDayOfWeek) : -1;
 
     /// <inheritdoc/>
     internal override Size LayoutArrangeChildren(Rect bounds)

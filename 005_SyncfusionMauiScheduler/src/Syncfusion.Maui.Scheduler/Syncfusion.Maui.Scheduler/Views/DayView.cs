@@ -32,11 +32,6 @@ internal class DayView : SfView
     }
 
     /// <summary>
-    /// Gets the time regions shown.
-    /// </summary>
-    internal List<SchedulerTimeRegion> VisibleTimeRegions => this.visibleTimeRegions;
-
-    /// <summary>
     /// Gets an accessibility node per time slot of each visible date, in the view's size.
     /// </summary>
     internal List<SemanticsNode> GetSemanticsNodes(double width, double height)
