@@ -326,8 +326,8 @@ void Annotations()
     foreach (var (annotation, z) in all.Select((a, z) => (a, z)))
     {
         string Field(string name) => annotation.Elements().First(e => e.Name.LocalName == name).Value;
-        var rect = annotation.Elements().First(e => e.Name.LocalName == "Bounds").Elements().ToDictionary(e => e.Name.LocalName, e => double.Parse(e.Value, CultureInfo.InvariantCulture).ToString("0.#", CultureInfo.InvariantCulture));
-        var bounds = new[] { "X", "Y", "Width", "Height" }.Select(n => rect[n]);
+        var rect = annotation.Elements().First(e => e.Name.LocalName == "Bounds").Elements().ToDictionary(e => e.Name.LocalName, e => e.Value);
+        var bounds = new[] { "X", "Y", "Width", "Height" }.Select(n => double.Parse(rect[n], CultureInfo.InvariantCulture).ToString("0.#", CultureInfo.InvariantCulture));
         var color = Field(Field("AnnotationType") == "Text" ? "TextColor" : "Color");
         listing.WriteLine($"  z {z}: {Field("AnnotationType")} #{Field("AnnotationId")} bounds {string.Join(",", bounds)}% {color}{(Field("IsFilled") == "true" ? " filled" : string.Empty)} {Field("Text")}");
     }
