@@ -1,5 +1,5 @@
 // Interaction part of the example: after the scheduler is measured and arranged at a size (size=WxH, default
-// 800x1250: a header of 50 above 24 hourly slots of 50), it is given, in the order written, taps, double taps and
+// 800x1300: a header of 50 and a view header of 50 above 24 hourly slots of 50), it is given, in the order written, taps, double taps and
 // long presses at points of the scheduler (tap=x,y doubletap=x,y longpress=x,y), drags of an appointment to a
 // date and time by a finger (drag=subject->2026-01-07T10:00), arrow keys (key=Down) and the busy indicator
 // (busy=on|off); it prints the events the scheduler raises. QueryAppointments is printed for each new range.
@@ -28,7 +28,7 @@ internal static class Interaction
     internal static void Run(SfScheduler scheduler, string[] args, DateTime displayDate)
     {
         var inputs = args.Select(a => a.Split('=', 2)).Where(a => a.Length == 2 && Inputs.Contains(a[0])).ToList();
-        var size = inputs.LastOrDefault(a => a[0] == "size")?[1].Split('x').Select(double.Parse).ToArray() ?? [800, 1250];
+        var size = inputs.LastOrDefault(a => a[0] == "size")?[1].Split('x').Select(double.Parse).ToArray() ?? [800, 1300];
         if (inputs.Count == 0)
         {
             return;
@@ -96,15 +96,22 @@ internal static class Interaction
         return true;
     }
 
-    // The point of a date and time in the scheduler: below the header, right of the time ruler, in the date's column.
+    // The point of a date and time in the scheduler: in the day view layout (below the header, view header and all-day
+    // panel), right of the time ruler, in the date's column.
     private static Point PointOf(SfScheduler scheduler, DateTime time, double width)
     {
         var dates = visibleDates;
         var ruler = scheduler.DaysView.TimeRulerWidth;
         var column = (width - ruler) / dates.Count;
         var slot = scheduler.DaysView.TimeIntervalHeight / scheduler.DaysView.TimeInterval.TotalMinutes;
-        return new Point(ruler + (dates.IndexOf(time.Date) * column), scheduler.HeaderView.Height + ((time.TimeOfDay.TotalMinutes - (scheduler.DaysView.StartHour * 60)) * slot));
+        var top = Top(Tree((Element)((IContentView)scheduler).Content!).OfType<DayViewLayout>().Single());
+        return new Point(ruler + (dates.IndexOf(time.Date) * column), top + ((time.TimeOfDay.TotalMinutes - (scheduler.DaysView.StartHour * 60)) * slot));
     }
+
+    private static IEnumerable<Element> Tree(Element element) => new[] { element }.Concat(element.LogicalChildren.SelectMany(Tree));
+
+    // The top of a view in the scheduler's coordinates.
+    private static double Top(Element view) => view is View { Parent: Element parent } shown and not SfScheduler ? shown.Y + Top(parent) : 0;
 
     private static string Time(DateTime? date) => date == null || date == DateTime.MinValue ? "-" : date.Value.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
 

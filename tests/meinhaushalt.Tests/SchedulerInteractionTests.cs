@@ -6,7 +6,7 @@ using Syncfusion.Maui.Scheduler;
 
 namespace meinhaushalt.Tests;
 
-/// <summary> The scheduler's work week view taken by a finger and keys, headless: 800x1250, a header of 50, a time ruler of 50, five columns of 150, hourly slots of 50. </summary>
+/// <summary> The scheduler's work week view taken by a finger and keys, headless: 800x1300, a header of 50 and a view header of 50, a time ruler of 50, five columns of 150, hourly slots of 50. </summary>
 public class SchedulerInteractionTests
 {
     private static readonly DateTime Monday = new(2026, 1, 5);
@@ -16,13 +16,13 @@ public class SchedulerInteractionTests
 
     private static SfScheduler Arranged(SfScheduler scheduler)
     {
-        scheduler.Measure(800, 1250);
-        scheduler.Arrange(new Rect(0, 0, 800, 1250));
+        scheduler.Measure(800, 1300);
+        scheduler.Arrange(new Rect(0, 0, 800, 1300));
         return scheduler;
     }
 
     // the point of a day (0 = Monday) and an hour, a little inside the slot
-    private static Point At(int day, double hour) => new(50 + (day * 150) + 10, 50 + (hour * 50) + 5);
+    private static Point At(int day, double hour) => new(50 + (day * 150) + 10, 100 + (hour * 50) + 5);
 
     [Fact]
     public void A_tap_selects_the_time_slot_at_its_point_and_taps_raise_their_events_and_commands()
@@ -56,8 +56,8 @@ public class SchedulerInteractionTests
         scheduler.Tap(new Point(30, 500)); // the time ruler
         scheduler.Tap(At(1, 10)); // Tuesday: refused by SelectableDayPredicate
         scheduler.Tap(At(4, 13)); // Friday 13:00: after the maximum date and time
-        scheduler.Tap(new Point(60, 1249)); // the last pixel row: the last slot
-        scheduler.Tap(new Point(799, 50)); // the last column's first slot
+        scheduler.Tap(new Point(60, 1299)); // the last pixel row: the last slot
+        scheduler.Tap(new Point(799, 100)); // the last column's first slot
 
         Assert.Equal(new DateTime?[] { Monday.AddHours(23), Monday.AddDays(4) }, tapped);
     }

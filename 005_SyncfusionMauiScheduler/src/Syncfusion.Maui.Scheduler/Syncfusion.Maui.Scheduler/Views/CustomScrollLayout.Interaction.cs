@@ -31,7 +31,7 @@ internal partial class CustomScrollLayout : ITapGestureListener, IDoubleTapGestu
     {
         ((ISchedulerViewInfo)this.scheduler).UpdateTimeSlotSelection(e.TouchPoint, false);
         SchedulerAppointment? appointment = null;
-        var appointmentRects = this.dayViewLayout?.GetAppointmentViewRects(new Point(e.TouchPoint.X, e.TouchPoint.Y + this.scrollYPosition), out appointment);
+        var appointmentRects = this.dayViewLayout?.GetAppointmentViewRects(this.ToDayViewPoint(e.TouchPoint), out appointment);
         if (appointment != null && appointmentRects != null && appointmentRects.Count > 0)
         {
             ((IDragAndDropInfo)this.scheduler).DragAndDropController?.StartDrag(appointment, appointmentRects[0], e.TouchPoint);

@@ -225,7 +225,15 @@ internal partial class CustomScrollLayout : SchedulerLayout, IDaysViewInteractio
     /// </summary>
     internal void UpdateSelection(Point tapPoint, bool isTapped, int tapCount, bool isAllday)
     {
-        this.dayViewLayout?.OnInteractionEvent(new Point(tapPoint.X, tapPoint.Y + this.scrollYPosition), isTapped, tapCount);
+        this.dayViewLayout?.OnInteractionEvent(this.ToDayViewPoint(tapPoint), isTapped, tapCount);
+    }
+
+    /// <summary>
+    /// Gets a point of this layout in the coordinates of the scrolled day view layout (below the view header and all-day panel).
+    /// </summary>
+    internal Point ToDayViewPoint(Point point)
+    {
+        return new Point(point.X - (this.dayViewLayout?.X ?? 0), point.Y - (this.dayViewLayout?.Y ?? 0) + this.scrollYPosition);
     }
 
     /// <summary>
