@@ -16,10 +16,10 @@ internal static class Interaction
     {
         scheduler.ViewChanged += (_, e) => visibleDates = e.NewVisibleDates!.ToList();
         scheduler.QueryAppointments += (_, e) => Console.WriteLine($"QueryAppointments: {e.VisibleDates![0]:yyyy-MM-dd} .. {e.VisibleDates[^1]:yyyy-MM-dd}");
-        scheduler.Tapped += (_, e) => Console.WriteLine($"Tapped: {e.Element} {Time(e.Date)} appointments: {Subjects(e.Appointments)}");
-        scheduler.DoubleTapped += (_, e) => Console.WriteLine($"DoubleTapped: {e.Element} {Time(e.Date)} appointments: {Subjects(e.Appointments)}");
-        scheduler.LongPressed += (_, e) => Console.WriteLine($"LongPressed: {e.Element} {Time(e.Date)} appointments: {Subjects(e.Appointments)}");
-        scheduler.SelectionChanged += (_, e) => Console.WriteLine($"SelectionChanged: {Time(e.OldValue)} -> {Time(e.NewValue)}");
+        scheduler.Tapped += (_, e) => Console.WriteLine($"Tapped: {e.Element} {Time(e.Date)}{Of(e.Resource)} appointments: {Subjects(e.Appointments)}");
+        scheduler.DoubleTapped += (_, e) => Console.WriteLine($"DoubleTapped: {e.Element} {Time(e.Date)}{Of(e.Resource)} appointments: {Subjects(e.Appointments)}");
+        scheduler.LongPressed += (_, e) => Console.WriteLine($"LongPressed: {e.Element} {Time(e.Date)}{Of(e.Resource)} appointments: {Subjects(e.Appointments)}");
+        scheduler.SelectionChanged += (_, e) => Console.WriteLine($"SelectionChanged: {Time(e.OldValue)}{Of(e.OldResource)} -> {Time(e.NewValue)}{Of(e.NewResource)}");
         scheduler.AppointmentDragStarting += (_, e) => Console.WriteLine($"AppointmentDragStarting: {e.Appointment.Subject}");
         scheduler.AppointmentDragOver += (_, e) => Console.WriteLine($"AppointmentDragOver: {e.Appointment.Subject} over {Time(e.DragTime)}");
         scheduler.AppointmentDrop += (_, e) => Console.WriteLine($"AppointmentDrop: {e.Appointment.Subject} at {Time(e.DropTime)}");
@@ -114,6 +114,8 @@ internal static class Interaction
     private static double Top(Element view) => view is View { Parent: Element parent } shown and not SfScheduler ? shown.Y + Top(parent) : 0;
 
     private static string Time(DateTime? date) => date == null || date == DateTime.MinValue ? "-" : date.Value.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
+
+    private static string Of(SchedulerResource? resource) => resource == null ? string.Empty : $" @{resource.Name}";
 
     private static string Subjects(IEnumerable<object>? appointments) => appointments == null ? "-" : string.Join(", ", appointments.OfType<SchedulerAppointment>().Select(a => a.Subject));
 }

@@ -46,6 +46,35 @@ public class SchedulerInteractionTests
     }
 
     [Fact]
+    public void Taps_in_the_timeline_month_and_agenda_views_select_the_resource_row_slot_or_month_cell_and_hand_over_the_appointment()
+    {
+        // timeline day 800x300: a header of 50, a view header of 50, rows of 100 for Anna and Ben, hourly slots of 50
+        var review = new SchedulerAppointment { Subject = "Review", StartTime = Monday.AddHours(9), EndTime = Monday.AddHours(10), ResourceIds = new ObservableCollection<object> { "ben" } };
+        var scheduler = new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.TimelineDay, MaximumDateTime = Monday.AddDays(20), AppointmentsSource = new ObservableCollection<SchedulerAppointment> { review } };
+        scheduler.ResourceView.Resources = new ObservableCollection<SchedulerResource> { new() { Id = "anna", Name = "Anna" }, new() { Id = "ben", Name = "Ben" } };
+        scheduler.Measure(800, 300);
+        scheduler.Arrange(new Rect(0, 0, 800, 300));
+        var raised = new List<string>();
+        scheduler.Tapped += (_, e) => raised.Add($"{e.Element} {e.Date:dd HH:mm} {e.Resource?.Name} {string.Join(",", e.Appointments?.Cast<SchedulerAppointment>().Select(a => a.Subject) ?? [])}");
+        scheduler.SelectionChanged += (_, e) => raised.Add($"selected {e.NewValue:dd HH:mm} {e.OldResource?.Name}->{e.NewResource?.Name}");
+
+        scheduler.Tap(new Point(505, 110)); // Anna 10:00
+        scheduler.Tap(new Point(505, 210)); // Ben 10:00
+        scheduler.Tap(new Point(455, 210)); // Review
+        scheduler.View = SchedulerView.Month;
+        Arranged(scheduler);
+        scheduler.Tap(new Point(60, 290)); // Monday 5: the top of the cell, above its appointment
+        scheduler.Tap(new Point(60, 1200)); // Monday 2 February: after the maximum date
+        scheduler.View = SchedulerView.Agenda;
+        Arranged(scheduler);
+        var row = ((IContentView)scheduler).PresentedContent is Layout root ? root.Children.OfType<CustomScrollLayout>().Single().Children.OfType<AgendaScrollView>().Single().Items.Single(item => item.Appointment != null).Bounds : default;
+        scheduler.Tap(new Point(row.Center.X, row.Center.Y + 50));
+
+        Assert.Equal(new[] { "selected 05 10:00 ->Anna", "SchedulerCell 05 10:00 Anna ", "selected 05 10:00 Anna->Ben", "SchedulerCell 05 10:00 Ben ", "Appointment  Ben Review", "selected 05 00:00 Ben->", "SchedulerCell 05 00:00  Review", "Appointment   Review" }, raised);
+        Assert.Equal("ben", scheduler.ResourceView.SelectedResourceId);
+    }
+
+    [Fact]
     public void The_slot_of_a_point_is_refused_in_the_time_ruler_past_the_last_slot_and_on_disabled_dates()
     {
         // the predicate is asked for the visible dates when they are made

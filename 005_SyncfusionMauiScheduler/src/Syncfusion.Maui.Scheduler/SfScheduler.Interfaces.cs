@@ -321,7 +321,7 @@ namespace Syncfusion.Maui.Scheduler
             {
                 if (element == SchedulerElement.SchedulerCell && selectedDate != null && !isKeyNavigation)
                 {
-                    this.SelectedDate = selectedDate;
+                    this.SelectTimeSlot(selectedDate, selectedResource);
                 }
 
                 ((ISchedulerTouchGesture)this).OnTappedCallBack(new SchedulerTappedEventArgs() { Appointments = appointmentList, Date = selectedDate, Element = element, Resource = selectedResource, WeekNumber = weekNumber }, isAgendaDayHeader);

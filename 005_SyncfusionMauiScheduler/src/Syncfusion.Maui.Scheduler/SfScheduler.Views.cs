@@ -33,6 +33,11 @@ namespace Syncfusion.Maui.Scheduler
         internal AgendaScrollView? agendaScrollView;
 
         /// <summary>
+        /// The resource of the selected time slot (of a timeline resource row), and the one before it.
+        /// </summary>
+        private SchedulerResource? selectedResource, previousSelectedResource;
+
+        /// <summary>
         /// The vertical month view header (part of the vertical month view, not made here).
         /// </summary>
         private MonthViewHeader? verticalMonthViewHeader;
@@ -139,9 +144,42 @@ namespace Syncfusion.Maui.Scheduler
             }
 
             scheduler.customScrollLayout?.UpdateSelectedDate((DateTime?)newValue);
-            var args = new SchedulerSelectionChangedEventArgs() { OldValue = (DateTime?)oldValue, NewValue = (DateTime?)newValue };
-            scheduler.SelectionChanged?.Invoke(scheduler, args);
-            ((IAppointmentViewInfo)scheduler).TriggerSelectionChangedCommand(args);
+            scheduler.RaiseSelectionChanged((DateTime?)oldValue, (DateTime?)newValue);
+        }
+
+        /// <summary>
+        /// Raises SelectionChanged (and its command) with the old and new selected date and resource.
+        /// </summary>
+        private void RaiseSelectionChanged(DateTime? oldValue, DateTime? newValue)
+        {
+            var args = new SchedulerSelectionChangedEventArgs() { OldValue = oldValue, NewValue = newValue, OldResource = this.previousSelectedResource, NewResource = this.selectedResource };
+            this.SelectionChanged?.Invoke(this, args);
+            ((IAppointmentViewInfo)this).TriggerSelectionChangedCommand(args);
+        }
+
+        /// <summary>
+        /// Selects the time slot of the date and of the resource (its id becomes the resource view's selected resource id);
+        /// a change of the resource alone is a change of the selection too.
+        /// </summary>
+        private void SelectTimeSlot(DateTime? date, SchedulerResource? resource)
+        {
+            var isResourceChanged = resource != this.selectedResource;
+            (this.previousSelectedResource, this.selectedResource) = (this.selectedResource, resource);
+            if (resource != null && this.ResourceView != null)
+            {
+                this.ResourceView.SelectedResourceId = resource.Id;
+            }
+
+            if (this.SelectedDate != date)
+            {
+                this.SelectedDate = date;
+            }
+            else if (isResourceChanged)
+            {
+                this.RaiseSelectionChanged(date, date);
+            }
+
+            this.previousSelectedResource = resource;
         }
 
         private static void OnAppointmentTextStyleChanged(BindableObject bindable, object oldValue, object newValue)

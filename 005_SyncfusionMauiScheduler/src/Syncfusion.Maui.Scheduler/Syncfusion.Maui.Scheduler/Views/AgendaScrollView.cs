@@ -46,6 +46,22 @@ internal class AgendaScrollView : ScrollView
         this.InvalidateMeasure();
     }
 
+    /// <summary>
+    /// Raises the tap, double tap or long press at the point on the appointment row there, or on the day header (which can show the day).
+    /// </summary>
+    internal void OnInteractionEvent(Point point, bool isTapped, int tapCount)
+    {
+        var item = this.Items.FirstOrDefault(listItem => listItem.Bounds.Contains(new Point(point.X, point.Y + this.ScrollY)));
+        if (item.Appointment != null)
+        {
+            this.agendaViewInfo.TriggerSchedulerInteractionEvent(isTapped, tapCount, null, SchedulerElement.Appointment, new List<object>() { item.Appointment });
+        }
+        else if (item.Kind == "Day")
+        {
+            this.agendaViewInfo.TriggerSchedulerInteractionEvent(isTapped, tapCount, item.Date, SchedulerElement.ViewHeader, null!, true);
+        }
+    }
+
     /// <inheritdoc/>
     protected override Size ArrangeOverride(Rect bounds)
     {

@@ -64,7 +64,32 @@ internal abstract class AppointmentsViewLayout : SchedulerLayout
     }
 
     /// <summary>
+    /// Gets the layout record of the appointment shown at the point (the topmost), or null.
+    /// </summary>
+    internal AppointmentViewInfo? GetAppointmentViewInfo(Point point)
+    {
+        return this.AppointmentViewInfos.LastOrDefault(info => info.AppointmentViewRect.Contains(point));
+    }
+
+    /// <summary>
     /// Makes the layout records of the visible appointments.
     /// </summary>
     private protected abstract void UpdateAppointmentViewInfos();
+
+    /// <summary>
+    /// Raises the tap, double tap or long press on the appointment shown at the point or, off appointments, on
+    /// the cell of the date (with its appointments and resource) when the date can be selected.
+    /// </summary>
+    private protected void OnInteractionEvent(Point point, bool isTapped, int tapCount, DateTime? date, DateTime minimumDateTime, SchedulerResource? resource = null, List<object>? cellAppointments = null)
+    {
+        var info = this.GetAppointmentViewInfo(point);
+        if (info != null)
+        {
+            this.SchedulerViewInfo.TriggerSchedulerInteractionEvent(isTapped, tapCount, null, SchedulerElement.Appointment, new List<object>() { info.Appointment }, selectedResource: resource);
+        }
+        else if (date != null && SelectionHelper.CanSelectTimeSlot(date.Value, this.SchedulerViewInfo.GetDisabledDates(), minimumDateTime, this.SchedulerViewInfo.MaximumDateTime, this.SchedulerViewInfo.View, null))
+        {
+            this.SchedulerViewInfo.TriggerSchedulerInteractionEvent(isTapped, tapCount, date, SchedulerElement.SchedulerCell, cellAppointments!, selectedResource: resource);
+        }
+    }
 }

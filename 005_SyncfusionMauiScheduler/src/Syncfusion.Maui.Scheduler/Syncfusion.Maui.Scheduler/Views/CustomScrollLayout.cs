@@ -226,6 +226,10 @@ internal partial class CustomScrollLayout : SchedulerLayout, IDaysViewInteractio
     internal void UpdateSelection(Point tapPoint, bool isTapped, int tapCount, bool isAllday)
     {
         this.dayViewLayout?.OnInteractionEvent(this.ToDayViewPoint(tapPoint), isTapped, tapCount);
+        var point = new Point(tapPoint.X - (this.CurrentViewLayout?.X ?? 0), tapPoint.Y - (this.CurrentViewLayout?.Y ?? 0));
+        this.timelineViewLayout?.OnInteractionEvent(point, isTapped, tapCount);
+        this.monthViewLayout?.OnInteractionEvent(point, isTapped, tapCount);
+        this.scheduler.agendaScrollView?.OnInteractionEvent(point, isTapped, tapCount);
     }
 
     /// <summary>

@@ -76,6 +76,16 @@ internal class MonthViewLayout : AppointmentsViewLayout
     }
 
     /// <summary>
+    /// Raises the tap, double tap or long press at the point on the appointment there or on the shown cell (its date and appointments).
+    /// </summary>
+    internal void OnInteractionEvent(Point point, bool isTapped, int tapCount)
+    {
+        var cell = this.Cells.FirstOrDefault(monthCell => monthCell.IsShown && monthCell.Bounds.Contains(point));
+        var appointments = cell == null ? null : AppointmentHelper.GetMonthCellAppointments(this.VisibleAppointments, cell.Date)!.Cast<object>().ToList();
+        this.OnInteractionEvent(point, isTapped, tapCount, cell?.Date, this.SchedulerViewInfo.MinimumDateTime.Date, null, appointments);
+    }
+
+    /// <summary>
     /// Gets the month of a six-week view (its middle date), or null when every visible date belongs to the view.
     /// </summary>
     private DateTime? GetCurrentMonth()

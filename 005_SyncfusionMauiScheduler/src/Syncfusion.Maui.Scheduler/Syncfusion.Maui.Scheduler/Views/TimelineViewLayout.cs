@@ -68,6 +68,35 @@ internal class TimelineViewLayout : AppointmentsViewLayout
         return base.LayoutArrangeChildren(bounds);
     }
 
+    /// <summary>
+    /// Raises the tap, double tap or long press at the point on the appointment or time slot there, with the resource of its row.
+    /// </summary>
+    internal void OnInteractionEvent(Point point, bool isTapped, int tapCount)
+    {
+        var row = this.ResourceRows.FindIndex(resourceRow => resourceRow.Bounds.Contains(point));
+        if (row >= 0)
+        {
+            this.OnInteractionEvent(point, isTapped, tapCount, this.GetDateTime(point.X), this.SchedulerViewInfo.MinimumDateTime, this.ResourceRows[row].Resource);
+        }
+    }
+
+    /// <summary>
+    /// Gets the start of the time slot (the date in the timeline month) at the position across the view, or null off the slots.
+    /// </summary>
+    internal DateTime? GetDateTime(double x)
+    {
+        var view = this.SchedulerViewInfo.View;
+        var slotsPerDay = view == SchedulerView.TimelineMonth ? 1 : SchedulerViewHelper.GetHorizontalLinesCount(this.SchedulerViewInfo.TimelineView, view);
+        var slot = this.TimeIntervalSize > 0 && x >= 0 ? (int)(x / this.TimeIntervalSize) : -1;
+        if (slot < 0 || slot >= slotsPerDay * this.VisibleDates.Count)
+        {
+            return null;
+        }
+
+        var date = this.VisibleDates[slot / slotsPerDay].Date;
+        return view == SchedulerView.TimelineMonth ? date : date.AddMinutes((this.SchedulerViewInfo.TimelineView.StartHour * 60) + (slot % slotsPerDay * SchedulerViewHelper.GetTimeInterval(this.SchedulerViewInfo.TimelineView)));
+    }
+
     /// <inheritdoc/>
     private protected override void UpdateAppointmentViewInfos()
     {
