@@ -1,7 +1,8 @@
-// Interaction part of the example: after the scheduler is measured and arranged at a size (size=WxH, default
-// 800x1300: a header of 50 and a view header of 50 above 24 hourly slots of 50), it is given, in the order written, taps, double taps and
+// Interaction part of the example: the scheduler, measured and arranged at a size (size=WxH, default 800x1300: a
+// header of 50 and a view header of 50 above 24 hourly slots of 50), is given, in the order written, taps, double taps and
 // long presses at points of the scheduler (tap=x,y doubletap=x,y longpress=x,y), drags of an appointment to a
-// date and time by a finger (drag=subject->2026-01-07T10:00), arrow keys (key=Down) and the busy indicator
+// date and time by a finger (drag=subject->2026-01-07T10:00, in a timeline view with resources also to a resource's
+// row: drag=subject->2026-01-07T10:00@Ben), arrow keys (key=Down) and the busy indicator
 // (busy=on|off); it prints the events the scheduler raises. QueryAppointments is printed for each new range.
 using System.Globalization;
 using Syncfusion.Maui.Core.Internals;
@@ -21,8 +22,8 @@ internal static class Interaction
         scheduler.LongPressed += (_, e) => Console.WriteLine($"LongPressed: {e.Element} {Time(e.Date)}{Of(e.Resource)} appointments: {Subjects(e.Appointments)}");
         scheduler.SelectionChanged += (_, e) => Console.WriteLine($"SelectionChanged: {Time(e.OldValue)}{Of(e.OldResource)} -> {Time(e.NewValue)}{Of(e.NewResource)}");
         scheduler.AppointmentDragStarting += (_, e) => Console.WriteLine($"AppointmentDragStarting: {e.Appointment.Subject}");
-        scheduler.AppointmentDragOver += (_, e) => Console.WriteLine($"AppointmentDragOver: {e.Appointment.Subject} over {Time(e.DragTime)}");
-        scheduler.AppointmentDrop += (_, e) => Console.WriteLine($"AppointmentDrop: {e.Appointment.Subject} at {Time(e.DropTime)}");
+        scheduler.AppointmentDragOver += (_, e) => Console.WriteLine($"AppointmentDragOver: {e.Appointment.Subject} over {Time(e.DragTime)}{Of(e.DragResource)}");
+        scheduler.AppointmentDrop += (_, e) => Console.WriteLine($"AppointmentDrop: {e.Appointment.Subject} at {Time(e.DropTime)}{Of(e.TargetResource)} (from{Of(e.SourceResource)})");
     }
 
     internal static void Run(SfScheduler scheduler, string[] args, DateTime displayDate)
@@ -35,10 +36,11 @@ internal static class Interaction
         }
 
         scheduler.DisplayDate = displayDate;
-        scheduler.Measure(size[0], size[1]);
-        scheduler.Arrange(new Rect(0, 0, size[0], size[1]));
         foreach (var (name, value) in inputs.Select(a => (a[0], a[1])))
         {
+            // a layout pass before each input, as the device lays out what the previous one changed
+            scheduler.Measure(size[0], size[1]);
+            scheduler.Arrange(new Rect(0, 0, size[0], size[1]));
             Console.WriteLine($"{name}={value}");
             var point = value.Contains(',') ? new Point(double.Parse(value.Split(',')[0], CultureInfo.InvariantCulture), double.Parse(value.Split(',')[1], CultureInfo.InvariantCulture)) : default;
             var taken = name switch
@@ -86,20 +88,28 @@ internal static class Interaction
             return false;
         }
 
-        var from = PointOf(scheduler, appointment.ActualStartTime, width);
-        var to = PointOf(scheduler, DateTime.Parse(parts[1], CultureInfo.InvariantCulture), width);
+        var target = parts[1].Split('@');
+        var from = PointOf(scheduler, appointment.ActualStartTime, width, appointment.ResourceIds?.FirstOrDefault());
+        var to = PointOf(scheduler, DateTime.Parse(target[0], CultureInfo.InvariantCulture), width, target.Length > 1 ? target[1] : appointment.ResourceIds?.FirstOrDefault());
         var start = new Point(from.X + 3, from.Y + 3);
         var end = new Point(start.X + to.X - from.X, start.Y + to.Y - from.Y);
         Hold(scheduler, start, end);
         var shown = scheduler.VisibleAppointments.Where(a => a.Subject == parts[0]).OrderBy(a => a.ActualStartTime);
-        Console.WriteLine($"  {parts[0]} shown at {string.Join(", ", shown.Select(a => $"{Time(a.ActualStartTime)} ({a.Type})"))}");
+        Console.WriteLine($"  {parts[0]} shown at {string.Join(", ", shown.Select(a => $"{Time(a.ActualStartTime)} ({a.Type}){(a.ResourceIds == null ? string.Empty : " @" + string.Join(",", a.ResourceIds))}"))}");
         return true;
     }
 
-    // The point of a date and time in the scheduler: in the day view layout (below the header, view header and all-day
-    // panel), right of the time ruler, in the date's column.
-    private static Point PointOf(SfScheduler scheduler, DateTime time, double width)
+    // The point of a date and time in the scheduler: in a timeline view, in the resource's row at the time's slot; else
+    // in the day view layout (below the header, view header and all-day panel), right of the time ruler, in the date's column.
+    private static Point PointOf(SfScheduler scheduler, DateTime time, double width, object? resourceId)
     {
+        if (Tree((Element)((IContentView)scheduler).Content!).OfType<TimelineViewLayout>().SingleOrDefault() is { } timeline)
+        {
+            var interval = scheduler.TimelineView.TimeInterval.TotalMinutes;
+            var slots = ((visibleDates.IndexOf(time.Date) * (scheduler.TimelineView.EndHour - scheduler.TimelineView.StartHour) * 60) + time.TimeOfDay.TotalMinutes - (scheduler.TimelineView.StartHour * 60)) / interval;
+            return new Point(slots * timeline.TimeIntervalSize, Top(timeline) + timeline.ResourceRows.First(row => row.Resource == null || row.Resource.Id.Equals(resourceId)).Bounds.Y);
+        }
+
         var dates = visibleDates;
         var ruler = scheduler.DaysView.TimeRulerWidth;
         var column = (width - ruler) / dates.Count;

@@ -165,6 +165,30 @@ public class SchedulerInteractionTests
     }
 
     [Fact]
+    public void Dragging_an_appointment_in_the_timeline_to_another_resource_row_moves_it_to_that_resource_and_time()
+    {
+        // timeline day 800x400: rows of 100 for Anna (y 100), Ben (y 200) and Carl, hourly slots of 50
+        var review = new SchedulerAppointment { Subject = "Review", StartTime = Monday.AddHours(9), EndTime = Monday.AddHours(10), ResourceIds = new ObservableCollection<object> { "anna", "carl" } };
+        var scheduler = new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.TimelineDay, AppointmentsSource = new ObservableCollection<SchedulerAppointment> { review } };
+        scheduler.ResourceView.Resources = new ObservableCollection<SchedulerResource> { new() { Id = "anna", Name = "Anna" }, new() { Id = "ben", Name = "Ben" }, new() { Id = "carl", Name = "Carl" } };
+        scheduler.Measure(800, 400);
+        scheduler.Arrange(new Rect(0, 0, 800, 400));
+        var raised = new List<string>();
+        scheduler.AppointmentDragStarting += (_, e) => raised.Add($"start {e.Resource?.Name}");
+        scheduler.AppointmentDragOver += (_, e) => raised.Add($"over {e.DragTime:HH:mm} {e.DragResource?.Name}");
+        scheduler.AppointmentDrop += (_, e) => raised.Add($"drop {e.DropTime:HH:mm} {e.SourceResource?.Name}->{e.TargetResource?.Name}");
+
+        scheduler.Touch(PointerActions.Pressed, new Point(455, 110));
+        scheduler.LongPress(new Point(455, 110));
+        scheduler.Touch(PointerActions.Moved, new Point(555, 210));
+        scheduler.Touch(PointerActions.Released, new Point(555, 210));
+
+        Assert.Equal(new[] { "start Anna", "over 11:00 Ben", "drop 11:00 Anna->Ben" }, raised);
+        Assert.Equal(Monday.AddHours(11), review.StartTime);
+        Assert.Equal(new object[] { "carl", "ben" }, review.ResourceIds);
+    }
+
+    [Fact]
     public void Dropping_a_mapped_business_object_moves_the_object()
     {
         var plan = new Plan { Title = "Plan", From = Monday.AddHours(9), To = Monday.AddHours(10) };

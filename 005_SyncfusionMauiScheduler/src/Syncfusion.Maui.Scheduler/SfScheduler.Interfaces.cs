@@ -428,6 +428,11 @@ namespace Syncfusion.Maui.Scheduler
             return this.customScrollLayout?.GetPositionToDateTime(appViewRect, dragStartPoint, draggingPoint) ?? DateTime.MinValue;
         }
 
+        SchedulerResource? IDragAndDropInfo.GetPositionToResource(Point point)
+        {
+            return this.customScrollLayout?.GetPositionToResource(point);
+        }
+
         void IDragAndDropInfo.AddDraggableAppointmentView(DragAppointmentView popupView)
         {
             this.layout?.Add(popupView);

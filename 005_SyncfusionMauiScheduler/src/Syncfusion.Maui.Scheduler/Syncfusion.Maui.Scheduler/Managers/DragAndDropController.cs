@@ -1,3 +1,5 @@
+using System.Collections.ObjectModel;
+
 namespace Syncfusion.Maui.Scheduler;
 
 /// <summary>
@@ -33,7 +35,7 @@ internal class DragAndDropController
     internal void StartDrag(SchedulerAppointment appointment, Rect appointmentRect, Point point)
     {
         this.EndDrag();
-        var dragStartingEventArgs = new AppointmentDragStartingEventArgs() { Appointment = appointment };
+        var dragStartingEventArgs = new AppointmentDragStartingEventArgs() { Appointment = appointment, Resource = this.dragAndDropInfo.GetPositionToResource(point)! };
         this.dragAndDropInfo.RaiseAppointmentDragStartingEvent(dragStartingEventArgs);
         if (dragStartingEventArgs.Cancel)
         {
@@ -59,7 +61,7 @@ internal class DragAndDropController
         }
 
         this.dragAppointmentView?.UpdatePosition(this.appointmentRect.X + point.X - this.dragStartPoint.X, this.appointmentRect.Y + point.Y - this.dragStartPoint.Y);
-        var dragOverEventArgs = new AppointmentDragOverEventArgs() { Appointment = this.appointment, DragPoint = point, DragTime = this.dragAndDropInfo.GetPositionToDateTime(this.appointmentRect, this.dragStartPoint, point) };
+        var dragOverEventArgs = new AppointmentDragOverEventArgs() { Appointment = this.appointment, DragPoint = point, DragTime = this.dragAndDropInfo.GetPositionToDateTime(this.appointmentRect, this.dragStartPoint, point), DragResource = this.dragAndDropInfo.GetPositionToResource(point) };
         this.dragAndDropInfo.RaiseAppointmentDragOverEvent(dragOverEventArgs);
     }
 
@@ -69,19 +71,25 @@ internal class DragAndDropController
     internal void Drop(Point point)
     {
         var appointment = this.appointment;
-        var dropTime = this.dragAndDropInfo.GetPositionToDateTime(this.appointmentRect, this.dragStartPoint, point);
+        var (dropTime, dragStartPoint) = (this.dragAndDropInfo.GetPositionToDateTime(this.appointmentRect, this.dragStartPoint, point), this.dragStartPoint);
         this.EndDrag();
         if (appointment == null || dropTime == DateTime.MinValue)
         {
             return;
         }
 
-        var dropEventArgs = new AppointmentDropEventArgs() { Appointment = appointment, DropTime = dropTime };
+        var dropEventArgs = new AppointmentDropEventArgs() { Appointment = appointment, DropTime = dropTime, SourceResource = this.dragAndDropInfo.GetPositionToResource(dragStartPoint), TargetResource = this.dragAndDropInfo.GetPositionToResource(point) };
         this.dragAndDropInfo.RaiseAppointmentDropEvent(dropEventArgs);
         dropTime = dropEventArgs.DropTime;
         if (dropEventArgs.Cancel || !SelectionHelper.CanSelectTimeSlot(dropTime, this.dragAndDropInfo.GetDisabledDates(), this.dragAndDropInfo.MinimumDateTime, this.dragAndDropInfo.MaximumDateTime, this.dragAndDropInfo.View, null))
         {
             return;
+        }
+
+        // dropped on another resource row: the appointment (or the changed occurrence made of it) moves from the source resource to it
+        if (dropEventArgs.TargetResource != null && dropEventArgs.TargetResource != dropEventArgs.SourceResource)
+        {
+            appointment.ResourceIds = new ObservableCollection<object>((appointment.ResourceIds ?? new ObservableCollection<object>()).Where(id => dropEventArgs.SourceResource == null || !id.Equals(dropEventArgs.SourceResource.Id)).Append(dropEventArgs.TargetResource.Id));
         }
 
         if (appointment.Type == SchedulerAppointmentType.Occurrence || appointment.Type == SchedulerAppointmentType.Pattern)

@@ -14,7 +14,15 @@ internal partial class CustomScrollLayout : ITapGestureListener, IDoubleTapGestu
     /// </summary>
     internal DateTime GetPositionToDateTime(Rect appViewRect, Point dragStartPoint, Point draggingPoint)
     {
-        return this.dayViewLayout?.GetPositionToDateTime(appViewRect, dragStartPoint, draggingPoint) ?? DateTime.MinValue;
+        return this.dayViewLayout?.GetPositionToDateTime(appViewRect, dragStartPoint, draggingPoint) ?? this.timelineViewLayout?.GetPositionToDateTime(appViewRect, dragStartPoint, draggingPoint) ?? DateTime.MinValue;
+    }
+
+    /// <summary>
+    /// Gets the resource of the timeline resource row at the height of the point (null without resource rows).
+    /// </summary>
+    internal SchedulerResource? GetPositionToResource(Point point)
+    {
+        return this.timelineViewLayout?.ResourceRows.FirstOrDefault(row => point.Y - this.timelineViewLayout.Y >= row.Bounds.Top && point.Y - this.timelineViewLayout.Y < row.Bounds.Bottom).Resource;
     }
 
     void ITapGestureListener.OnTap(TapEventArgs e)
@@ -32,6 +40,12 @@ internal partial class CustomScrollLayout : ITapGestureListener, IDoubleTapGestu
         ((ISchedulerViewInfo)this.scheduler).UpdateTimeSlotSelection(e.TouchPoint, false);
         SchedulerAppointment? appointment = null;
         var appointmentRects = this.dayViewLayout?.GetAppointmentViewRects(this.ToDayViewPoint(e.TouchPoint), out appointment);
+        var timelineInfo = this.timelineViewLayout?.GetAppointmentViewInfo(new Point(e.TouchPoint.X - this.timelineViewLayout.X, e.TouchPoint.Y - this.timelineViewLayout.Y));
+        if (timelineInfo != null)
+        {
+            (appointment, appointmentRects) = (timelineInfo.Appointment, new List<Rect>() { timelineInfo.AppointmentViewRect });
+        }
+
         if (appointment != null && appointmentRects != null && appointmentRects.Count > 0)
         {
             ((IDragAndDropInfo)this.scheduler).DragAndDropController?.StartDrag(appointment, appointmentRects[0], e.TouchPoint);

@@ -97,6 +97,17 @@ internal class TimelineViewLayout : AppointmentsViewLayout
         return view == SchedulerView.TimelineMonth ? date : date.AddMinutes((this.SchedulerViewInfo.TimelineView.StartHour * 60) + (slot % slotsPerDay * SchedulerViewHelper.GetTimeInterval(this.SchedulerViewInfo.TimelineView)));
     }
 
+    /// <summary>
+    /// Gets the date and time under the start of the appointment rectangle moved by the drag (to the slot's minute), or <see cref="DateTime.MinValue"/> off the slots.
+    /// </summary>
+    internal DateTime GetPositionToDateTime(Rect appViewRect, Point dragStartPoint, Point draggingPoint)
+    {
+        var left = Math.Max(0, appViewRect.Left + draggingPoint.X - dragStartPoint.X);
+        var slotDate = this.GetDateTime(left);
+        var slotMinutes = this.SchedulerViewInfo.View == SchedulerView.TimelineMonth ? 24 * 60 : SchedulerViewHelper.GetTimeInterval(this.SchedulerViewInfo.TimelineView);
+        return slotDate == null ? DateTime.MinValue : slotDate.Value.AddMinutes(Math.Round(left % this.TimeIntervalSize / this.TimeIntervalSize * slotMinutes));
+    }
+
     /// <inheritdoc/>
     private protected override void UpdateAppointmentViewInfos()
     {
