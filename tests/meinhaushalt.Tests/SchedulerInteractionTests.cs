@@ -215,6 +215,25 @@ public class SchedulerInteractionTests
         Assert.Equal(Monday.AddDays(7).AddHours(22), scheduler.SelectedDate);
     }
 
+    [Fact]
+    public void Arrow_keys_move_the_month_selection_by_days_and_weeks_and_the_timeline_selection_by_slots_into_the_previous_view()
+    {
+        var month = Arranged(new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.Month });
+        var timeline = Arranged(new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.TimelineDay });
+        month.Tap(new Point(10, 290)); // Monday 5 January: the second week row (cells of 114x204 below a view header of 25)
+
+        foreach (var key in new[] { KeyboardKey.Right, KeyboardKey.Down, KeyboardKey.Up, KeyboardKey.Up, KeyboardKey.Up })
+        {
+            month.KeyDown(new KeyEventArgs(key));
+        }
+
+        timeline.KeyDown(new KeyEventArgs(KeyboardKey.Right)); // nothing selected: the first slot
+        timeline.KeyDown(new KeyEventArgs(KeyboardKey.Left));
+
+        Assert.Equal((new DateTime(2025, 12, 23), 12), (month.SelectedDate, month.DisplayDate.Month));
+        Assert.Equal(Monday.AddHours(-1), timeline.SelectedDate);
+    }
+
     private sealed class Plan
     {
         public string Title { get; set; } = string.Empty;

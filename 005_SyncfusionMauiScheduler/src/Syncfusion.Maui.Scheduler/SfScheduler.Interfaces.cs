@@ -461,6 +461,12 @@ namespace Syncfusion.Maui.Scheduler
 
         void ISchedulerKeyListener.ProcessKeyDown(KeyEventArgs args)
         {
+            if (this.View == SchedulerView.Month || SchedulerViewHelper.IsTimelineView(this.View))
+            {
+                this.ProcessMonthOrTimelineKeyDown(args);
+                return;
+            }
+
             if (!SchedulerViewHelper.IsVerticalTimeSlotView(this.View) || this.visibleDates.Count == 0 || args.Key is not (KeyboardKey.Up or KeyboardKey.Down or KeyboardKey.Left or KeyboardKey.Right))
             {
                 return;
@@ -501,6 +507,53 @@ namespace Syncfusion.Maui.Scheduler
             }
 
             if (SelectionHelper.CanSelectTimeSlot(date, this.GetDisabledDates(this.visibleDates), this.MinimumDateTime, this.MaximumDateTime, this.View, this.DaysView))
+            {
+                this.SelectedDate = date;
+                args.Handled = true;
+            }
+        }
+
+        /// <summary>
+        /// Moves the selection of the month view (left and right by a day, up and down by a week) or of a timeline view (left
+        /// and right by a time slot, from a day's last slot to the next visible day's first; by a day in the timeline month),
+        /// into the next or previous view past its visible dates.
+        /// </summary>
+        private void ProcessMonthOrTimelineKeyDown(KeyEventArgs args)
+        {
+            var isMonth = this.View is SchedulerView.Month or SchedulerView.TimelineMonth;
+            if (this.visibleDates.Count == 0 || !(args.Key is KeyboardKey.Left or KeyboardKey.Right || (this.View == SchedulerView.Month && args.Key is KeyboardKey.Up or KeyboardKey.Down)))
+            {
+                return;
+            }
+
+            var isForward = args.Key is KeyboardKey.Down or KeyboardKey.Right;
+            var timeline = this.TimelineView;
+            var interval = SchedulerViewHelper.GetTimeInterval(timeline);
+            var selectedDate = this.SelectedDate;
+            var index = selectedDate == null ? -1 : this.visibleDates.FindIndex(date => date.Date == selectedDate.Value.Date);
+            var minutes = isMonth || index < 0 ? timeline.StartHour * 60 : selectedDate!.Value.TimeOfDay.TotalMinutes + (isForward ? interval : -interval);
+            var dayIndex = index < 0 ? 0 : index + (isMonth ? (args.Key is KeyboardKey.Up or KeyboardKey.Down ? 7 : 1) * (isForward ? 1 : -1) : minutes >= timeline.EndHour * 60 ? 1 : minutes < timeline.StartHour * 60 ? -1 : 0);
+            minutes = minutes >= timeline.EndHour * 60 ? timeline.StartHour * 60 : minutes < timeline.StartHour * 60 ? (timeline.EndHour * 60) - interval : minutes;
+            if (isMonth && index < 0)
+            {
+                dayIndex = this.visibleDates.Count == 42 ? this.visibleDates.FindIndex(date => date.Month == this.visibleDates[21].Month) : 0;
+            }
+
+            var date = (dayIndex >= 0 && dayIndex < this.visibleDates.Count ? this.visibleDates[dayIndex] : this.visibleDates[index].AddDays(dayIndex - index)).Date;
+            if (dayIndex < 0 || dayIndex >= this.visibleDates.Count)
+            {
+                var previousVisibleDates = this.visibleDates;
+                ((ISchedulerKeyListener)this).SwipeOnKeyNavigation(args, date);
+                if (this.visibleDates == previousVisibleDates || this.visibleDates.Count == 0)
+                {
+                    return;
+                }
+
+                date = isMonth ? date : (isForward ? this.visibleDates[0] : this.visibleDates[this.visibleDates.Count - 1]).Date;
+            }
+
+            date = isMonth ? date : date.AddMinutes(minutes);
+            if (SelectionHelper.CanSelectTimeSlot(date, this.GetDisabledDates(this.visibleDates), isMonth ? this.MinimumDateTime.Date : this.MinimumDateTime, this.MaximumDateTime, this.View, null))
             {
                 this.SelectedDate = date;
                 args.Handled = true;
