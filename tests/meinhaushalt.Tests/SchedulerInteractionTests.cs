@@ -6,7 +6,7 @@ using Syncfusion.Maui.Scheduler;
 
 namespace meinhaushalt.Tests;
 
-/// <summary> The scheduler's work week view taken by a finger and keys, headless: 800x1250, a header of 50, a time ruler of 50, five columns of 150, hourly slots of 50. </summary>
+/// <summary> The scheduler's work week view taken by a finger and keys, headless: 800x1300, a header of 50 and a view header of 50, a time ruler of 50, five columns of 150, hourly slots of 50. </summary>
 public class SchedulerInteractionTests
 {
     private static readonly DateTime Monday = new(2026, 1, 5);
@@ -16,13 +16,13 @@ public class SchedulerInteractionTests
 
     private static SfScheduler Arranged(SfScheduler scheduler)
     {
-        scheduler.Measure(800, 1250);
-        scheduler.Arrange(new Rect(0, 0, 800, 1250));
+        scheduler.Measure(800, 1300);
+        scheduler.Arrange(new Rect(0, 0, 800, 1300));
         return scheduler;
     }
 
     // the point of a day (0 = Monday) and an hour, a little inside the slot
-    private static Point At(int day, double hour) => new(50 + (day * 150) + 10, 50 + (hour * 50) + 5);
+    private static Point At(int day, double hour) => new(50 + (day * 150) + 10, 100 + (hour * 50) + 5);
 
     [Fact]
     public void A_tap_selects_the_time_slot_at_its_point_and_taps_raise_their_events_and_commands()
@@ -46,6 +46,35 @@ public class SchedulerInteractionTests
     }
 
     [Fact]
+    public void Taps_in_the_timeline_month_and_agenda_views_select_the_resource_row_slot_or_month_cell_and_hand_over_the_appointment()
+    {
+        // timeline day 800x300: a header of 50, a view header of 50, rows of 100 for Anna and Ben, hourly slots of 50
+        var review = new SchedulerAppointment { Subject = "Review", StartTime = Monday.AddHours(9), EndTime = Monday.AddHours(10), ResourceIds = new ObservableCollection<object> { "ben" } };
+        var scheduler = new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.TimelineDay, MaximumDateTime = Monday.AddDays(20), AppointmentsSource = new ObservableCollection<SchedulerAppointment> { review } };
+        scheduler.ResourceView.Resources = new ObservableCollection<SchedulerResource> { new() { Id = "anna", Name = "Anna" }, new() { Id = "ben", Name = "Ben" } };
+        scheduler.Measure(800, 300);
+        scheduler.Arrange(new Rect(0, 0, 800, 300));
+        var raised = new List<string>();
+        scheduler.Tapped += (_, e) => raised.Add($"{e.Element} {e.Date:dd HH:mm} {e.Resource?.Name} {string.Join(",", e.Appointments?.Cast<SchedulerAppointment>().Select(a => a.Subject) ?? [])}");
+        scheduler.SelectionChanged += (_, e) => raised.Add($"selected {e.NewValue:dd HH:mm} {e.OldResource?.Name}->{e.NewResource?.Name}");
+
+        scheduler.Tap(new Point(505, 110)); // Anna 10:00
+        scheduler.Tap(new Point(505, 210)); // Ben 10:00
+        scheduler.Tap(new Point(455, 210)); // Review
+        scheduler.View = SchedulerView.Month;
+        Arranged(scheduler);
+        scheduler.Tap(new Point(60, 290)); // Monday 5: the top of the cell, above its appointment
+        scheduler.Tap(new Point(60, 1200)); // Monday 2 February: after the maximum date
+        scheduler.View = SchedulerView.Agenda;
+        Arranged(scheduler);
+        var row = ((IContentView)scheduler).PresentedContent is Layout root ? root.Children.OfType<CustomScrollLayout>().Single().Children.OfType<AgendaScrollView>().Single().Items.Single(item => item.Appointment != null).Bounds : default;
+        scheduler.Tap(new Point(row.Center.X, row.Center.Y + 50));
+
+        Assert.Equal(new[] { "selected 05 10:00 ->Anna", "SchedulerCell 05 10:00 Anna ", "selected 05 10:00 Anna->Ben", "SchedulerCell 05 10:00 Ben ", "Appointment  Ben Review", "selected 05 00:00 Ben->", "SchedulerCell 05 00:00  Review", "Appointment   Review" }, raised);
+        Assert.Equal("ben", scheduler.ResourceView.SelectedResourceId);
+    }
+
+    [Fact]
     public void The_slot_of_a_point_is_refused_in_the_time_ruler_past_the_last_slot_and_on_disabled_dates()
     {
         // the predicate is asked for the visible dates when they are made
@@ -56,8 +85,8 @@ public class SchedulerInteractionTests
         scheduler.Tap(new Point(30, 500)); // the time ruler
         scheduler.Tap(At(1, 10)); // Tuesday: refused by SelectableDayPredicate
         scheduler.Tap(At(4, 13)); // Friday 13:00: after the maximum date and time
-        scheduler.Tap(new Point(60, 1249)); // the last pixel row: the last slot
-        scheduler.Tap(new Point(799, 50)); // the last column's first slot
+        scheduler.Tap(new Point(60, 1299)); // the last pixel row: the last slot
+        scheduler.Tap(new Point(799, 100)); // the last column's first slot
 
         Assert.Equal(new DateTime?[] { Monday.AddHours(23), Monday.AddDays(4) }, tapped);
     }
@@ -136,6 +165,30 @@ public class SchedulerInteractionTests
     }
 
     [Fact]
+    public void Dragging_an_appointment_in_the_timeline_to_another_resource_row_moves_it_to_that_resource_and_time()
+    {
+        // timeline day 800x400: rows of 100 for Anna (y 100), Ben (y 200) and Carl, hourly slots of 50
+        var review = new SchedulerAppointment { Subject = "Review", StartTime = Monday.AddHours(9), EndTime = Monday.AddHours(10), ResourceIds = new ObservableCollection<object> { "anna", "carl" } };
+        var scheduler = new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.TimelineDay, AppointmentsSource = new ObservableCollection<SchedulerAppointment> { review } };
+        scheduler.ResourceView.Resources = new ObservableCollection<SchedulerResource> { new() { Id = "anna", Name = "Anna" }, new() { Id = "ben", Name = "Ben" }, new() { Id = "carl", Name = "Carl" } };
+        scheduler.Measure(800, 400);
+        scheduler.Arrange(new Rect(0, 0, 800, 400));
+        var raised = new List<string>();
+        scheduler.AppointmentDragStarting += (_, e) => raised.Add($"start {e.Resource?.Name}");
+        scheduler.AppointmentDragOver += (_, e) => raised.Add($"over {e.DragTime:HH:mm} {e.DragResource?.Name}");
+        scheduler.AppointmentDrop += (_, e) => raised.Add($"drop {e.DropTime:HH:mm} {e.SourceResource?.Name}->{e.TargetResource?.Name}");
+
+        scheduler.Touch(PointerActions.Pressed, new Point(455, 110));
+        scheduler.LongPress(new Point(455, 110));
+        scheduler.Touch(PointerActions.Moved, new Point(555, 210));
+        scheduler.Touch(PointerActions.Released, new Point(555, 210));
+
+        Assert.Equal(new[] { "start Anna", "over 11:00 Ben", "drop 11:00 Anna->Ben" }, raised);
+        Assert.Equal(Monday.AddHours(11), review.StartTime);
+        Assert.Equal(new object[] { "carl", "ben" }, review.ResourceIds);
+    }
+
+    [Fact]
     public void Dropping_a_mapped_business_object_moves_the_object()
     {
         var plan = new Plan { Title = "Plan", From = Monday.AddHours(9), To = Monday.AddHours(10) };
@@ -160,6 +213,25 @@ public class SchedulerInteractionTests
         }
 
         Assert.Equal(Monday.AddDays(7).AddHours(22), scheduler.SelectedDate);
+    }
+
+    [Fact]
+    public void Arrow_keys_move_the_month_selection_by_days_and_weeks_and_the_timeline_selection_by_slots_into_the_previous_view()
+    {
+        var month = Arranged(new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.Month });
+        var timeline = Arranged(new SfScheduler { FirstDayOfWeek = DayOfWeek.Monday, DisplayDate = Monday, View = SchedulerView.TimelineDay });
+        month.Tap(new Point(10, 290)); // Monday 5 January: the second week row (cells of 114x204 below a view header of 25)
+
+        foreach (var key in new[] { KeyboardKey.Right, KeyboardKey.Down, KeyboardKey.Up, KeyboardKey.Up, KeyboardKey.Up })
+        {
+            month.KeyDown(new KeyEventArgs(key));
+        }
+
+        timeline.KeyDown(new KeyEventArgs(KeyboardKey.Right)); // nothing selected: the first slot
+        timeline.KeyDown(new KeyEventArgs(KeyboardKey.Left));
+
+        Assert.Equal((new DateTime(2025, 12, 23), 12), (month.SelectedDate, month.DisplayDate.Month));
+        Assert.Equal(Monday.AddHours(-1), timeline.SelectedDate);
     }
 
     private sealed class Plan
