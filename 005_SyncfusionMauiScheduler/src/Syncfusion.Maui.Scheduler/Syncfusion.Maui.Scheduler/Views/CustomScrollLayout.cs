@@ -106,6 +106,11 @@ internal partial class CustomScrollLayout : SchedulerLayout, IDaysViewInteractio
     }
 
     /// <summary>
+    /// Gets the layout of the current view (day view layout, timeline, month or agenda).
+    /// </summary>
+    internal View? CurrentViewLayout => (View?)this.dayViewLayout ?? (View?)this.timelineViewLayout ?? (View?)this.monthViewLayout ?? this.scheduler.agendaScrollView;
+
+    /// <summary>
     /// Gets the all-day panel of the day, week and work week views.
     /// </summary>
     internal AllDayAppointmentsView? AllDayAppointmentsView => this.allDayAppointmentsView;
