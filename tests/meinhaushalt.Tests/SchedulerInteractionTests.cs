@@ -186,6 +186,15 @@ public class SchedulerInteractionTests
         Assert.Equal(new[] { "start Anna", "over 11:00 Ben", "drop 11:00 Anna->Ben" }, raised);
         Assert.Equal(Monday.AddHours(11), review.StartTime);
         Assert.Equal(new object[] { "carl", "ben" }, review.ResourceIds);
+
+        // Ben's copy onto Carl's row, which it is in already: once
+        scheduler.Measure(800, 400);
+        scheduler.Arrange(new Rect(0, 0, 800, 400));
+        scheduler.Touch(PointerActions.Pressed, new Point(555, 210));
+        scheduler.LongPress(new Point(555, 210));
+        scheduler.Touch(PointerActions.Moved, new Point(555, 310));
+        scheduler.Touch(PointerActions.Released, new Point(555, 310));
+        Assert.Equal(new object[] { "carl" }, review.ResourceIds);
     }
 
     [Fact]

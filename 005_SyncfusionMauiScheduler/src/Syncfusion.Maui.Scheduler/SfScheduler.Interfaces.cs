@@ -429,7 +429,10 @@ namespace Syncfusion.Maui.Scheduler
             return this.customScrollLayout?.GetPositionToDateTime(appViewRect, dragStartPoint, draggingPoint) ?? DateTime.MinValue;
         }
 
-        SchedulerResource? IDragAndDropInfo.GetPositionToResource(Point point)
+        /// <summary>
+        /// Gets the resource of the timeline resource row at the point (null without resource rows).
+        /// </summary>
+        internal SchedulerResource? GetPositionToResource(Point point)
         {
             return this.customScrollLayout?.GetPositionToResource(point);
         }

@@ -87,12 +87,6 @@ namespace Syncfusion.Maui.Scheduler
         DateTime GetPositionToDateTime(Rect appViewRect, Point dragStartPoint, Point draggingPoint);
 
         /// <summary>
-        /// Gets the resource of the timeline resource row at the point (null without resource rows).
-        /// </summary>
-        /// <param name="point">The point.</param>
-        SchedulerResource? GetPositionToResource(Point point);
-
-        /// <summary>
         /// Adds the draggable appointment view to the scheduler.
         /// </summary>
         /// <param name="popupView">The popup view of the appointment to be added.</param>

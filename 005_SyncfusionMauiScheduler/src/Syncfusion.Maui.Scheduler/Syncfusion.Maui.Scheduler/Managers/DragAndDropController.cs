@@ -35,7 +35,7 @@ internal class DragAndDropController
     internal void StartDrag(SchedulerAppointment appointment, Rect appointmentRect, Point point)
     {
         this.EndDrag();
-        var dragStartingEventArgs = new AppointmentDragStartingEventArgs() { Appointment = appointment, Resource = this.dragAndDropInfo.GetPositionToResource(point)! };
+        var dragStartingEventArgs = new AppointmentDragStartingEventArgs() { Appointment = appointment, Resource = this.GetPositionToResource(point)! };
         this.dragAndDropInfo.RaiseAppointmentDragStartingEvent(dragStartingEventArgs);
         if (dragStartingEventArgs.Cancel)
         {
@@ -61,7 +61,7 @@ internal class DragAndDropController
         }
 
         this.dragAppointmentView?.UpdatePosition(this.appointmentRect.X + point.X - this.dragStartPoint.X, this.appointmentRect.Y + point.Y - this.dragStartPoint.Y);
-        var dragOverEventArgs = new AppointmentDragOverEventArgs() { Appointment = this.appointment, DragPoint = point, DragTime = this.dragAndDropInfo.GetPositionToDateTime(this.appointmentRect, this.dragStartPoint, point), DragResource = this.dragAndDropInfo.GetPositionToResource(point) };
+        var dragOverEventArgs = new AppointmentDragOverEventArgs() { Appointment = this.appointment, DragPoint = point, DragTime = this.GetPositionToDateTime(this.appointment, point), DragResource = this.GetPositionToResource(point) };
         this.dragAndDropInfo.RaiseAppointmentDragOverEvent(dragOverEventArgs);
     }
 
@@ -71,14 +71,14 @@ internal class DragAndDropController
     internal void Drop(Point point)
     {
         var appointment = this.appointment;
-        var (dropTime, dragStartPoint) = (this.dragAndDropInfo.GetPositionToDateTime(this.appointmentRect, this.dragStartPoint, point), this.dragStartPoint);
+        var (dropTime, dragStartPoint) = (this.GetPositionToDateTime(appointment, point), this.dragStartPoint);
         this.EndDrag();
         if (appointment == null || dropTime == DateTime.MinValue)
         {
             return;
         }
 
-        var dropEventArgs = new AppointmentDropEventArgs() { Appointment = appointment, DropTime = dropTime, SourceResource = this.dragAndDropInfo.GetPositionToResource(dragStartPoint), TargetResource = this.dragAndDropInfo.GetPositionToResource(point) };
+        var dropEventArgs = new AppointmentDropEventArgs() { Appointment = appointment, DropTime = dropTime, SourceResource = this.GetPositionToResource(dragStartPoint), TargetResource = this.GetPositionToResource(point) };
         this.dragAndDropInfo.RaiseAppointmentDropEvent(dropEventArgs);
         dropTime = dropEventArgs.DropTime;
         if (dropEventArgs.Cancel || !SelectionHelper.CanSelectTimeSlot(dropTime, this.dragAndDropInfo.GetDisabledDates(), this.dragAndDropInfo.MinimumDateTime, this.dragAndDropInfo.MaximumDateTime, this.dragAndDropInfo.View, null))
@@ -89,7 +89,17 @@ internal class DragAndDropController
         // dropped on another resource row: the appointment (or the changed occurrence made of it) moves from the source resource to it
         if (dropEventArgs.TargetResource != null && dropEventArgs.TargetResource != dropEventArgs.SourceResource)
         {
-            appointment.ResourceIds = new ObservableCollection<object>((appointment.ResourceIds ?? new ObservableCollection<object>()).Where(id => dropEventArgs.SourceResource == null || !id.Equals(dropEventArgs.SourceResource.Id)).Append(dropEventArgs.TargetResource.Id));
+            appointment.ResourceIds = new ObservableCollection<object>((appointment.ResourceIds ?? new ObservableCollection<object>()).Where(id => dropEventArgs.SourceResource == null || !id.Equals(dropEventArgs.SourceResource.Id)).Append(dropEventArgs.TargetResource.Id).Distinct());
+
+            // a business object keeps its resource ids in its own list, which the mapping names
+            if (appointment.DataItem != null && this.dragAndDropInfo.PropertyInfoCache != null && this.dragAndDropInfo.PropertyInfoCache.TryGetValue(nameof(SchedulerAppointment.ResourceIds), out var resourceInfo) && resourceInfo.ObjectInfo?.GetValue(appointment.DataItem) is System.Collections.IList ids)
+            {
+                ids.Clear();
+                foreach (var id in appointment.ResourceIds)
+                {
+                    ids.Add(id);
+                }
+            }
         }
 
         if (appointment.Type == SchedulerAppointmentType.Occurrence || appointment.Type == SchedulerAppointmentType.Pattern)
@@ -112,6 +122,20 @@ internal class DragAndDropController
             }
         }
     }
+
+    /// <summary>
+    /// Gets the date and time the dragged appointment would start at; the timeline month's cells are days, so there it keeps its time of day.
+    /// </summary>
+    private DateTime GetPositionToDateTime(SchedulerAppointment? appointment, Point point)
+    {
+        var dateTime = this.dragAndDropInfo.GetPositionToDateTime(this.appointmentRect, this.dragStartPoint, point);
+        return appointment != null && dateTime != DateTime.MinValue && this.dragAndDropInfo.View == SchedulerView.TimelineMonth ? dateTime.Date.Add(appointment.ActualStartTime.TimeOfDay) : dateTime;
+    }
+
+    /// <summary>
+    /// Gets the resource of the timeline resource row at the point (null without resource rows).
+    /// </summary>
+    private SchedulerResource? GetPositionToResource(Point point) => (this.dragAndDropInfo as SfScheduler)?.GetPositionToResource(point);
 
     /// <summary>
     /// Ends the drag: removes the dragged appointment's preview.

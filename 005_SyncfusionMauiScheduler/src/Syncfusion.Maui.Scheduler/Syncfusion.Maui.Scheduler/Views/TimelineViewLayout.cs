@@ -98,13 +98,14 @@ internal class TimelineViewLayout : AppointmentsViewLayout
     }
 
     /// <summary>
-    /// Gets the date and time under the start of the appointment rectangle moved by the drag (to the slot's minute), or <see cref="DateTime.MinValue"/> off the slots.
+    /// Gets the date and time under the start of the appointment rectangle moved by the drag (to the slot's minute; the day in the
+    /// timeline month), or <see cref="DateTime.MinValue"/> off the slots.
     /// </summary>
     internal DateTime GetPositionToDateTime(Rect appViewRect, Point dragStartPoint, Point draggingPoint)
     {
         var left = Math.Max(0, appViewRect.Left + draggingPoint.X - dragStartPoint.X);
         var slotDate = this.GetDateTime(left);
-        var slotMinutes = this.SchedulerViewInfo.View == SchedulerView.TimelineMonth ? 24 * 60 : SchedulerViewHelper.GetTimeInterval(this.SchedulerViewInfo.TimelineView);
+        var slotMinutes = this.SchedulerViewInfo.View == SchedulerView.TimelineMonth ? 0 : SchedulerViewHelper.GetTimeInterval(this.SchedulerViewInfo.TimelineView);
         return slotDate == null ? DateTime.MinValue : slotDate.Value.AddMinutes(Math.Round(left % this.TimeIntervalSize / this.TimeIntervalSize * slotMinutes));
     }
 
