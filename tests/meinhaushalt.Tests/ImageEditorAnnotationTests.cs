@@ -90,6 +90,7 @@ public partial class ImageEditorTests
     public async Task DeserializingTheSerializedAnnotationsGivesTheSameAnnotations()
     {
         var editor = Show(Picture("a.png", 100, 50));
+        editor.AddShape(AnnotationShape.Pen); // a pen never drawn on goes away when it is unselected
         editor.AddShape(AnnotationShape.Circle, new ImageEditorShapeSettings { Bounds = new(10, 10, 30, 30), Color = Colors.Red, IsFilled = true, Opacity = 0.5 });
         editor.AddShape(AnnotationShape.Pen);
         Stroke(editor, new(10, 40), new(30, 45), new(50, 40), new(70, 45));
@@ -104,7 +105,7 @@ public partial class ImageEditorTests
         Assert.Equal(Text(serialized), Text(Serialized(other)));
         Assert.Equal(["Circle", "Pen", "Text"], Annotations(other).Select(a => a.Kind));
         other.Undo();
-        await Task.Delay(200);
+        await Until(() => Annotations(other).Count == 0);
         Assert.Empty(Annotations(other));
     }
 
@@ -136,11 +137,18 @@ public partial class ImageEditorTests
         editor.AddShape(AnnotationShape.Circle);
         editor.CancelEdits();
         Assert.Equal(["30,10,20,20"], Annotations(editor).Select(a => a.Bounds));
+        editor.Undo();
+        editor.Redo();
+        editor.Undo();
+        Assert.Equal(["10,10,20,20"], Annotations(editor).Select(a => a.Bounds));
+        editor.Redo();
 
         editor.SelectAnnotation("kept");
         Stroke(editor, new(40, 10), new(60, 10));
         editor.CancelEdits();
         Assert.Equal(["30,10,20,20"], Annotations(editor).Select(a => a.Bounds));
+        editor.Undo();
+        Assert.Equal(["10,10,20,20"], Annotations(editor).Select(a => a.Bounds));
     }
 
     [Fact]
@@ -199,15 +207,15 @@ public partial class ImageEditorTests
         MauiApp.CreateBuilder();
         var other = Picture("b.png", 20, 30);
         DeviceHost.PickFile = _ => Task.FromResult<string?>(other);
-        var cancel = true;
-        var editor = Show(Picture("a.png", 40, 20), e => e.BrowseImage += (_, args) => args.Cancel = cancel);
+        var (cancel, browsed) = (true, 0);
+        var editor = Show(Picture("a.png", 40, 20), e => e.BrowseImage += (_, args) => (browsed, args.Cancel) = (browsed + 1, cancel));
 
         Tap(editor, "Browse");
-        await Task.Delay(200);
+        await Until(() => browsed == 1);
         Assert.Equal(new Size(40, 20), editor.OriginalImageSize);
         cancel = false;
         Tap(editor, "Browse");
-        await Task.Delay(200);
+        await Until(() => (editor.Source as FileImageSource)?.File == other);
         Layout(editor);
         Assert.Equal(new Size(20, 30), editor.OriginalImageSize);
     }
@@ -237,6 +245,15 @@ public partial class ImageEditorTests
             var bounds = a.Elements().Single(e => e.Name.LocalName == "Bounds").Elements().Where(e => e.Name.LocalName is "X" or "Y" or "Width" or "Height").ToDictionary(e => e.Name.LocalName, e => Math.Round(double.Parse(e.Value, System.Globalization.CultureInfo.InvariantCulture), 1));
             return (a.Elements().Single(e => e.Name.LocalName == "AnnotationType").Value, $"{bounds["X"]},{bounds["Y"]},{bounds["Width"]},{bounds["Height"]}", a);
         }).ToList();
+    }
+
+    /// <summary>Waits (up to 5 s) until the condition holds, for the editor's own delayed work.</summary>
+    private static async Task Until(Func<bool> condition)
+    {
+        for (var waited = 0; waited < 5000 && !condition(); waited += 20)
+        {
+            await Task.Delay(20);
+        }
     }
 
     private static byte[] Serialized(SfImageEditor editor)

@@ -84,6 +84,11 @@ namespace Syncfusion.Maui.ImageEditor
                 view.EnableEditing(false, false, false, isSaveEdit);
                 this.toolbarActions.UpdateShapeSettings(null, null!);
                 view.RaiseAnnotationSelectedEvents(false);
+                if (view.AnnotationShape == AnnotationShape.Pen && view.GetAnnotationDetails().PathList is not { Count: > 0 })
+                {
+                    // a pen never drawn on goes away, as if it was never added (it has no undo entry)
+                    this.Remove(view);
+                }
             }
         }
 
@@ -232,13 +237,6 @@ namespace Syncfusion.Maui.ImageEditor
         private void AddView(AnnotationView view, ToolbarAction action, bool isNew)
         {
             this.Add(view);
-            if (isNew && !view.IsDrawing)
-            {
-                var cache = view.GetAnnotationDetails();
-                cache.CacheAction = AnnotationCacheAction.AddNew;
-                this.toolbarActions.PushUndoStack(new EditorAction { Action = action, AnnotationCache = cache });
-            }
-
             if (isNew)
             {
                 this.Select(view);
@@ -246,6 +244,14 @@ namespace Syncfusion.Maui.ImageEditor
             else
             {
                 view.EnableEditing(false, false);
+            }
+
+            // pushed after the selection, so that it belongs to the new annotation's edits that a cancel takes back
+            if (isNew && !view.IsDrawing)
+            {
+                var cache = view.GetAnnotationDetails();
+                cache.CacheAction = AnnotationCacheAction.AddNew;
+                this.toolbarActions.PushUndoStack(new EditorAction { Action = action, AnnotationCache = cache });
             }
         }
 

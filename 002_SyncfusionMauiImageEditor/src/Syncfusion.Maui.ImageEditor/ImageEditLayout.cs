@@ -33,6 +33,9 @@ namespace Syncfusion.Maui.ImageEditor
         private ImageEffect? currentEffect;
         private SavePopup? savePopup;
 
+        /// <summary>The size of the undo stack when the selected annotation was selected (null when none is selected).</summary>
+        private int? annotationEditStart;
+
         internal ImageEditLayout(IImageEditor imageEditorInfo)
         {
             this.imageEditorInfo = imageEditorInfo;
@@ -202,8 +205,17 @@ namespace Syncfusion.Maui.ImageEditor
         /// <inheritdoc/>
         public void CancelEdit()
         {
+            var editStart = this.annotationEditStart;
             this.EndModes();
             this.imageLayout.ResetAnnotation();
+
+            // the undo entries of the selected annotation's edits that were taken back go too
+            while (editStart < this.undoStack.Count)
+            {
+                this.undoStack.Pop();
+            }
+
+            this.UpdateUndoRedoItems();
             this.Actions.HasUnsavedEdits = false;
             this.Actions.HasUnsavedDrawnAnnotations = false;
         }
@@ -350,6 +362,8 @@ namespace Syncfusion.Maui.ImageEditor
         /// <inheritdoc/>
         public void UpdateShapeSettings(IAnnotationView? selectedAnnotation, ImageEditorAnnotationSettings annotationSettings)
         {
+            this.annotationEditStart = selectedAnnotation == null ? null : this.undoStack.Count;
+
             // the toolbars of the annotation tools show the annotation's settings (the header shows its tick through them)
             foreach (var toolbar in this.imageEditorInfo.Toolbars ?? new List<ImageEditorToolbar>())
             {
