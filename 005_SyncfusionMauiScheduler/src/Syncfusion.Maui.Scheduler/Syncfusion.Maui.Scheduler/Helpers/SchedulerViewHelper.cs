@@ -288,9 +288,9 @@ internal static class SchedulerViewHelper
     }
 
     /// <summary>
-    /// Moves a settings object from the old to the new: the scheduler becomes the parent of the new one.
+    /// Moves a settings object from the old to the new: the owner (the scheduler or a settings object) becomes the parent of the new one.
     /// </summary>
-    internal static void SetParent(Element? oldElement, Element? newElement, SfScheduler? scheduler)
+    internal static void SetParent(Element? oldElement, Element? newElement, Element? parent)
     {
         if (oldElement != null)
         {
@@ -299,7 +299,7 @@ internal static class SchedulerViewHelper
 
         if (newElement != null)
         {
-            newElement.Parent = scheduler;
+            newElement.Parent = parent;
         }
     }
 

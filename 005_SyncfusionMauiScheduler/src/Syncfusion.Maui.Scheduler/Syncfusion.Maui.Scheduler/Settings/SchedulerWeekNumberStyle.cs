@@ -61,16 +61,7 @@ public class SchedulerWeekNumberStyle : Element, IThemeElement
 
     private void OnStyleChanged(string propertyName, object? oldValue, object? newValue)
     {
-        if (oldValue is Element oldElement)
-        {
-            oldElement.Parent = null;
-        }
-
-        if (newValue is Element newElement)
-        {
-            newElement.Parent = this;
-        }
-
+        SchedulerViewHelper.SetParent(oldValue as Element, newValue as Element, this);
         this.RaisePropertyChanged(propertyName, oldValue);
     }
 
