@@ -157,17 +157,19 @@ public partial class Element : BindableObject
     }
 
     /// <summary>After a move in the tree, relative bindings and dynamic resources of the subtree look again.</summary>
-    private static void Reattach(Element element)
+    private static void Reattach(Element element) => Reattach(element, element.IsInWindow());
+
+    private static void Reattach(Element element, bool inWindow)
     {
         element.ReapplyBindings();
-        if (element.Handler == null && element is not Window && element.IsInWindow())
+        if (element.Handler == null && inWindow)
         {
             element.Handler = new ElementHandler(element);
         }
 
         foreach (var child in element.LogicalChildrenInternal)
         {
-            Reattach(child);
+            Reattach(child, inWindow || element is Window);
         }
     }
 }
