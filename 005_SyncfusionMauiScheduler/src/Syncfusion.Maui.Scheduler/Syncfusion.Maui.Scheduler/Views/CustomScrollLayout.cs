@@ -74,23 +74,25 @@ internal partial class CustomScrollLayout : SchedulerLayout, IDaysViewInteractio
     /// <summary>
     /// Moves to the dates of the next view.
     /// </summary>
-    internal void MoveToNextViewDates()
-    {
-        var settings = this.GetViewSettings();
-        var date = SchedulerDateTimeHelper.GetNextViewStartDate(this.GetDisplayDate(), this.scheduler.View, this.scheduler.FirstDayOfWeek, settings.NumberOfVisibleDays, settings.NonWorkingDays, SchedulerViewHelper.GetNumberOfVisibleWeeks(this.scheduler.MonthView));
-        this.scheduler.SetDisplayDateFromView(date.Date.Add(this.scheduler.DisplayDate.TimeOfDay));
-        this.GenerateVisibleDates(date, this.scheduler.View);
-    }
+    internal void MoveToNextViewDates() => this.MoveToViewDates(true);
 
     /// <summary>
     /// Moves to the dates of the previous view.
     /// </summary>
-    internal void MoveToPreviousViewDates()
+    internal void MoveToPreviousViewDates() => this.MoveToViewDates(false);
+
+    /// <summary>
+    /// Moves to the dates of the next or previous view, keeping the display date's time of day.
+    /// </summary>
+    private void MoveToViewDates(bool next)
     {
         var settings = this.GetViewSettings();
-        var date = SchedulerDateTimeHelper.GetPreviousViewStartDate(this.GetDisplayDate(), this.scheduler.View, this.scheduler.FirstDayOfWeek, settings.NumberOfVisibleDays, settings.NonWorkingDays, SchedulerViewHelper.GetNumberOfVisibleWeeks(this.scheduler.MonthView));
+        var (displayDate, view, firstDayOfWeek, weeks) = (this.GetDisplayDate(), this.scheduler.View, this.scheduler.FirstDayOfWeek, SchedulerViewHelper.GetNumberOfVisibleWeeks(this.scheduler.MonthView));
+        var date = next
+            ? SchedulerDateTimeHelper.GetNextViewStartDate(displayDate, view, firstDayOfWeek, settings.NumberOfVisibleDays, settings.NonWorkingDays, weeks)
+            : SchedulerDateTimeHelper.GetPreviousViewStartDate(displayDate, view, firstDayOfWeek, settings.NumberOfVisibleDays, settings.NonWorkingDays, weeks);
         this.scheduler.SetDisplayDateFromView(date.Date.Add(this.scheduler.DisplayDate.TimeOfDay));
-        this.GenerateVisibleDates(date, this.scheduler.View);
+        this.GenerateVisibleDates(date, view);
     }
 
     /// <summary>
