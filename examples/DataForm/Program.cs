@@ -13,7 +13,7 @@ var values = input.Where(a => a.Contains('=')).Select(a => a.Split('=', 2)).ToLi
 var member = new Member();
 var form = new SfDataForm { DataObject = member, IsReadOnly = input.Contains("readonly") };
 form.RegisterEditor(nameof(Member.Membership), DataFormEditorType.Picker);
-form.RegisterEditor(nameof(Member.Rating), new RatingEditor());
+form.RegisterEditor(nameof(Member.Rating), new RatingEditor(form));
 form.ValidateProperty += (_, e) =>
     Console.WriteLine($"  validated {e.PropertyName}: {(e.IsValid ? "valid " + e.ValidMessage : "invalid " + e.ErrorMessage)}".TrimEnd());
 Show(form);

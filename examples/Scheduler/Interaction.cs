@@ -79,11 +79,12 @@ internal static class Interaction
     }
 
     // A finger holds the appointment near its top left, moves it by the distance from its start to the time and drops it.
+    // The month and agenda views have no drag: there it is not taken.
     private static bool Drag(SfScheduler scheduler, string value, double width)
     {
         var parts = value.Split("->");
         var appointment = scheduler.VisibleAppointments.OrderBy(a => a.ActualStartTime).FirstOrDefault(a => a.Subject == parts[0]);
-        if (appointment == null)
+        if (appointment == null || !Tree((Element)((IContentView)scheduler).Content!).Any(view => view is DayViewLayout or TimelineViewLayout))
         {
             return false;
         }

@@ -146,6 +146,28 @@ public class CommonMauiTests
     }
 
     [Fact]
+    public async Task LoadPictureOverALargerPictureLeavesOnlyTheNewOne()
+    {
+        Device.Start();
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        var fresh = Directory.CreateTempSubdirectory().FullName;
+        using (var photo = new SKBitmap(320, 240))
+        {
+            photo.Erase(SKColors.Orange);
+            await File.WriteAllBytesAsync(Path.Combine(folder, "IMG_0002.png"), photo.Encode(SKEncodedImageFormat.Png, 100).ToArray());
+        }
+
+        DeviceHost.PickFile = _ => Task.FromResult<string?>(Path.Combine(folder, "IMG_0002.png"));
+        await FileHelper.LoadPicture(folder, "bilder", false, 300, "", "", "", "vorrat", "", "", CancellationToken.None);
+        await FileHelper.LoadPicture(folder, "bilder", false, 16, "", "", "", "vorrat", "", "", CancellationToken.None);
+        await FileHelper.LoadPicture(fresh, "bilder", false, 16, "", "", "", "vorrat", "", "", CancellationToken.None);
+
+        Assert.Equal(File.ReadAllBytes(Path.Combine(fresh, "bilder", "vorrat.png")), File.ReadAllBytes(Path.Combine(folder, "bilder", "vorrat.png")));
+        using var saved = SKBitmap.Decode(Path.Combine(folder, "bilder", "vorrat.png"));
+        Assert.Equal((16, 12), (saved.Width, saved.Height));
+    }
+
+    [Fact]
     public async Task CopyFileToServerAndDownloadFileFromFtpGiveBackTheSameBytes()
     {
         var path = Path.Combine(Directory.CreateTempSubdirectory().FullName, "liste.csv");

@@ -124,7 +124,7 @@ public static class FileHelper
                     Directory.CreateDirectory(Path.Combine(filePath, subfolder));
                 }
 
-                using (FileStream s = File.OpenWrite(Path.Combine(filePath, subfolder, fileName)))
+                using (FileStream s = File.Create(Path.Combine(filePath, subfolder, fileName)))
                 {
                     image.Save(s);
                 }
