@@ -14,13 +14,14 @@
 //     in pixels of the picture as shown: with a pen it draws a stroke, otherwise it drags the annotation under it)
 //   | select[:id] (no id: none selected) | delete | clear | front | back | forward | backward | serialize:file | deserialize:file
 //   (apply/cancel also keep/take back the selected annotation's edits; a new one cancelled goes away)
-// Toolbar: toolbar (prints the visible items) | tap:item[#n] (a finger on the (n-th) visible toolbar item) | refuse:item (the ToolbarItemSelected
+// Toolbar: toolbar (prints the visible items and their texts) | tap:item[#n] (a finger on the (n-th) visible toolbar item) | refuse:item (the ToolbarItemSelected
 //   handler cancels taps on it) | hide:item | show:item | slider:value (the visible slider) | browse:file (the picture the device's
-//   picker gives for the Browse item) | culture:name (the texts from examples/ImageEditor/Resources, e.g. culture:de).
+//   picker gives for the Browse item) | culture:name (the texts from examples/ImageEditor/Resources, e.g. culture:de; set at the start).
 // Example: dotnet run --project examples/ImageEditor -- photo.jpg rotate crop:square apply effect:brightness=0.2 apply save:png out:/tmp
 using System.Globalization;
 using System.Xml.Linq;
 using Microsoft.Maui.Hosting;
+using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Core.Internals;
 using Syncfusion.Maui.ImageEditor;
 using Syncfusion.Maui.Sliders;
@@ -32,6 +33,12 @@ if (args.Length == 0)
 }
 
 MauiApp.CreateBuilder(); // as an app starts: the device's services (the photo picker) are plugged in
+if (args.FirstOrDefault(a => a.StartsWith("culture:")) is { } culture) // and its culture and translations are set, before the editor is made
+{
+    CultureInfo.CurrentUICulture = new CultureInfo(culture["culture:".Length..]);
+    SfImageEditorResources.ResourceManager = new System.Resources.ResourceManager("ImageEditor.Example.Resources.SfImageEditor", typeof(Program).Assembly);
+}
+
 var file = Path.GetFullPath(args[0]);
 var editor = new SfImageEditor { Source = ImageSource.FromFile(file) };
 var page = new ContentPage { Title = "Image editor", Content = editor };
@@ -245,7 +252,7 @@ foreach (var operation in args.Skip(1))
 
             break;
         case "toolbar":
-            Console.WriteLine("  " + string.Join("\n  ", Toolbars(editor).Select(t => $"{Name(t)}: {string.Join(", ", Visible(t).Select(i => i.Name))}")));
+            Console.WriteLine("  " + string.Join("\n  ", Toolbars(editor).Select(t => $"{Name(t)}: {string.Join(", ", Visible(t).Select(Text))}")));
             continue;
         case "tap":
             var nth = value.Contains('#') ? int.Parse(value[(value.IndexOf('#') + 1)..]) : 1; // Color#3: the third Color item
@@ -281,8 +288,6 @@ foreach (var operation in args.Skip(1))
             };
             continue;
         case "culture":
-            CultureInfo.CurrentUICulture = new CultureInfo(value);
-            SfImageEditorResources.ResourceManager = new System.Resources.ResourceManager("ImageEditor.Example.Resources.SfImageEditor", typeof(Program).Assembly);
             continue;
         default:
             Console.WriteLine($"unknown operation {operation}");
@@ -351,3 +356,12 @@ static IEnumerable<SfToolbar> Toolbars(SfImageEditor editor) => Views(editor).Of
 static string Name(SfToolbar toolbar) => string.IsNullOrEmpty(toolbar.Name) ? "(unnamed)" : toolbar.Name;
 
 static IEnumerable<SfToolbarItem> Visible(SfToolbar toolbar) => toolbar.Items.Where(i => i.View?.IsVisible == true);
+
+// An item's name and, beside it, its text (the control's localized text) as a screen reader says it, without the role and
+// hint it adds ("Button Double tab to activate"); a separator and a slider have none.
+static string Text(SfToolbarItem item)
+{
+    var text = (item.View as SfView)?.GetSemanticsNodes(item.View.Width, item.View.Height)?.FirstOrDefault()?.Text;
+    var suffix = $" {SfImageEditorResources.GetLocalizedString("Button")} {SfImageEditorResources.GetLocalizedString("Double tab to activate")}";
+    return text == null ? item.Name! : $"{item.Name} ({text.Replace(suffix, string.Empty)})";
+}

@@ -188,6 +188,26 @@ public partial class ImageEditorTests
     }
 
     [Fact]
+    public async Task AfterACropByTapsBackBringsTheMainToolbarWithUndoAndSave()
+    {
+        var editor = Show(Picture("a.png", 40, 20));
+
+        Tap(editor, "Crop");
+        Tap(editor, "square");
+        Tap(editor, "SaveEdit");
+        Assert.Equal(new Size(20, 20), editor.OriginalImageSize);
+        Assert.Contains("Undo", Views(editor).OfType<SfToolbar>().Where(IsShown).SelectMany(t => t.Items).Where(i => i.View?.IsVisible == true).Select(i => i.Name));
+        Tap(editor, "Back");
+        Assert.Equal(["Crop", "Shape", "Text", "Pen", "Effects"], Shown(editor, "MainToolbar"));
+        Tap(editor, "Undo");
+        Assert.Equal(new Size(40, 20), editor.OriginalImageSize);
+
+        var saved = await Save(editor, () => Tap(editor, "Save"));
+        using var picture = SKBitmap.Decode(saved);
+        Assert.Equal((40, 20), (picture.Width, picture.Height));
+    }
+
+    [Fact]
     public async Task TheEffectSliderAppliesTheEffect()
     {
         var editor = Show(Picture("a.png", 40, 20));

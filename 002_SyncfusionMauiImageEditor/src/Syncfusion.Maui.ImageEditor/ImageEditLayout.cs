@@ -90,8 +90,10 @@ namespace Syncfusion.Maui.ImageEditor
         public void FlipImage(ImageFlipDirection? direction = null)
         {
             var flipDirection = direction ?? ImageFlipDirection.Horizontal;
+            this.EndPendingEdits();
             this.imageLayout.FlipImage(flipDirection);
             this.PushUndoStack(new EditorAction { Action = ToolbarAction.Flip, FlipDirection = flipDirection });
+            this.EndToolbarEdit(ToolbarAction.Flip, true);
         }
 
         /// <inheritdoc/>
@@ -126,8 +128,10 @@ namespace Syncfusion.Maui.ImageEditor
         /// <inheritdoc/>
         public void RotateImage()
         {
+            this.EndPendingEdits();
             this.Rotate(90);
             this.PushUndoStack(new EditorAction { Action = ToolbarAction.Rotate, Rotation = 90 });
+            this.EndToolbarEdit(ToolbarAction.Rotate, true);
         }
 
         /// <inheritdoc/>
@@ -183,8 +187,10 @@ namespace Syncfusion.Maui.ImageEditor
         /// <inheritdoc/>
         public void SaveEdit()
         {
+            ToolbarAction? action = null;
             if (this.cropRect is Rect rect)
             {
+                action = ToolbarAction.Crop;
                 this.cropRect = null;
                 var type = this.cropType is ImageCropType.Circle or ImageCropType.Ellipse ? this.cropType : ImageCropType.Free;
                 _ = this.imageLayout.CropImageView(rect, type, this.Width, this.Height);
@@ -192,6 +198,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else if (this.currentEffect != null)
             {
+                action = ToolbarAction.Effect;
                 this.currentEffect = null;
                 this.imageLayout.EndEffect(true);
             }
@@ -200,6 +207,7 @@ namespace Syncfusion.Maui.ImageEditor
             this.Actions.HasUnsavedEdits = false;
             this.Actions.HasUnsavedDrawnAnnotations = false;
             this.InvalidateImageLayout();
+            this.EndToolbarEdit(action, true);
         }
 
         /// <inheritdoc/>
@@ -218,6 +226,7 @@ namespace Syncfusion.Maui.ImageEditor
             this.UpdateUndoRedoItems();
             this.Actions.HasUnsavedEdits = false;
             this.Actions.HasUnsavedDrawnAnnotations = false;
+            this.EndToolbarEdit(null, false);
         }
 
         /// <inheritdoc/>
@@ -524,7 +533,7 @@ namespace Syncfusion.Maui.ImageEditor
             this.InvalidateImageLayout();
         }
 
-        /// <summary>Before an undo or redo: a pending crop or effect is dropped, the selected annotation is left as it is.</summary>
+        /// <summary>Before an undo, redo, rotate or flip: a pending crop or effect is dropped, the selected annotation is left as it is.</summary>
         private void EndPendingEdits()
         {
             this.EndModes();
@@ -541,6 +550,25 @@ namespace Syncfusion.Maui.ImageEditor
             {
                 this.currentEffect = null;
                 this.imageLayout.EndEffect(false);
+            }
+        }
+
+        /// <summary>Hands the end of an edit (saved or cancelled) on to the toolbars: the tick goes, and after a rotate or flip the main toolbar comes back.</summary>
+        private void EndToolbarEdit(ToolbarAction? action, bool isSaved)
+        {
+            foreach (var toolbar in this.imageEditorInfo.Toolbars ?? new List<ImageEditorToolbar>())
+            {
+                if (toolbar.ToolbarView is IToolbarLayoutActions layout)
+                {
+                    if (isSaved)
+                    {
+                        layout.SaveEditActions(action);
+                    }
+                    else
+                    {
+                        layout.CancelEditActions(action);
+                    }
+                }
             }
         }
 

@@ -51,6 +51,9 @@ public abstract class SfView : View
     /// <summary>The accessibility nodes of the view (its texts and their bounds).</summary>
     protected virtual List<Syncfusion.Maui.Graphics.Internals.SemanticsNode>? GetSemanticsNodesCore(double width, double height) => null;
 
+    /// <summary>What a screen reader asks the view for: its accessibility nodes at its size.</summary>
+    public List<Syncfusion.Maui.Graphics.Internals.SemanticsNode>? GetSemanticsNodes(double width, double height) => GetSemanticsNodesCore(width, height);
+
     protected virtual Size MeasureContent(double widthConstraint, double heightConstraint)
     {
         var size = Size.Zero;

@@ -27,7 +27,7 @@ namespace Syncfusion.Maui.ImageEditor
                 "Undo" => new List<string> { "Browse", "Separator", "Undo", "Redo" },
                 "Save" => new List<string> { "ZoomOut", "ZoomIn", "Reset", "Separator", "SaveEdit", "Save" },
                 "Footer" => new List<string> { "Crop", "Shape", "Text", "Pen", "Effects" },
-                "Transform" => new List<string> { "Rotate", "FlipHorizontal", "FlipVertical" },
+                "Transform" => new List<string> { "Back", "Rotate", "FlipHorizontal", "FlipVertical" },
                 "Crop" => new List<string> { "custom", "original", "square", "circle", "ellipse", "3:1", "3:2", "4:3", "5:4", "7:5", "16:9" },
                 "Shape" => new List<string> { "Rectangle", "Circle", "Line", "Arrow", "DoubleArrow", "Dotted", "DottedArrow", "DottedDoubleArrow", "Polygon", "Polyline" },
                 "ShapeProperty" => new List<string> { "ShapeStroke", "ShapeFill", "ShapeStrokeThickness", "ShapeStrokeColor", "Delete" },
@@ -40,7 +40,7 @@ namespace Syncfusion.Maui.ImageEditor
                 "TextAlignment" => new List<string> { "Start", "Center", "End" },
                 "Pen" => new List<string> { "PenStrokeThickness", "PenStrokeColor", "Delete" },
                 "PenStrokeColor" => new List<string> { "Separator", "PenStrokeOpacity" },
-                "Effects" => new List<string> { "Brightness", "Blur", "Contrast", "Exposure", "Hue", "Opacity", "Saturation", "Sharpen" },
+                "Effects" => new List<string> { "Back", "Brightness", "Blur", "Contrast", "Exposure", "Hue", "Opacity", "Saturation", "Sharpen" },
                 _ => null,
             };
         }
