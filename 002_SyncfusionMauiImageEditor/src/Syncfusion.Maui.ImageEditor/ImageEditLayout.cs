@@ -75,6 +75,10 @@ namespace Syncfusion.Maui.ImageEditor
 
         private IToolbarActions Actions => this;
 
+        /// <summary>Gets the layouts of the editor's toolbars.</summary>
+        private IEnumerable<IToolbarLayoutActions> ToolbarLayouts =>
+            (this.imageEditorInfo.Toolbars ?? new List<ImageEditorToolbar>()).Select(toolbar => toolbar.ToolbarView).OfType<IToolbarLayoutActions>();
+
         /// <inheritdoc/>
         public async Task Save(ImageFileType? fileType = null, string? filePath = null, string? fileName = null, Size? imageSize = null)
         {
@@ -93,7 +97,7 @@ namespace Syncfusion.Maui.ImageEditor
             this.EndPendingEdits();
             this.imageLayout.FlipImage(flipDirection);
             this.PushUndoStack(new EditorAction { Action = ToolbarAction.Flip, FlipDirection = flipDirection });
-            this.EndToolbarEdit(ToolbarAction.Flip, true);
+            this.SaveToolbarEdit(ToolbarAction.Flip);
         }
 
         /// <inheritdoc/>
@@ -131,7 +135,7 @@ namespace Syncfusion.Maui.ImageEditor
             this.EndPendingEdits();
             this.Rotate(90);
             this.PushUndoStack(new EditorAction { Action = ToolbarAction.Rotate, Rotation = 90 });
-            this.EndToolbarEdit(ToolbarAction.Rotate, true);
+            this.SaveToolbarEdit(ToolbarAction.Rotate);
         }
 
         /// <inheritdoc/>
@@ -207,7 +211,7 @@ namespace Syncfusion.Maui.ImageEditor
             this.Actions.HasUnsavedEdits = false;
             this.Actions.HasUnsavedDrawnAnnotations = false;
             this.InvalidateImageLayout();
-            this.EndToolbarEdit(action, true);
+            this.SaveToolbarEdit(action);
         }
 
         /// <inheritdoc/>
@@ -226,7 +230,10 @@ namespace Syncfusion.Maui.ImageEditor
             this.UpdateUndoRedoItems();
             this.Actions.HasUnsavedEdits = false;
             this.Actions.HasUnsavedDrawnAnnotations = false;
-            this.EndToolbarEdit(null, false);
+            foreach (var layout in this.ToolbarLayouts)
+            {
+                layout.CancelEditActions(null);
+            }
         }
 
         /// <inheritdoc/>
@@ -254,9 +261,9 @@ namespace Syncfusion.Maui.ImageEditor
             }
 
             this.imageEditorInfo.UpdateZoomLevel(level);
-            foreach (var toolbar in this.imageEditorInfo.Toolbars ?? new List<ImageEditorToolbar>())
+            foreach (var layout in this.ToolbarLayouts)
             {
-                (toolbar.ToolbarView as IToolbarLayoutActions)?.EnableDisableHeaderZoomIcons();
+                layout.EnableDisableHeaderZoomIcons();
             }
         }
 
@@ -374,12 +381,9 @@ namespace Syncfusion.Maui.ImageEditor
             this.annotationEditStart = selectedAnnotation == null ? null : this.undoStack.Count;
 
             // the toolbars of the annotation tools show the annotation's settings (the header shows its tick through them)
-            foreach (var toolbar in this.imageEditorInfo.Toolbars ?? new List<ImageEditorToolbar>())
+            foreach (var layout in this.ToolbarLayouts.Where(layout => new[] { "Shape", "Text", "Pen" }.Any(layout.ContainsToolbarItem)))
             {
-                if (toolbar.ToolbarView is IToolbarLayoutActions layout && new[] { "Shape", "Text", "Pen" }.Any(layout.ContainsToolbarItem))
-                {
-                    layout.UpdateSelectedAnnotation(selectedAnnotation, annotationSettings);
-                }
+                layout.UpdateSelectedAnnotation(selectedAnnotation, annotationSettings);
             }
         }
 
@@ -553,22 +557,12 @@ namespace Syncfusion.Maui.ImageEditor
             }
         }
 
-        /// <summary>Hands the end of an edit (saved or cancelled) on to the toolbars: the tick goes, and after a rotate or flip the main toolbar comes back.</summary>
-        private void EndToolbarEdit(ToolbarAction? action, bool isSaved)
+        /// <summary>Hands a saved edit on to the toolbars: the tick goes, and after a rotate or flip the main toolbar comes back.</summary>
+        private void SaveToolbarEdit(ToolbarAction? action)
         {
-            foreach (var toolbar in this.imageEditorInfo.Toolbars ?? new List<ImageEditorToolbar>())
+            foreach (var layout in this.ToolbarLayouts)
             {
-                if (toolbar.ToolbarView is IToolbarLayoutActions layout)
-                {
-                    if (isSaved)
-                    {
-                        layout.SaveEditActions(action);
-                    }
-                    else
-                    {
-                        layout.CancelEditActions(action);
-                    }
-                }
+                layout.SaveEditActions(action);
             }
         }
 
