@@ -129,14 +129,7 @@ public class CommonMauiTests
     public async Task LoadPictureScalesThePickedPhotoDownUnderItsNewNameAndUploadsIt()
     {
         Device.Start();
-        var folder = Directory.CreateTempSubdirectory().FullName;
-        using (var photo = new SKBitmap(320, 240))
-        {
-            photo.Erase(SKColors.Orange);
-            await File.WriteAllBytesAsync(Path.Combine(folder, "IMG_0001.png"), photo.Encode(SKEncodedImageFormat.Png, 100).ToArray());
-        }
-
-        DeviceHost.PickFile = _ => Task.FromResult<string?>(Path.Combine(folder, "IMG_0001.png"));
+        var folder = await PickPhoto("IMG_0001.png");
         var (uploaded, fileName) = await FileHelper.LoadPicture(folder, "bilder", true, 64, "ftp://127.0.0.1/tests", FtpUser, FtpPassword,
             "vorrat", FtpHost, "/tests", CancellationToken.None);
 
@@ -149,15 +142,8 @@ public class CommonMauiTests
     public async Task LoadPictureOverALargerPictureLeavesOnlyTheNewOne()
     {
         Device.Start();
-        var folder = Directory.CreateTempSubdirectory().FullName;
+        var folder = await PickPhoto("IMG_0002.png");
         var fresh = Directory.CreateTempSubdirectory().FullName;
-        using (var photo = new SKBitmap(320, 240))
-        {
-            photo.Erase(SKColors.Orange);
-            await File.WriteAllBytesAsync(Path.Combine(folder, "IMG_0002.png"), photo.Encode(SKEncodedImageFormat.Png, 100).ToArray());
-        }
-
-        DeviceHost.PickFile = _ => Task.FromResult<string?>(Path.Combine(folder, "IMG_0002.png"));
         await FileHelper.LoadPicture(folder, "bilder", false, 300, "", "", "", "vorrat", "", "", CancellationToken.None);
         await FileHelper.LoadPicture(folder, "bilder", false, 16, "", "", "", "vorrat", "", "", CancellationToken.None);
         await FileHelper.LoadPicture(fresh, "bilder", false, 16, "", "", "", "vorrat", "", "", CancellationToken.None);
@@ -187,6 +173,20 @@ public class CommonMauiTests
 
         Assert.False((await FileHelper.CopyFileToServerAsync(path, "listen", "liste.csv", "ftp://127.0.0.1/tests", FtpUser, "falsch", FtpHost, "/tests")).isSuccess);
         Assert.Null(await FileHelper.DownloadFileFromFtp("/tests/listen", "liste.csv", FtpUser, "falsch", FtpHost));
+    }
+
+    /// <summary> Makes a 320x240 photo in a new folder, which the device's picker then gives; returns the folder. </summary>
+    private static async Task<string> PickPhoto(string name)
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        using (var photo = new SKBitmap(320, 240))
+        {
+            photo.Erase(SKColors.Orange);
+            await File.WriteAllBytesAsync(Path.Combine(folder, name), photo.Encode(SKEncodedImageFormat.Png, 100).ToArray());
+        }
+
+        DeviceHost.PickFile = _ => Task.FromResult<string?>(Path.Combine(folder, name));
+        return folder;
     }
 
     /// <summary> Starts an app with the household app's colours and Common.Maui's styles, merged as its App.xaml does. </summary>
