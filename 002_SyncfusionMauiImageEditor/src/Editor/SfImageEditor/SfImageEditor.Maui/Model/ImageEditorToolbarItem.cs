@@ -135,7 +135,7 @@ namespace Syncfusion.Maui.ImageEditor
             {
                 foreach (ImageEditorToolbarItem item in groupItem.Items)
                 {
-                    item.IsVisible = item.IsVisible ? visible : item.IsVisible;
+                    item.IsVisible = visible;
                 }
             }
         }
@@ -154,7 +154,7 @@ namespace Syncfusion.Maui.ImageEditor
             {
                 foreach (ImageEditorToolbarItem item in groupItem.Items)
                 {
-                    item.IsEnabled = item.IsEnabled ? isEnable : item.IsEnabled;
+                    item.IsEnabled = isEnable;
                 }
             }
         }
