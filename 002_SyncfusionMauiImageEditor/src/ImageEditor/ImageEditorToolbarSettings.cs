@@ -76,7 +76,7 @@ namespace Syncfusion.Maui.ImageEditor
         /// <summary>
         /// Identifies the <see cref="TextStyle"/> bindable property.
         /// </summary>
-        public static readonly BindableProperty TextStyleProperty = BindableProperty.Create(nameof(TextStyle), typeof(ImageEditorTextStyle), typeof(ImageEditorToolbarSettings), new ImageEditorTextStyle() { TextColor = Color.FromArgb("#49454F") }, BindingMode.TwoWay);
+        public static readonly BindableProperty TextStyleProperty = BindableProperty.Create(nameof(TextStyle), typeof(ImageEditorTextStyle), typeof(ImageEditorToolbarSettings), null, BindingMode.TwoWay, defaultValueCreator: (bindable) => new ImageEditorTextStyle() { TextColor = Color.FromArgb("#49454F") });
 
         /// <summary>
         /// Gets or sets a value that represents the background of the image editor toolbar.
