@@ -143,7 +143,12 @@ namespace Syncfusion.Maui.ImageEditor
             {
                 if (ToolbarItems.OfType<ImageEditorToolbarGroupItem>().Any())
                 {
-                    foreach (ImageEditorToolbarGroupItem item in ToolbarItems)
+                    foreach (ImageEditorToolbarGroupItem item in ToolbarItems.OfType<ImageEditorToolbarGroupItem>())
+                    {
+                        item.BindingContext = BindingContext;
+                    }
+
+                    foreach (ImageEditorToolbarItem item in ToolbarItems.OfType<ImageEditorToolbarItem>())
                     {
                         item.BindingContext = BindingContext;
                     }
