@@ -176,7 +176,8 @@ namespace Syncfusion.Maui.ImageEditor
         /// <inheritdoc/>
         public bool ContainsTouchPoint(Point touchPoint)
         {
-            var rect = this.cache.RelativeRect!.Value;
+            var r = this.cache.RelativeRect!.Value;
+            var rect = new Rect(Math.Min(r.Left, r.Right), Math.Min(r.Top, r.Bottom), Math.Abs(r.Width), Math.Abs(r.Height));
             var point = new Point(this.layout.Width > 0 ? touchPoint.X / this.layout.Width * 100 : 0, this.layout.Height > 0 ? touchPoint.Y / this.layout.Height * 100 : 0);
             return rect.Contains(point);
         }
