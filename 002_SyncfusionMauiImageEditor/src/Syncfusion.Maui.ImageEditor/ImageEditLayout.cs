@@ -32,6 +32,7 @@ namespace Syncfusion.Maui.ImageEditor
         private ImageCropType cropType;
         private ImageEffect? currentEffect;
         private SavePopup? savePopup;
+        private Task? cropTask;
 
         /// <summary>The size of the undo stack when the selected annotation was selected (null when none is selected).</summary>
         private int? annotationEditStart;
@@ -85,6 +86,13 @@ namespace Syncfusion.Maui.ImageEditor
             if (this.Actions.HasUnsavedEdits)
             {
                 this.SaveEdit();
+            }
+
+            var pendingCrop = this.cropTask;
+            this.cropTask = null;
+            if (pendingCrop != null)
+            {
+                await pendingCrop;
             }
 
             await this.imageLayout.Save(fileType ?? this.ImageFileType, filePath!, fileName!, imageSize);
@@ -197,7 +205,7 @@ namespace Syncfusion.Maui.ImageEditor
                 action = ToolbarAction.Crop;
                 this.cropRect = null;
                 var type = this.cropType is ImageCropType.Circle or ImageCropType.Ellipse ? this.cropType : ImageCropType.Free;
-                _ = this.imageLayout.CropImageView(rect, type, this.Width, this.Height);
+                this.cropTask = this.imageLayout.CropImageView(rect, type, this.Width, this.Height);
                 this.viewRotation = 0;
             }
             else if (this.currentEffect != null)
@@ -254,7 +262,7 @@ namespace Syncfusion.Maui.ImageEditor
             var level = Math.Clamp(zoomFactor, 1, Math.Max(1, this.imageEditorInfo.MaximumZoomLevel));
             this.zoomLevel = level;
             this.imageLayout.Scale = level;
-            if (level != 1)
+            if (level == 1)
             {
                 this.imageLayout.TranslationX = 0;
                 this.imageLayout.TranslationY = 0;
