@@ -199,6 +199,17 @@ public partial class ImageEditorTests : IDisposable
         Assert.False(File.Exists(Path.Combine(folder, "cancelled.png")));
     }
 
+    [Fact]
+    public void TabWithNoToolbarItemToSelectIsLeftUnhandled()
+    {
+        var editor = Show(Picture("a.png", 40, 20), e => e.ShowToolbar = false);
+        var tab = new Syncfusion.Maui.Core.Internals.KeyEventArgs(Syncfusion.Maui.Core.Internals.KeyboardKey.Tab);
+
+        ((Syncfusion.Maui.Core.Internals.IKeyboardListener)editor).OnKeyDown(tab);
+
+        Assert.False(tab.Handled);
+    }
+
     private string Picture(string name, int width, int height)
     {
         using var bitmap = new SKBitmap(width, height);

@@ -103,6 +103,8 @@ namespace Syncfusion.Maui.ImageEditor
 
         private TooltipHelper? tooltipHelper;
 
+        private bool isTabCycleRetried;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="SfImageEditor" /> class.
         /// </summary>
@@ -454,6 +456,7 @@ namespace Syncfusion.Maui.ImageEditor
                 return;
 
             // Storage write permission is requested only below Android API level 33.
+#if ANDROID
             if ((int)Android.OS.Build.VERSION.SdkInt < 33)
             {
                 var status = await Permissions.RequestAsync<Permissions.StorageWrite>();
@@ -463,6 +466,7 @@ namespace Syncfusion.Maui.ImageEditor
                 }
             }
             else
+#endif
             {
                 await this.toolbarActions.Save(fileType, filePath, fileName, imageSize);
             }
@@ -1362,8 +1366,13 @@ namespace Syncfusion.Maui.ImageEditor
                 }
             }
 
-            // Allow further processing of the key event.
-            (this as IKeyboardListener).OnKeyDown(args);
+            // Allow further processing of the key event once after the focus reset.
+            if (!this.isTabCycleRetried)
+            {
+                this.isTabCycleRetried = true;
+                (this as IKeyboardListener).OnKeyDown(args);
+                this.isTabCycleRetried = false;
+            }
         }
 
         /// <summary>
