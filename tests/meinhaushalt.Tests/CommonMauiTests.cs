@@ -65,6 +65,7 @@ public class CommonMauiTests
         Assert.Equal(3, DateTimeHelper.GetMonthCountBetween(new DateTime(2023, 11, 1), new DateTime(2024, 2, 1)));
         Assert.Equal(DayOfWeek.Monday, DateTimeHelper.GetFirstDayOfTodayWeek().DayOfWeek);
         Assert.True(DateTimeHelper.IsDateToday(DateTime.Today));
+        Assert.True(DateTimeHelper.IsDateToday(DateTime.Now));
     }
 
     [Fact]

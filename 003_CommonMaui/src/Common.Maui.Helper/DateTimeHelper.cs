@@ -79,7 +79,7 @@ public static class DateTimeHelper
     {
         try
         {
-            return date.Equals(DateTime.Today);
+            return date.Date.Equals(DateTime.Today);
         }
         catch (Exception e)
         {
