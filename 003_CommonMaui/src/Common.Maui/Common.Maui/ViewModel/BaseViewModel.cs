@@ -415,7 +415,7 @@ public abstract class BaseViewModel : INotifyPropertyChanged
     void MultiSelectFilterDelayTimerElapsed(object sender, EventArgs e)
     {
         _multiSelectFilterDelayTimer.Stop();
-        UpdateMultiSelectList();
+        MainThread.BeginInvokeOnMainThread(UpdateMultiSelectList);
     }
 
     public virtual async Task Initialize()
