@@ -66,6 +66,8 @@ public sealed class Binding : BindingBase
 {
     public const string SelfPath = ".";
 
+    public static readonly object DoNothing = new();
+
     public Binding()
     {
     }
@@ -320,6 +322,10 @@ internal sealed class PathBindingExpression : BindingExpression
         if (_binding.Converter != null)
         {
             value = _binding.Converter.ConvertBack(value, property.PropertyType, _binding.ConverterParameter, CultureInfo.CurrentCulture);
+            if (value == Microsoft.Maui.Controls.Binding.DoNothing)
+            {
+                return;
+            }
         }
 
         if (TypeConversion.TryConvert(value, property.PropertyType, out var converted) && !Equals(property.GetValue(owner), converted))

@@ -11,6 +11,8 @@ public class DoubleObjectConverter : IValueConverter
 
     public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )
     {
-        return double.Parse( value.ToString() );
+        if ( double.TryParse( value?.ToString(), out var result ) )
+            return result;
+        return Binding.DoNothing;
     }
 }
