@@ -19,7 +19,7 @@ public class HouseholdDatabaseTests
             service.DatabaseSettingsHasChanged = true;
             await service.ConnectDatabaseAndLoadAllData();
             Assert.True(service.HasDbConnection());
-            Assert.Equal(userName, service.ActiveDbUser!.UserName);
+            Assert.Equal((userName, 2), (service.ActiveDbUser!.UserName, service.ActiveDbUser.DbConnection));
             Assert.Equal(4, (await service.GetAllStoragePlace()).Count);
             Assert.Equal(8, service.GetAllUnitData().Count);
 

@@ -186,7 +186,7 @@ WHERE {Column.ID} LIKE @{Column.Id}
 `RegisterDate` datetime NOT NULL, 
 `Active` tinyint(1) NOT NULL, 
 `DeviceType` tinytext COLLATE utf8mb4_unicode_ci NOT NULL, 
-`DbConnection` tinyint(1) NOT NULL 
+`DbConnection` int(11) NOT NULL 
 ) ENGINE = InnoDB DEFAULT CHARSET = utf8mb4 COLLATE = utf8mb4_unicode_ci; 
 ";
     }
