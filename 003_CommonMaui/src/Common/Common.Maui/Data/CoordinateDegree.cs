@@ -50,9 +50,9 @@ namespace Common.Maui.Data
 
         private void CalculateDegreeValue()
         {
-            Degrees = (int)DecimalValue;
-            Minutes = (int)((DecimalValue - Degrees) * 60);
-            Seconds = (((DecimalValue - Degrees) * 60) - Minutes) * 60;
+            Degrees = (int)System.Math.Abs(DecimalValue);
+            Minutes = (int)((System.Math.Abs(DecimalValue) - Degrees) * 60);
+            Seconds = (((System.Math.Abs(DecimalValue) - Degrees) * 60) - Minutes) * 60;
             if (IsLat)
             {
                 Direction = DecimalValue < 0 ? "S" : "N";
