@@ -17,6 +17,7 @@ namespace Common.Maui.Data
         public double? MobileNumber { get; set; }
 
         [Display(Prompt = "Enter your password", Name = "Password")]
+        [DataType(DataType.Password)]
         public string Password { get; set; }
 
         [Display(Prompt = "Confirm password", Name = "Re-enter Password")]
