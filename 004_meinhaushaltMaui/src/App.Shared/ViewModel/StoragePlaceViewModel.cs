@@ -136,9 +136,8 @@ public class StoragePlaceViewModel : BaseViewModel
         await Save(storage, true);
     }
     
-    protected override Task LoadData(bool forceReset = false)
+    protected override async Task LoadData(bool forceReset = false)
     {
-        Task.Run(async () =>
         {
             try
             {
@@ -174,10 +173,7 @@ public class StoragePlaceViewModel : BaseViewModel
             {
                 IsBusy = false;
             }
-        });
-
-
-        return Task.CompletedTask;
+        }
     }
 
     private Task ShowData(DataBase data)
