@@ -7,6 +7,7 @@ using Common.Maui.ViewModel;
 using Syncfusion.Maui.Popup;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
+using Microsoft.Maui.ApplicationModel;
 using meinhaushalt.Maui.Service;
 using meinhaushalt.Maui.MyLogger;
 
@@ -114,7 +115,7 @@ public class UnitViewModel : BaseViewModel
 
     protected override Task LoadData(bool forceReset = false)
     {
-        Task.Run(async () =>
+        var task = MainThread.InvokeOnMainThreadAsync(async () =>
         {
             try
             {
@@ -152,7 +153,7 @@ public class UnitViewModel : BaseViewModel
             }
         });
 
-        return Task.CompletedTask;
+        return task;
     }
 
     private Task ShowData(DataBase data)
