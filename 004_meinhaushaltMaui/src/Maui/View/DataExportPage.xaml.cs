@@ -35,11 +35,15 @@ public partial class DataExportPage : ContentPage
         adView.LoadAd(Plugin.MauiMTAdmob.Extra.CollapsibleBannerMode.None);
         MyApps.Add(adView);
 
+        if (!_viewModel.ShowAd)
+            return;
+
         Plugin.MauiMTAdmob.CrossMauiMTAdmob.Current.LoadInterstitial("ca-app-pub-0000000000000000/0000000000");
         for(int maxDelay = 10, counter = 0; !Plugin.MauiMTAdmob.CrossMauiMTAdmob.Current.IsInterstitialLoaded() && counter < maxDelay; counter++)
         {
             await Task.Delay(500);
         }
-        Plugin.MauiMTAdmob.CrossMauiMTAdmob.Current.ShowInterstitial();
+        if (Plugin.MauiMTAdmob.CrossMauiMTAdmob.Current.IsInterstitialLoaded())
+            Plugin.MauiMTAdmob.CrossMauiMTAdmob.Current.ShowInterstitial();
     }
 }
