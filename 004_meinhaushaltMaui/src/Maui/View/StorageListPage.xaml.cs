@@ -43,6 +43,11 @@ public partial class StorageListPage : ContentPage
         MyApps.Add(multiBanner);
 
         
+        if (!_viewModel.ShowAd)
+        {
+            return;
+        }
+
         CrossMauiMTAdmob.Current.LoadInterstitial("ca-app-pub-0000000000000000/0000000000");
 
         var maxDelay = 10;
@@ -53,7 +58,10 @@ public partial class StorageListPage : ContentPage
             await Task.Delay(500);
             counter++;
         }
-        CrossMauiMTAdmob.Current.ShowInterstitial();
+        if (CrossMauiMTAdmob.Current.IsInterstitialLoaded())
+        {
+            CrossMauiMTAdmob.Current.ShowInterstitial();
+        }
     }
 
 
