@@ -195,7 +195,13 @@ namespace meinhaushalt.Maui.ViewModel
                     return;
                 }
 
-                LoginDbUser(null);
+                if (!await _service.LoginDbUser(UserName, Password) || _service.ActiveDbUser == null)
+                {
+                    hasError = true;
+                    return;
+                }
+
+                CurrentUserInfo = $"Angemeldet als\r\n{_service.ActiveDbUser.FirstName} {_service.ActiveDbUser.LastName}";
 
                 _service.DbSettings.User = RegisterFormInput.UserName;
                 _service.DbSettings.Password = RegisterFormInput.Password;
