@@ -137,6 +137,16 @@ namespace Android.Content
     public abstract class BroadcastReceiver : Java.Lang.Object
     {
         public abstract void OnReceive(Context? context, Intent? intent);
+
+        /// <summary>Keeps the broadcast going after OnReceive returns, until its result is finished; this device never ends a process early.</summary>
+        public PendingResult GoAsync() => new();
+
+        public sealed class PendingResult
+        {
+            public void Finish()
+            {
+            }
+        }
     }
 
     internal static class BundleExtensions

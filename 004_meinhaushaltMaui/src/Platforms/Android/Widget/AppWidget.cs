@@ -88,6 +88,10 @@ public class AppWidget : AppWidgetProvider
     {
         base.OnReceive(context, intent);
 
+        var pendingResult = GoAsync();
+        try
+        {
+
         if (OpenAppClick.Equals(intent.Action))
         {
             var manager = context.PackageManager;
@@ -174,6 +178,11 @@ public class AppWidget : AppWidgetProvider
         if (intent.Action.Equals(AppWidgetManager.ActionAppwidgetUpdate))
         {
             RefreshWidget(context);
+        }
+        }
+        finally
+        {
+            pendingResult?.Finish();
         }
     }
 
