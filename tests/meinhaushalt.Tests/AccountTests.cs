@@ -38,6 +38,8 @@ public class AccountTests
             device.Execute("type Passwort Geheim-123");
             Assert.Contains("Angemeldet als Anna Muster", device.Execute("tap Anmelden"));
             Assert.Contains("- Brot", device.Execute("go Einkaufsliste"));
+            Device.Query("admin_db", $"UPDATE DbUser SET Password = 'Anderes-456' WHERE UserName = '{userName}'");
+            Assert.DoesNotContain("- Brot", Device.StartProgram().Execute("go Einkaufsliste"));
 
             device.Execute("go Anmelden / Registrieren");
             Assert.Contains("[Anmelden]", device.Execute("tap Abmelden"));

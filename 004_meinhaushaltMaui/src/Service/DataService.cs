@@ -32,7 +32,11 @@ public class DataService : DataServiceBase, IDataService
 
     public override async Task ConnectDatabaseAndLoadAllData()
     {
-        await CheckUserLogin();
+        if (!await CheckUserLogin())
+        {
+            await ConnectDatabaseAsync(true);
+            return;
+        }
         await ConnectDatabaseAsync();
         await LoadAllDataFromDatabase();
         await LogSwStartup();
