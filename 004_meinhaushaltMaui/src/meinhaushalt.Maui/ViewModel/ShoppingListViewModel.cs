@@ -12,6 +12,7 @@ using Common.Maui.Navigation;
 using Common.Maui.ViewModel;
 using Common.Maui.Data;
 using Common.Maui.Service;
+using Microsoft.Maui.ApplicationModel;
 
 namespace meinhaushalt.Maui.ViewModel;
 
@@ -272,9 +273,12 @@ public class ShoppingListViewModel : BaseViewModel
         AllNames = AllNames.Distinct().OrderBy(x => x).ToList();
 
         AllStores = await _service.GetAllShoppingListDataStores();
-        AllStoresFilter.Clear();
-        AllStores.Insert(0, "Alle");
-        AllStores.ForEach(x => AllStoresFilter.Add(x));
+        await MainThread.InvokeOnMainThreadAsync(() =>
+        {
+          AllStoresFilter.Clear();
+          AllStores.Insert(0, "Alle");
+          AllStores.ForEach(x => AllStoresFilter.Add(x));
+        });
         SelectedStoreFilter = "Alle";
 
         //EditMode or default
@@ -283,7 +287,7 @@ public class ShoppingListViewModel : BaseViewModel
           var shoppingListItem = await _service.GetShoppingListItem(Id);
           if (shoppingListItem != null)
           {
-            await ShowData(shoppingListItem);
+            await MainThread.InvokeOnMainThreadAsync(() => ShowData(shoppingListItem));
           }
         }
         else
