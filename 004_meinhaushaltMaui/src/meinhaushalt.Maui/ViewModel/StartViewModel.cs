@@ -58,7 +58,7 @@ public class StartViewModel : BaseViewModel
 
         if (!_service.HasNetwork())
         {
-          await App.Current.MainPage.DisplayAlert(CommonResource.NoInternetConnectionTitle, CommonResource.NoInternetConnectionWarning, CommonResource.OkTitle);
+          await MainThread.InvokeOnMainThreadAsync(() => App.Current.MainPage.DisplayAlert(CommonResource.NoInternetConnectionTitle, CommonResource.NoInternetConnectionWarning, CommonResource.OkTitle));
           NoDbConnection = true;
           return;
         }
@@ -122,7 +122,7 @@ public class StartViewModel : BaseViewModel
       }
       if (hasError)
       {
-        await App.Current.MainPage.DisplayAlert(CommonResource.ErrorTitle, CommonResource.ErrorLoginTryAgain, CommonResource.OkTitle);
+        await MainThread.InvokeOnMainThreadAsync(() => App.Current.MainPage.DisplayAlert(CommonResource.ErrorTitle, CommonResource.ErrorLoginTryAgain, CommonResource.OkTitle));
       }
     }
 
