@@ -66,6 +66,9 @@ public class ListTests
             screen = device.Run("check Nur Artikel mit erreichtem Meldebestand anzeigen", "type Textfilter apf");
             Assert.Contains("- Apfelsaft", screen);
             Assert.DoesNotContain("- Reis", screen);
+            screen = device.Run("type Textfilter küche");
+            Assert.Contains("- Reis", screen);
+            Assert.DoesNotContain("- Apfelsaft", screen);
 
             device.Run("type Textfilter", "swipe Apfelsaft right");
             Assert.Equal("Apfelsaft", Device.Query(database, "SELECT Name FROM ShoppingList"));

@@ -18,6 +18,7 @@ using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Maui.Core.Extensions;
 using Syncfusion.Maui.Popup;
 using Microsoft.Maui.Controls;
+using Microsoft.Maui.ApplicationModel;
 using Timer = System.Timers.Timer;
 
 namespace meinhaushalt.Maui.ViewModel
@@ -308,7 +309,7 @@ namespace meinhaushalt.Maui.ViewModel
         /// </summary>
         protected override Task LoadData(bool forceReset = false)
         {
-            _ = Task.Run(async () =>
+            _ = MainThread.InvokeOnMainThreadAsync(async () =>
                {
                    try
                    {
@@ -370,7 +371,7 @@ namespace meinhaushalt.Maui.ViewModel
                 return Task.CompletedTask;
             }
 
-            _ = Task.Run(async () =>
+            _ = MainThread.InvokeOnMainThreadAsync(async () =>
             {
                 try
                 {
@@ -396,7 +397,7 @@ namespace meinhaushalt.Maui.ViewModel
 
                     if (!string.IsNullOrEmpty(TextFilter))
                     {
-                        data = data.Where(x => x.Name.ToLower().Contains(TextFilter.ToLower())).ToList();
+                        data = data.Where(x => x.Name.ToLower().Contains(TextFilter.ToLower()) || x.StoragePlaceText.ToLower().Contains(TextFilter.ToLower())).ToList();
                     }
 
                     if (string.IsNullOrEmpty(TextFilter))
