@@ -418,7 +418,7 @@ namespace Syncfusion.Maui.Scheduler
 
                 if (visibleReminders.Count() == changedOccurence.Reminders.Count && changedOccurence.Reminders.Count > 0)
                 {
-                    for (var j = 0; j < patternOcurrence.Reminders.Count; j++)
+                    for (var j = 0; j < changedOccurence.Reminders.Count; j++)
                     {
                         if (patternOcurrence.Reminders[j].TimeBeforeStart != changedOccurence.Reminders[j].TimeBeforeStart)
                         {
@@ -426,7 +426,7 @@ namespace Syncfusion.Maui.Scheduler
                         }
                     }
 
-                    for (var j = 0; j < patternOcurrence.Reminders.Count; j++)
+                    for (var j = 0; j < changedOccurence.Reminders.Count; j++)
                     {
                         if (patternOcurrence.Reminders[j].IsDismissed != changedOccurence.Reminders[j].IsDismissed)
                         {
@@ -544,6 +544,9 @@ namespace Syncfusion.Maui.Scheduler
             newAppointment.ActualStartTime = editedOccurrence.ActualStartTime;
             newAppointment.ActualEndTime = editedOccurrence.ActualEndTime;
             newAppointment.Location = editedOccurrence.Location;
+            newAppointment.Notes = editedOccurrence.Notes;
+            newAppointment.StartTimeZone = editedOccurrence.StartTimeZone;
+            newAppointment.EndTimeZone = editedOccurrence.EndTimeZone;
             newAppointment.Background = editedOccurrence.Background;
             newAppointment.TextColor = editedOccurrence.TextColor;
             newAppointment.IsAllDay = editedOccurrence.IsAllDay;
