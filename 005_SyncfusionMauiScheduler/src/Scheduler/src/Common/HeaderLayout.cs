@@ -345,14 +345,14 @@ namespace Syncfusion.Maui.Scheduler
 
         internal double GetHeaderLayoutWidth()
         {
-            if (this.headerAllowedResponsiveView == null || this.headerTextLabel == null || this.headerPopUpView == null)
+            if (this.headerAllowedResponsiveView == null || this.headerTextLabel == null)
             {
                 return 0;
             }
 
             var weekNumberWidth = weekNumberView == null ? 0 : weekNumberView.DesiredSize.Width;
             var navigationArrowWidth = ShowNavigationArrows ? 70 + SchedulerViewHelper.GetHeaderArrowBeforePadding() : 0;
-            var headerLabelViewWidth = CanShowDatePickerButton() ? headerPopUpView.HeaderLabelViewWidth() : headerTextLabel.DesiredSize.Width;
+            var headerLabelViewWidth = CanShowDatePickerButton() && headerPopUpView != null ? headerPopUpView.HeaderLabelViewWidth() : headerTextLabel.DesiredSize.Width;
             return navigationArrowWidth + headerLabelViewWidth + weekNumberWidth;
         }
 
