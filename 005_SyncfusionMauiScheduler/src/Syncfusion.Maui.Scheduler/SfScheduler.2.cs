@@ -440,7 +440,7 @@ namespace Syncfusion.Maui.Scheduler
         {
             SchedulerViewHelper.SetParent(oldValue as Element, newValue as Element, bindable as SfScheduler);
 
-            if (bindable is not SfScheduler scheduler || scheduler.headerLayout is null)
+            if (bindable is not SfScheduler scheduler || (scheduler.headerLayout is null && scheduler.customScrollLayout is null))
             {
                 return;
             }
