@@ -159,7 +159,7 @@ internal static class SchedulerViewHelper
     internal static int GetWeekNumber(CalendarType calendarType, DateTime date, DayOfWeek firstDayOfWeek)
     {
         // A week belongs to the year of its fourth day (the year holding four or more of its days).
-        var calendar = GetCurrentUICultureInfo(calendarType).Calendar;
+        var calendar = GetCurrentUICultureInfo(calendarType).DateTimeFormat.Calendar;
         var weekStart = date.Date.AddDays(-((7 + (int)date.DayOfWeek - (int)firstDayOfWeek) % 7));
         return calendar.GetWeekOfYear(weekStart.AddDays(3), CalendarWeekRule.FirstFourDayWeek, firstDayOfWeek);
     }
