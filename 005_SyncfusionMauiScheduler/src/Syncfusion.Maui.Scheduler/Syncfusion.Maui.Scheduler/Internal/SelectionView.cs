@@ -341,14 +341,16 @@ namespace Syncfusion.Maui.Scheduler
 
             if (dateTime.HasValue && this.visibleDates.Any(d => d.Date == dateTime.Value.Date))
             {
-                // If selectionTemplateView was created now and alreay made visible then we won't create it again.
+                // If selectionTemplateView was created already then we recreate it for the selected date.
                 if (this.selectionTemplateView == null) // While initializing scheduler
                 {
                     this.CreateSelectionTemplateView();
                 }
                 else
                 {
-                    this.selectionTemplateView.IsVisible = true; // Make visible for changing selection
+                    this.Remove(this.selectionTemplateView);
+                    this.selectionTemplateView = null;
+                    this.CreateSelectionTemplateView(); // Recreate for changing selection
                 }
             }
             else if (this.selectionTemplateView != null)
