@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Reflection;
+using Microsoft.Maui.ApplicationModel;
 
 namespace Syncfusion.Maui.Scheduler;
 
@@ -255,7 +256,7 @@ internal class ReminderManager : IDisposable
             dueTime = TimeSpan.FromDays(1);
         }
 
-        this.timer ??= new Timer(_ => this.TriggerReminder());
+        this.timer ??= new Timer(_ => MainThread.BeginInvokeOnMainThread(() => this.TriggerReminder()));
         this.timer.Change(dueTime < TimeSpan.Zero ? TimeSpan.Zero : dueTime, Timeout.InfiniteTimeSpan);
     }
 
