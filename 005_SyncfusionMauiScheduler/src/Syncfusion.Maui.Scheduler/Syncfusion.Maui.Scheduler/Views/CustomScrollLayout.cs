@@ -221,7 +221,11 @@ internal partial class CustomScrollLayout : SchedulerLayout, IDaysViewInteractio
     /// </summary>
     internal void UpdateSelection(Point tapPoint, bool isTapped, int tapCount, bool isAllday)
     {
-        this.dayViewLayout?.OnInteractionEvent(this.ToDayViewPoint(tapPoint), isTapped, tapCount);
+        if (!isAllday && tapPoint.Y >= (this.dayViewLayout?.Y ?? 0))
+        {
+            this.dayViewLayout?.OnInteractionEvent(this.ToDayViewPoint(tapPoint), isTapped, tapCount);
+        }
+
         var point = new Point(tapPoint.X - (this.CurrentViewLayout?.X ?? 0), tapPoint.Y - (this.CurrentViewLayout?.Y ?? 0));
         this.timelineViewLayout?.OnInteractionEvent(point, isTapped, tapCount);
         this.monthViewLayout?.OnInteractionEvent(point, isTapped, tapCount);
