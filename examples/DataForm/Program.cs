@@ -90,7 +90,7 @@ static void Enter(View editor, string text)
             picker.SelectedItem = picker.ItemsSource?.Cast<object>().FirstOrDefault(i => i.ToString() == text);
             break;
         case Syncfusion.Maui.Inputs.SfNumericEntry numeric:
-            numeric.Value = double.Parse(text, CultureInfo.InvariantCulture);
+            numeric.Value = double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var number) ? number : null;
             break;
     }
 
