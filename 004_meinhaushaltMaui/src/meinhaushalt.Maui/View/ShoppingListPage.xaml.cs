@@ -38,6 +38,11 @@ public partial class ShoppingListPage : ContentPage
         adView.LoadAd((CollapsibleBannerMode)0);
         MyApps.Add(adView);
         
+        if (!_viewModel.ShowAd)
+        {
+            return;
+        }
+
         const int maxDelay = 10;
         CrossMauiMTAdmob.Current.LoadInterstitial("ca-app-pub-0000000000000000/0000000000");
         for (var counter = 0; !CrossMauiMTAdmob.Current.IsInterstitialLoaded() && counter < maxDelay; counter++)
@@ -45,7 +50,10 @@ public partial class ShoppingListPage : ContentPage
             await Task.Delay(500);
         }
         
-        CrossMauiMTAdmob.Current.ShowInterstitial();
+        if (CrossMauiMTAdmob.Current.IsInterstitialLoaded())
+        {
+            CrossMauiMTAdmob.Current.ShowInterstitial();
+        }
     }
     
     void Entry_Focused(object sender, FocusEventArgs e)
