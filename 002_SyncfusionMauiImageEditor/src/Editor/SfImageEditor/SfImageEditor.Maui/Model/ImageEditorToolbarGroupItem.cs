@@ -1,23 +1,30 @@
 namespace Syncfusion.Maui.ImageEditor
 {
-    using Microsoft.Maui;
-    using Microsoft.Maui.Controls.Shapes;
-    using Microsoft.Maui.Graphics;
     using Syncfusion.Maui.Core.Internals;
 
     /// <summary>
     /// A custom view for defining the toolbar items displayed in the ImageEditor's toolbar.
     /// This view contains the basic editing options that will be performed on the image.
     /// </summary>
-    public class ImageEditorToolbarItem : BindableObject, IImageEditorToolbarItem
+    public class ImageEditorToolbarGroupItem : BindableObject, IImageEditorToolbarItem
     {
+        /// <summary>
+        /// Identifies the <see cref="Name"/> bindable property.
+        /// </summary>
+        public static readonly BindableProperty NameProperty = BindableProperty.Create(
+            nameof(Name),
+            typeof(string),
+            typeof(ImageEditorToolbarGroupItem),
+            string.Empty,
+            defaultBindingMode: BindingMode.TwoWay);
+
         /// <summary>
         /// Identifies the <see cref="IsVisible"/> bindable property.
         /// </summary>
         public static readonly BindableProperty IsVisibleProperty = BindableProperty.Create(
             nameof(IsVisible),
             typeof(bool),
-            typeof(ImageEditorToolbarItem),
+            typeof(ImageEditorToolbarGroupItem),
             defaultValue: true,
             defaultBindingMode: BindingMode.TwoWay,
             propertyChanged: OnIsVisibleChanged);
@@ -28,69 +35,30 @@ namespace Syncfusion.Maui.ImageEditor
         public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(
             nameof(IsEnabled),
             typeof(bool),
-            typeof(ImageEditorToolbarItem),
+            typeof(ImageEditorToolbarGroupItem),
             defaultValue: true,
             defaultBindingMode: BindingMode.TwoWay,
-            propertyChanged: OnIsEnabledChanged);
+            propertyChanged: OnIsEnableChanged);
 
         /// <summary>
-        /// Identifies the <see cref="ShowTooltip"/> bindable property.
+        /// Identifies the <see cref="Items"/> bindable property.
         /// </summary>
-        public static readonly BindableProperty ShowTooltipProperty = BindableProperty.Create(
-            nameof(ShowTooltip),
-            typeof(bool),
-            typeof(ImageEditorToolbarItem),
-            defaultValue: true,
-            defaultBindingMode: BindingMode.TwoWay);
-
-        /// <summary>
-        /// Identifies the <see cref="Name"/> bindable property.
-        /// </summary>
-        public static readonly BindableProperty NameProperty = BindableProperty.Create(
-            nameof(Name),
-            typeof(string),
-            typeof(ImageEditorToolbarItem),
-            string.Empty,
-            defaultBindingMode: BindingMode.TwoWay);
-
-        /// <summary>
-        /// Identifies the <see cref="View"/> bindable property.
-        /// </summary>
-        public static readonly BindableProperty ViewProperty = BindableProperty.Create(
-            nameof(View),
-            typeof(View),
-            typeof(ImageEditorToolbarItem),
-            defaultBindingMode: BindingMode.TwoWay);
-
-        /// <summary>
-        /// Identifies the <see cref="SubToolbars"/> bindable property.
-        /// </summary>
-        public static readonly BindableProperty SubToolbarsProperty = BindableProperty.Create(
-            nameof(SubToolbars),
-            typeof(List<ImageEditorToolbar>),
-            typeof(ImageEditorToolbarItem),
+        public static readonly BindableProperty ItemsProperty = BindableProperty.Create(
+            nameof(Items),
+            typeof(List<ImageEditorToolbarItem>),
+            typeof(ImageEditorToolbarGroupItem),
             defaultBindingMode: BindingMode.TwoWay,
-            defaultValueCreator: (b) => new List<ImageEditorToolbar>());
+            defaultValueCreator: (bindable) => new List<ImageEditorToolbarItem>());
 
         /// <summary>
-        /// Identifies the <see cref="SubToolbarOverlay"/> bindable property.
+        /// Identifies the <see cref="Alignment"/> bindable property.
         /// </summary>
-        public static readonly BindableProperty SubToolbarOverlayProperty = BindableProperty.Create(
-            nameof(SubToolbarOverlay),
-            typeof(bool),
-            typeof(ImageEditorToolbarItem),
-            defaultValue: true,
-            defaultBindingMode: BindingMode.TwoWay);
-
-        /// <summary>
-        /// Identifies the <see cref="Text"/> bindable property.
-        /// </summary>
-        public static readonly BindableProperty TextProperty = BindableProperty.Create(
-            nameof(Text),
-            typeof(string),
-            typeof(ImageEditorToolbarItem),
-            string.Empty,
-            defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty AlignmentProperty = BindableProperty.Create(
+            nameof(Alignment),
+            typeof(ToolbarGroupItemAlignment),
+            typeof(ImageEditorToolbarGroupItem),
+            defaultBindingMode: BindingMode.TwoWay,
+            defaultValueCreator: (bindable) => ToolbarGroupItemAlignment.Center);
 
         /// <summary>
         /// Gets or sets the name of the toolbar item.
@@ -100,15 +68,6 @@ namespace Syncfusion.Maui.ImageEditor
         {
             get { return (string)GetValue(NameProperty); }
             set { SetValue(NameProperty, value); }
-        }
-
-        /// <summary>
-        /// Gets or sets the text to be shown for the toolbar item.
-        /// </summary>
-        public string Text
-        {
-            get { return (string)GetValue(TextProperty); }
-            set { SetValue(TextProperty, value); }
         }
 
         /// <summary>
@@ -132,61 +91,30 @@ namespace Syncfusion.Maui.ImageEditor
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether to show or hide the tooltip in the toolbar item view.
-        ///     If set to {True}, tooltip will be displayed.
-        ///     If set to {False}, tooltip will not be displayed.
-        /// This property can be data-bound.
+        /// Gets or sets the list of <see cref="ImageEditorToolbarItem"/> items inside the group item.
         /// </summary>
-        public bool ShowTooltip
+        public List<ImageEditorToolbarItem> Items
         {
-            get { return (bool)GetValue(ShowTooltipProperty); }
-            set { SetValue(ShowTooltipProperty, value); }
+            get { return (List<ImageEditorToolbarItem>)GetValue(ItemsProperty); }
+            set { SetValue(ItemsProperty, value); }
         }
 
         /// <summary>
-        /// Gets or sets the view of the toolbar item.
+        /// Gets or sets a value indicating the alignment of the group item inside the toolbar.
         /// </summary>
-        public View View
+        public ToolbarGroupItemAlignment Alignment
         {
-            get { return (View)GetValue(ViewProperty); }
-            set { SetValue(ViewProperty, value); }
+            get { return (ToolbarGroupItemAlignment)GetValue(AlignmentProperty); }
+            set { SetValue(AlignmentProperty, value); }
         }
-
-        /// <summary>
-        /// Gets or sets the list of sub-toolbars associated with this toolbar item.
-        /// </summary>
-        public List<ImageEditorToolbar> SubToolbars
-        {
-            get { return (List<ImageEditorToolbar>)GetValue(SubToolbarsProperty); }
-            set { SetValue(SubToolbarsProperty, value); }
-        }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether to overlay on the ToolbarItem when the sub-toolbar is opened.
-        /// </summary>
-        public bool SubToolbarOverlay
-        {
-            get { return (bool)GetValue(SubToolbarOverlayProperty); }
-            set { SetValue(SubToolbarOverlayProperty, value); }
-        }
-
-        /// <summary>
-        /// This property will assign the content of the toolbarItem.
-        /// </summary>
-        internal SfToolbarItem ToolbarItem { get; set; } = null!;
-
-        /// <summary>
-        /// This property is used to set tint color of the image to toolbar item.
-        /// </summary>
-        internal Color Color { get; set; } = null!;
 
         /// <inheritdoc/>
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
-            if (this.SubToolbars != null)
+            if (this.Items != null)
             {
-                foreach (ImageEditorToolbar item in this.SubToolbars)
+                foreach (ImageEditorToolbarItem item in this.Items)
                 {
                     item.BindingContext = this.BindingContext;
                 }
@@ -199,11 +127,16 @@ namespace Syncfusion.Maui.ImageEditor
         /// <param name="bindable">The object on which the property is changed.</param>
         /// <param name="oldValue">The old value of the property.</param>
         /// <param name="newValue">The new value of the property.</param>
-        private static void OnIsVisibleChanged(BindableObject bindable, object? oldValue, object? newValue)
+        private static void OnIsVisibleChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (bindable is ImageEditorToolbarItem marker && newValue is bool visible && marker.ToolbarItem?.View != null)
+            if (bindable is ImageEditorToolbarGroupItem groupItem &&
+               groupItem != null && groupItem.Items != null &&
+               groupItem.Items.Count > 0 && newValue is bool visible)
             {
-                marker.ToolbarItem.View!.IsVisible = visible;
+                foreach (ImageEditorToolbarItem item in groupItem.Items)
+                {
+                    item.IsVisible = visible;
+                }
             }
         }
 
@@ -213,11 +146,16 @@ namespace Syncfusion.Maui.ImageEditor
         /// <param name="bindable">The object on which the property is changed.</param>
         /// <param name="oldValue">The old value of the property.</param>
         /// <param name="newValue">The new value of the property.</param>
-        private static void OnIsEnabledChanged(BindableObject bindable, object? oldValue, object? newValue)
+        private static void OnIsEnableChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (bindable is ImageEditorToolbarItem marker && newValue is bool isEnabled && marker.View != null)
+            if (bindable is ImageEditorToolbarGroupItem groupItem &&
+               groupItem != null && groupItem.Items != null &&
+               groupItem.Items.Count > 0 && newValue is bool isEnable)
             {
-                marker.View!.IsEnabled = isEnabled;
+                foreach (ImageEditorToolbarItem item in groupItem.Items)
+                {
+                    item.IsEnabled = isEnable;
+                }
             }
         }
     }

@@ -1,30 +1,23 @@
 namespace Syncfusion.Maui.ImageEditor
 {
+    using Microsoft.Maui;
+    using Microsoft.Maui.Controls.Shapes;
+    using Microsoft.Maui.Graphics;
     using Syncfusion.Maui.Core.Internals;
 
     /// <summary>
     /// A custom view for defining the toolbar items displayed in the ImageEditor's toolbar.
     /// This view contains the basic editing options that will be performed on the image.
     /// </summary>
-    public class ImageEditorToolbarGroupItem : BindableObject, IImageEditorToolbarItem
+    public class ImageEditorToolbarItem : BindableObject, IImageEditorToolbarItem
     {
-        /// <summary>
-        /// Identifies the <see cref="Name"/> bindable property.
-        /// </summary>
-        public static readonly BindableProperty NameProperty = BindableProperty.Create(
-            nameof(Name),
-            typeof(string),
-            typeof(ImageEditorToolbarGroupItem),
-            string.Empty,
-            defaultBindingMode: BindingMode.TwoWay);
-
         /// <summary>
         /// Identifies the <see cref="IsVisible"/> bindable property.
         /// </summary>
         public static readonly BindableProperty IsVisibleProperty = BindableProperty.Create(
             nameof(IsVisible),
             typeof(bool),
-            typeof(ImageEditorToolbarGroupItem),
+            typeof(ImageEditorToolbarItem),
             defaultValue: true,
             defaultBindingMode: BindingMode.TwoWay,
             propertyChanged: OnIsVisibleChanged);
@@ -35,30 +28,69 @@ namespace Syncfusion.Maui.ImageEditor
         public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(
             nameof(IsEnabled),
             typeof(bool),
-            typeof(ImageEditorToolbarGroupItem),
+            typeof(ImageEditorToolbarItem),
             defaultValue: true,
             defaultBindingMode: BindingMode.TwoWay,
-            propertyChanged: OnIsEnableChanged);
+            propertyChanged: OnIsEnabledChanged);
 
         /// <summary>
-        /// Identifies the <see cref="Items"/> bindable property.
+        /// Identifies the <see cref="ShowTooltip"/> bindable property.
         /// </summary>
-        public static readonly BindableProperty ItemsProperty = BindableProperty.Create(
-            nameof(Items),
-            typeof(List<ImageEditorToolbarItem>),
-            typeof(ImageEditorToolbarGroupItem),
-            defaultBindingMode: BindingMode.TwoWay,
-            defaultValueCreator: (bindable) => new List<ImageEditorToolbarItem>());
+        public static readonly BindableProperty ShowTooltipProperty = BindableProperty.Create(
+            nameof(ShowTooltip),
+            typeof(bool),
+            typeof(ImageEditorToolbarItem),
+            defaultValue: true,
+            defaultBindingMode: BindingMode.TwoWay);
 
         /// <summary>
-        /// Identifies the <see cref="Alignment"/> bindable property.
+        /// Identifies the <see cref="Name"/> bindable property.
         /// </summary>
-        public static readonly BindableProperty AlignmentProperty = BindableProperty.Create(
-            nameof(Alignment),
-            typeof(ToolbarGroupItemAlignment),
-            typeof(ImageEditorToolbarGroupItem),
+        public static readonly BindableProperty NameProperty = BindableProperty.Create(
+            nameof(Name),
+            typeof(string),
+            typeof(ImageEditorToolbarItem),
+            string.Empty,
+            defaultBindingMode: BindingMode.TwoWay);
+
+        /// <summary>
+        /// Identifies the <see cref="View"/> bindable property.
+        /// </summary>
+        public static readonly BindableProperty ViewProperty = BindableProperty.Create(
+            nameof(View),
+            typeof(View),
+            typeof(ImageEditorToolbarItem),
+            defaultBindingMode: BindingMode.TwoWay);
+
+        /// <summary>
+        /// Identifies the <see cref="SubToolbars"/> bindable property.
+        /// </summary>
+        public static readonly BindableProperty SubToolbarsProperty = BindableProperty.Create(
+            nameof(SubToolbars),
+            typeof(List<ImageEditorToolbar>),
+            typeof(ImageEditorToolbarItem),
             defaultBindingMode: BindingMode.TwoWay,
-            defaultValueCreator: (bindable) => ToolbarGroupItemAlignment.Center);
+            defaultValueCreator: (b) => new List<ImageEditorToolbar>());
+
+        /// <summary>
+        /// Identifies the <see cref="SubToolbarOverlay"/> bindable property.
+        /// </summary>
+        public static readonly BindableProperty SubToolbarOverlayProperty = BindableProperty.Create(
+            nameof(SubToolbarOverlay),
+            typeof(bool),
+            typeof(ImageEditorToolbarItem),
+            defaultValue: true,
+            defaultBindingMode: BindingMode.TwoWay);
+
+        /// <summary>
+        /// Identifies the <see cref="Text"/> bindable property.
+        /// </summary>
+        public static readonly BindableProperty TextProperty = BindableProperty.Create(
+            nameof(Text),
+            typeof(string),
+            typeof(ImageEditorToolbarItem),
+            string.Empty,
+            defaultBindingMode: BindingMode.TwoWay);
 
         /// <summary>
         /// Gets or sets the name of the toolbar item.
@@ -68,6 +100,15 @@ namespace Syncfusion.Maui.ImageEditor
         {
             get { return (string)GetValue(NameProperty); }
             set { SetValue(NameProperty, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the text to be shown for the toolbar item.
+        /// </summary>
+        public string Text
+        {
+            get { return (string)GetValue(TextProperty); }
+            set { SetValue(TextProperty, value); }
         }
 
         /// <summary>
@@ -91,30 +132,61 @@ namespace Syncfusion.Maui.ImageEditor
         }
 
         /// <summary>
-        /// Gets or sets the list of <see cref="ImageEditorToolbarItem"/> items inside the group item.
+        /// Gets or sets a value indicating whether to show or hide the tooltip in the toolbar item view.
+        ///     If set to {True}, tooltip will be displayed.
+        ///     If set to {False}, tooltip will not be displayed.
+        /// This property can be data-bound.
         /// </summary>
-        public List<ImageEditorToolbarItem> Items
+        public bool ShowTooltip
         {
-            get { return (List<ImageEditorToolbarItem>)GetValue(ItemsProperty); }
-            set { SetValue(ItemsProperty, value); }
+            get { return (bool)GetValue(ShowTooltipProperty); }
+            set { SetValue(ShowTooltipProperty, value); }
         }
 
         /// <summary>
-        /// Gets or sets a value indicating the alignment of the group item inside the toolbar.
+        /// Gets or sets the view of the toolbar item.
         /// </summary>
-        public ToolbarGroupItemAlignment Alignment
+        public View View
         {
-            get { return (ToolbarGroupItemAlignment)GetValue(AlignmentProperty); }
-            set { SetValue(AlignmentProperty, value); }
+            get { return (View)GetValue(ViewProperty); }
+            set { SetValue(ViewProperty, value); }
         }
+
+        /// <summary>
+        /// Gets or sets the list of sub-toolbars associated with this toolbar item.
+        /// </summary>
+        public List<ImageEditorToolbar> SubToolbars
+        {
+            get { return (List<ImageEditorToolbar>)GetValue(SubToolbarsProperty); }
+            set { SetValue(SubToolbarsProperty, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether to overlay on the ToolbarItem when the sub-toolbar is opened.
+        /// </summary>
+        public bool SubToolbarOverlay
+        {
+            get { return (bool)GetValue(SubToolbarOverlayProperty); }
+            set { SetValue(SubToolbarOverlayProperty, value); }
+        }
+
+        /// <summary>
+        /// This property will assign the content of the toolbarItem.
+        /// </summary>
+        internal SfToolbarItem ToolbarItem { get; set; } = null!;
+
+        /// <summary>
+        /// This property is used to set tint color of the image to toolbar item.
+        /// </summary>
+        internal Color Color { get; set; } = null!;
 
         /// <inheritdoc/>
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
-            if (this.Items != null)
+            if (this.SubToolbars != null)
             {
-                foreach (ImageEditorToolbarItem item in this.Items)
+                foreach (ImageEditorToolbar item in this.SubToolbars)
                 {
                     item.BindingContext = this.BindingContext;
                 }
@@ -127,16 +199,11 @@ namespace Syncfusion.Maui.ImageEditor
         /// <param name="bindable">The object on which the property is changed.</param>
         /// <param name="oldValue">The old value of the property.</param>
         /// <param name="newValue">The new value of the property.</param>
-        private static void OnIsVisibleChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void OnIsVisibleChanged(BindableObject bindable, object? oldValue, object? newValue)
         {
-            if (bindable is ImageEditorToolbarGroupItem groupItem &&
-               groupItem != null && groupItem.Items != null &&
-               groupItem.Items.Count > 0 && newValue is bool visible)
+            if (bindable is ImageEditorToolbarItem marker && newValue is bool visible && marker.ToolbarItem?.View != null)
             {
-                foreach (ImageEditorToolbarItem item in groupItem.Items)
-                {
-                    item.IsVisible = visible;
-                }
+                marker.ToolbarItem.View!.IsVisible = visible;
             }
         }
 
@@ -146,16 +213,11 @@ namespace Syncfusion.Maui.ImageEditor
         /// <param name="bindable">The object on which the property is changed.</param>
         /// <param name="oldValue">The old value of the property.</param>
         /// <param name="newValue">The new value of the property.</param>
-        private static void OnIsEnableChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void OnIsEnabledChanged(BindableObject bindable, object? oldValue, object? newValue)
         {
-            if (bindable is ImageEditorToolbarGroupItem groupItem &&
-               groupItem != null && groupItem.Items != null &&
-               groupItem.Items.Count > 0 && newValue is bool isEnable)
+            if (bindable is ImageEditorToolbarItem marker && newValue is bool isEnabled && marker.View != null)
             {
-                foreach (ImageEditorToolbarItem item in groupItem.Items)
-                {
-                    item.IsEnabled = isEnable;
-                }
+                marker.View!.IsEnabled = isEnabled;
             }
         }
     }
