@@ -19,7 +19,7 @@ public partial class StorageListPage : ContentPage
 
         InitializeComponent();
         EditPopup.ContentTemplate = new DataTemplate(new StorageEditTemplate(this).LoadDataTemplate);
-        ItemsList.ItemTemplate = new DataTemplate(new bt().LoadDataTemplate);
+        ItemsList.ItemTemplate = new DataTemplate(new StorageItemTemplate().LoadDataTemplate);
 
         _viewModel.EditPopup = EditPopup;
 

@@ -7,7 +7,7 @@ using meinhaushalt.Maui.ViewModel;
 
 public partial class StorageListPage : ContentPage
 {
-	private sealed partial class bt
+	private sealed partial class StorageItemTemplate
 	{
 		internal object LoadDataTemplate()
 		{
