@@ -16,7 +16,7 @@ namespace meinhaushalt.Tests;
 /// <summary>
 /// What a second app calls from Common.Maui and the household app does not: the multi-select and symbol popups,
 /// the date and chart helpers, the converters, pinch to zoom, the pickers and FTP. The FTP server is the vsftpd
-/// that 003_CommonMaui/ftp/setup.sh starts.
+/// that Common.Maui/ftp/setup.sh starts.
 /// </summary>
 public class CommonMauiTests
 {
