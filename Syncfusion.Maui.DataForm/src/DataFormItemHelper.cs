@@ -816,7 +816,7 @@ namespace Syncfusion.Maui.DataForm
 
             textInputLayoutItem.ShowHint = dataFormItem.ShowLabel;
             textInputLayoutItem.Hint = dataFormItem.LabelText;
-            textInputLayoutItem.IsEnabled = !DataFormViewHelper.GetTextInputIsEnabled(dataFormItem);
+            textInputLayoutItem.IsEnabled = !DataFormViewHelper.GetTextInputIsReadOnly(dataFormItem);
             textInputLayoutItem.HintLabelStyle = DataFormViewHelper.GetLableStyle(dataFormItem);
 
             if (dataFormItem.TextInputLayoutSettings == null && dataFormItem.DataFormInfo?.TextInputLayoutSettings == null)

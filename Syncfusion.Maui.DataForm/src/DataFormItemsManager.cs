@@ -529,7 +529,7 @@ namespace Syncfusion.Maui.DataForm
 
             foreach (var textInputLayout in this.TextInputLayoutsView ?? Enumerable.Empty<DataFormItemTextInputLayout>())
             {
-                textInputLayout.IsEnabled = !DataFormViewHelper.GetTextInputIsEnabled((DataFormItem)textInputLayout.DataFormItemBase);
+                textInputLayout.IsEnabled = !DataFormViewHelper.GetTextInputIsReadOnly((DataFormItem)textInputLayout.DataFormItemBase);
             }
         }
 

@@ -217,9 +217,9 @@ namespace Syncfusion.Maui.DataForm
         }
 
         /// <summary>
-        /// Gets whether the text input layout of an item is to be disabled, which it is while the item is read-only.
+        /// Gets whether the text input layout of an item is read-only (it is disabled then): the item or the form is read-only.
         /// </summary>
-        internal static bool GetTextInputIsEnabled(DataFormItem dataFormItem)
+        internal static bool GetTextInputIsReadOnly(DataFormItem dataFormItem)
         {
             return GetItemReadOnly(dataFormItem);
         }

@@ -436,7 +436,7 @@ namespace Syncfusion.Maui.DataForm
         /// <seealso cref="GenerateDataFormItem"/>
         public object? DataObject
         {
-            get { return (object)GetValue(DataObjectProperty); }
+            get { return GetValue(DataObjectProperty); }
             set { SetValue(DataObjectProperty, value); }
         }
 
