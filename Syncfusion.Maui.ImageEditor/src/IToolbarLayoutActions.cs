@@ -2,7 +2,7 @@ namespace Syncfusion.Maui.ImageEditor
 {
     internal interface IToolbarLayoutActions
     {
-        public void EnableReset(bool enableRedo);
+        public void EnableReset(bool isEnabled);
 
         public void EnableUndoRedo(bool isEnabled, string name);
 

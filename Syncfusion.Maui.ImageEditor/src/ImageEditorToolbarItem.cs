@@ -201,9 +201,9 @@ namespace Syncfusion.Maui.ImageEditor
         /// <param name="newValue">The new value of the property.</param>
         private static void OnIsVisibleChanged(BindableObject bindable, object? oldValue, object? newValue)
         {
-            if (bindable is ImageEditorToolbarItem marker && newValue is bool visible && marker.ToolbarItem?.View != null)
+            if (bindable is ImageEditorToolbarItem toolbarItem && newValue is bool visible && toolbarItem.ToolbarItem?.View != null)
             {
-                marker.ToolbarItem.View!.IsVisible = visible;
+                toolbarItem.ToolbarItem.View!.IsVisible = visible;
             }
         }
 
@@ -215,9 +215,9 @@ namespace Syncfusion.Maui.ImageEditor
         /// <param name="newValue">The new value of the property.</param>
         private static void OnIsEnabledChanged(BindableObject bindable, object? oldValue, object? newValue)
         {
-            if (bindable is ImageEditorToolbarItem marker && newValue is bool isEnabled && marker.View != null)
+            if (bindable is ImageEditorToolbarItem toolbarItem && newValue is bool isEnabled && toolbarItem.View != null)
             {
-                marker.View!.IsEnabled = isEnabled;
+                toolbarItem.View!.IsEnabled = isEnabled;
             }
         }
     }

@@ -532,7 +532,7 @@ namespace Syncfusion.Maui.ImageEditor
                     }
                     else if (annotation.CustomView != null)
                     {
-                        // Reason: MAUI-3647
+                        // A custom view added again first leaves its old handler.
                         var customView = annotation.CustomView;
                         if (customView != null)
                         {
@@ -634,7 +634,7 @@ namespace Syncfusion.Maui.ImageEditor
             InvalidateMeasure();
             LayoutMeasure(availableSize.Width, availableSize.Height);
 
-            // Bug 826870: Calculates the position and size of the container and its children.
+            // Calculates the position and size of the container and its children.
             if (imageView is IView view)
             {
                 view.InvalidateMeasure();

@@ -103,7 +103,7 @@ namespace Syncfusion.Maui.ImageEditor
             return Stream.Null;
         }
 
-        internal async static Task SaveImage(Stream imageStream, Android.Graphics.Bitmap? bitMapStream, View layoutView, IImageEditor imageEditorInfo, ImageFileType imageFileType, string? filePath, string? fileName, Size? requiredSize)
+        internal async static Task SaveImage(Stream imageStream, Android.Graphics.Bitmap? imageBitmap, View layoutView, IImageEditor imageEditorInfo, ImageFileType imageFileType, string? filePath, string? fileName, Size? requiredSize)
         {
             // If the stream is empty or null, return without further action.
             if (imageStream == null || imageStream == Stream.Null)
@@ -157,7 +157,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             if ((eventArgs.CompressionQuality >= 0 && eventArgs.CompressionQuality <= 1) || eventArgs.FileType != imageFileType)
             {
-                imageStream = GetMergedStream(bitMapStream!, layoutView!, eventArgs.FileType, requiredSize, eventArgs.CompressionQuality);
+                imageStream = GetMergedStream(imageBitmap!, layoutView!, eventArgs.FileType, requiredSize, eventArgs.CompressionQuality);
             }
             extension = ImageHelper.GetImageExtension(eventArgs.FileType);
             if ((imageUri == null && !string.IsNullOrEmpty(eventArgs.FilePath)) || eventArgs.FilePath != filePath)
@@ -220,8 +220,8 @@ namespace Syncfusion.Maui.ImageEditor
             annotationBitmap = ImageEditorHelper.GetAnnotationBitmap(null, annotationLayout,null, bitMapConfiguration);
             if(annotationBitmap == null)
                 return Stream.Null;
-            Android.Graphics.Bitmap? bitmap2 = CreateEmptyBitmap(annotationBitmap, bitMapConfiguration);
-            Android.Graphics.Bitmap? croppedBitmap = ImageEditorHelper.GetCroppedBitmap(cropRect, imageRenderedSize, cropType, annotationBitmap, bitmap2);
+            Android.Graphics.Bitmap? emptyBitmap = CreateEmptyBitmap(annotationBitmap, bitMapConfiguration);
+            Android.Graphics.Bitmap? croppedBitmap = ImageEditorHelper.GetCroppedBitmap(cropRect, imageRenderedSize, cropType, annotationBitmap, emptyBitmap);
             if(croppedBitmap == null)
                 return Stream.Null;
             Android.Graphics.Bitmap.CompressFormat? format = Android.Graphics.Bitmap.CompressFormat.Png;

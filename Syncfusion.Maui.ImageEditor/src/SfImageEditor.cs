@@ -792,13 +792,13 @@ namespace Syncfusion.Maui.ImageEditor
 
             if (!(bool)newValue)
             {
-                var filterChildren = imageEditor.Children.OfType<ToolbarLayout>().ToList();
-                if (filterChildren != null)
+                var toolbarLayouts = imageEditor.Children.OfType<ToolbarLayout>().ToList();
+                if (toolbarLayouts != null)
                 {
-                    foreach (var filterChild in filterChildren)
+                    foreach (var toolbarLayout in toolbarLayouts)
                     {
                         // Remove the toolbar layout from children collection.
-                        imageEditor.Children.Remove(filterChild);
+                        imageEditor.Children.Remove(toolbarLayout);
                     }
                 }
 
@@ -1326,14 +1326,14 @@ namespace Syncfusion.Maui.ImageEditor
         private void HandleTabAction(Core.Internals.KeyEventArgs args)
         {
             bool hasItemSelected = false;
-            var visibleToolbars = this.Toolbars;
+            var tabOrderToolbars = this.Toolbars;
             if (args.IsShiftKeyPressed)
             {
-                visibleToolbars = this.Toolbars!.GetRange(0, this.Toolbars.Count);
-                visibleToolbars.Reverse();
+                tabOrderToolbars = this.Toolbars!.GetRange(0, this.Toolbars.Count);
+                tabOrderToolbars.Reverse();
             }
 
-            foreach (var toolbar in visibleToolbars)
+            foreach (var toolbar in tabOrderToolbars)
             {
                 if (toolbar.ToolbarView is IToolbarLayoutActions toolbarLayoutActions)
                 {
@@ -1358,7 +1358,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
 
             // Reset focus if no item was selected after first cycle.
-            foreach (var toolbar in visibleToolbars)
+            foreach (var toolbar in tabOrderToolbars)
             {
                 if (toolbar.ToolbarView is IToolbarLayoutActions toolbarLayoutActions)
                 {

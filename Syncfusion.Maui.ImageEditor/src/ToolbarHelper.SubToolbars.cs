@@ -19,97 +19,97 @@ internal static partial class ToolbarHelper
         toolbar.ToolbarItems = items;
         var subToolbars = new List<ImageEditorToolbar> { toolbar };
         imageEditorToolbarItem.SubToolbars = subToolbars;
-        var imageEditorToolbarItem1 =
+        var fontFamilyItem =
             (ImageEditorToolbarItem)toolbar.ToolbarItems.FirstOrDefault(i => i.Name == "FontFamily");
-        if (imageEditorToolbarItem1 != null)
+        if (fontFamilyItem != null)
         {
-            imageEditorToolbarItem1.SubToolbarOverlay = false;
-            var toolbar1 = new ImageEditorToolbar();
-            var items1 = new List<IImageEditorToolbarItem>();
-            AddItemsToToolbar("FontFamily", items1, true);
-            toolbar1.ToolbarItems = items1;
-            var list1 = new List<ImageEditorToolbar> { toolbar1 };
-            imageEditorToolbarItem1.SubToolbars = list1;
+            fontFamilyItem.SubToolbarOverlay = false;
+            var fontFamilyToolbar = new ImageEditorToolbar();
+            var fontFamilyItems = new List<IImageEditorToolbarItem>();
+            AddItemsToToolbar("FontFamily", fontFamilyItems, true);
+            fontFamilyToolbar.ToolbarItems = fontFamilyItems;
+            var fontFamilySubToolbars = new List<ImageEditorToolbar> { fontFamilyToolbar };
+            fontFamilyItem.SubToolbars = fontFamilySubToolbars;
         }
 
-        var imageEditorToolbarItem2 =
+        var textColorItem =
             (ImageEditorToolbarItem)toolbar.ToolbarItems.FirstOrDefault(i => i.Name == "TextColor");
-        if (imageEditorToolbarItem2 != null)
+        if (textColorItem != null)
         {
-            imageEditorToolbarItem2.SubToolbarOverlay = false;
-            var toolbar2 = new ImageEditorToolbar();
-            var items2 = new List<IImageEditorToolbarItem>();
-            AddItemsToToolbar("TextColor", items2, true);
-            toolbar2.ToolbarItems = items2;
-            var list2 = new List<ImageEditorToolbar> { toolbar2 };
-            imageEditorToolbarItem2.SubToolbars = list2;
-            var imageEditorToolbarItem3 =
-                (ImageEditorToolbarItem)toolbar2.ToolbarItems.FirstOrDefault(i => i.Name == "TextColorOpacity");
-            if (imageEditorToolbarItem3 != null)
+            textColorItem.SubToolbarOverlay = false;
+            var textColorToolbar = new ImageEditorToolbar();
+            var textColorItems = new List<IImageEditorToolbarItem>();
+            AddItemsToToolbar("TextColor", textColorItems, true);
+            textColorToolbar.ToolbarItems = textColorItems;
+            var textColorSubToolbars = new List<ImageEditorToolbar> { textColorToolbar };
+            textColorItem.SubToolbars = textColorSubToolbars;
+            var textColorOpacityItem =
+                (ImageEditorToolbarItem)textColorToolbar.ToolbarItems.FirstOrDefault(i => i.Name == "TextColorOpacity");
+            if (textColorOpacityItem != null)
             {
-                imageEditorToolbarItem3.SubToolbarOverlay = false;
-                var toolbar3 = new ImageEditorToolbar();
-                var list3 = new List<IImageEditorToolbarItem>
+                textColorOpacityItem.SubToolbarOverlay = false;
+                var textColorOpacityToolbar = new ImageEditorToolbar();
+                var textColorOpacityItems = new List<IImageEditorToolbarItem>
                 {
                     new ImageEditorToolbarItem { Name = "TextColorOpacitySlider", ShowTooltip = false }
                 };
-                toolbar3.ToolbarItems = list3;
-                var list4 = new List<ImageEditorToolbar> { toolbar3 };
-                imageEditorToolbarItem3.SubToolbars = list4;
+                textColorOpacityToolbar.ToolbarItems = textColorOpacityItems;
+                var textColorOpacitySubToolbars = new List<ImageEditorToolbar> { textColorOpacityToolbar };
+                textColorOpacityItem.SubToolbars = textColorOpacitySubToolbars;
             }
         }
 
-        var imageEditorToolbarItem4 =
+        var textBackgroundItem =
             (ImageEditorToolbarItem)toolbar.ToolbarItems.FirstOrDefault(i => i.Name == "TextBackground");
-        if (imageEditorToolbarItem4 != null)
+        if (textBackgroundItem != null)
         {
-            imageEditorToolbarItem4.SubToolbarOverlay = false;
-            var toolbar4 = new ImageEditorToolbar();
-            var items3 = new List<IImageEditorToolbarItem>();
-            AddItemsToToolbar("TextBackground", items3, true);
-            toolbar4.ToolbarItems = items3;
-            var list5 = new List<ImageEditorToolbar> { toolbar4 };
-            imageEditorToolbarItem4.SubToolbars = list5;
-            var imageEditorToolbarItem5 =
-                (ImageEditorToolbarItem)toolbar4.ToolbarItems.FirstOrDefault(i => i.Name == "TextBackgroundOpacity");
-            if (imageEditorToolbarItem5 != null)
+            textBackgroundItem.SubToolbarOverlay = false;
+            var textBackgroundToolbar = new ImageEditorToolbar();
+            var textBackgroundItems = new List<IImageEditorToolbarItem>();
+            AddItemsToToolbar("TextBackground", textBackgroundItems, true);
+            textBackgroundToolbar.ToolbarItems = textBackgroundItems;
+            var textBackgroundSubToolbars = new List<ImageEditorToolbar> { textBackgroundToolbar };
+            textBackgroundItem.SubToolbars = textBackgroundSubToolbars;
+            var textBackgroundOpacityItem =
+                (ImageEditorToolbarItem)textBackgroundToolbar.ToolbarItems.FirstOrDefault(i => i.Name == "TextBackgroundOpacity");
+            if (textBackgroundOpacityItem != null)
             {
-                imageEditorToolbarItem5.SubToolbarOverlay = false;
-                var toolbar5 = new ImageEditorToolbar();
-                var list6 = new List<IImageEditorToolbarItem>
+                textBackgroundOpacityItem.SubToolbarOverlay = false;
+                var textBackgroundOpacityToolbar = new ImageEditorToolbar();
+                var textBackgroundOpacityItems = new List<IImageEditorToolbarItem>
                 {
                     new ImageEditorToolbarItem { Name = "TextBackgroundOpacitySlider", ShowTooltip = false }
                 };
-                toolbar5.ToolbarItems = list6;
-                var list7 = new List<ImageEditorToolbar> { toolbar5 };
-                imageEditorToolbarItem5.SubToolbars = list7;
+                textBackgroundOpacityToolbar.ToolbarItems = textBackgroundOpacityItems;
+                var textBackgroundOpacitySubToolbars = new List<ImageEditorToolbar> { textBackgroundOpacityToolbar };
+                textBackgroundOpacityItem.SubToolbars = textBackgroundOpacitySubToolbars;
             }
         }
 
-        var imageEditorToolbarItem6 =
+        var fontAttributesItem =
             (ImageEditorToolbarItem)toolbar.ToolbarItems.FirstOrDefault(i => i.Name == "FontAttributes");
-        if (imageEditorToolbarItem6 != null)
+        if (fontAttributesItem != null)
         {
-            imageEditorToolbarItem6.SubToolbarOverlay = false;
-            var toolbar6 = new ImageEditorToolbar();
-            var items4 = new List<IImageEditorToolbarItem>();
-            AddItemsToToolbar("FontAttributes", items4, true);
-            toolbar6.ToolbarItems = items4;
-            var list8 = new List<ImageEditorToolbar> { toolbar6 };
-            imageEditorToolbarItem6.SubToolbars = list8;
+            fontAttributesItem.SubToolbarOverlay = false;
+            var fontAttributesToolbar = new ImageEditorToolbar();
+            var fontAttributesItems = new List<IImageEditorToolbarItem>();
+            AddItemsToToolbar("FontAttributes", fontAttributesItems, true);
+            fontAttributesToolbar.ToolbarItems = fontAttributesItems;
+            var fontAttributesSubToolbars = new List<ImageEditorToolbar> { fontAttributesToolbar };
+            fontAttributesItem.SubToolbars = fontAttributesSubToolbars;
         }
 
-        var imageEditorToolbarItem7 =
+        var textAlignmentItem =
             (ImageEditorToolbarItem)toolbar.ToolbarItems.FirstOrDefault(i => i.Name == "TextAlignment");
-        if (imageEditorToolbarItem7 != null)
+        if (textAlignmentItem != null)
         {
-            imageEditorToolbarItem7.SubToolbarOverlay = false;
-            var toolbar7 = new ImageEditorToolbar();
-            var items5 = new List<IImageEditorToolbarItem>();
-            AddItemsToToolbar("TextAlignment", items5, true);
-            toolbar7.ToolbarItems = items5;
-            var list9 = new List<ImageEditorToolbar> { toolbar7 };
-            imageEditorToolbarItem7.SubToolbars = list9;
+            textAlignmentItem.SubToolbarOverlay = false;
+            var textAlignmentToolbar = new ImageEditorToolbar();
+            var textAlignmentItems = new List<IImageEditorToolbarItem>();
+            AddItemsToToolbar("TextAlignment", textAlignmentItems, true);
+            textAlignmentToolbar.ToolbarItems = textAlignmentItems;
+            var textAlignmentSubToolbars = new List<ImageEditorToolbar> { textAlignmentToolbar };
+            textAlignmentItem.SubToolbars = textAlignmentSubToolbars;
         }
     }
 
@@ -122,43 +122,43 @@ internal static partial class ToolbarHelper
         var subToolbars = new List<ImageEditorToolbar> { toolbar };
         imageEditorToolbarItem.SubToolbars = subToolbars;
 
-        var imageEditorToolbarItem1 =
+        var penStrokeThicknessItem =
             (ImageEditorToolbarItem)toolbar.ToolbarItems.FirstOrDefault(i => i.Name == "PenStrokeThickness");
-        if (imageEditorToolbarItem1 != null)
+        if (penStrokeThicknessItem != null)
         {
-            imageEditorToolbarItem1.SubToolbarOverlay = false;
-            var toolbar1 = new ImageEditorToolbar();
-            var list1 = new List<IImageEditorToolbarItem>
+            penStrokeThicknessItem.SubToolbarOverlay = false;
+            var penStrokeThicknessToolbar = new ImageEditorToolbar();
+            var penStrokeThicknessItems = new List<IImageEditorToolbarItem>
                 { new ImageEditorToolbarItem { Name = "PenStrokeThicknessSlider", ShowTooltip = false } };
-            toolbar1.ToolbarItems = list1;
-            var list2 = new List<ImageEditorToolbar> { toolbar1 };
-            imageEditorToolbarItem1.SubToolbars = list2;
+            penStrokeThicknessToolbar.ToolbarItems = penStrokeThicknessItems;
+            var penStrokeThicknessSubToolbars = new List<ImageEditorToolbar> { penStrokeThicknessToolbar };
+            penStrokeThicknessItem.SubToolbars = penStrokeThicknessSubToolbars;
         }
 
-        var imageEditorToolbarItem2 =
+        var penStrokeColorItem =
             (ImageEditorToolbarItem)toolbar.ToolbarItems.FirstOrDefault(i => i.Name == "PenStrokeColor");
-        if (imageEditorToolbarItem2 != null)
+        if (penStrokeColorItem != null)
         {
-            imageEditorToolbarItem2.SubToolbarOverlay = false;
-            var toolbar2 = new ImageEditorToolbar();
-            var items1 = new List<IImageEditorToolbarItem>();
-            AddItemsToToolbar("PenStrokeColor", items1, true);
-            toolbar2.ToolbarItems = items1;
-            var list3 = new List<ImageEditorToolbar> { toolbar2 };
-            imageEditorToolbarItem2.SubToolbars = list3;
-            var imageEditorToolbarItem3 =
-                (ImageEditorToolbarItem)toolbar2.ToolbarItems.FirstOrDefault(i => i.Name == "PenStrokeOpacity");
-            if (imageEditorToolbarItem3 != null)
+            penStrokeColorItem.SubToolbarOverlay = false;
+            var penStrokeColorToolbar = new ImageEditorToolbar();
+            var penStrokeColorItems = new List<IImageEditorToolbarItem>();
+            AddItemsToToolbar("PenStrokeColor", penStrokeColorItems, true);
+            penStrokeColorToolbar.ToolbarItems = penStrokeColorItems;
+            var penStrokeColorSubToolbars = new List<ImageEditorToolbar> { penStrokeColorToolbar };
+            penStrokeColorItem.SubToolbars = penStrokeColorSubToolbars;
+            var penStrokeOpacityItem =
+                (ImageEditorToolbarItem)penStrokeColorToolbar.ToolbarItems.FirstOrDefault(i => i.Name == "PenStrokeOpacity");
+            if (penStrokeOpacityItem != null)
             {
-                imageEditorToolbarItem3.SubToolbarOverlay = false;
-                var toolbar3 = new ImageEditorToolbar();
-                var list4 = new List<IImageEditorToolbarItem>
+                penStrokeOpacityItem.SubToolbarOverlay = false;
+                var penStrokeOpacityToolbar = new ImageEditorToolbar();
+                var penStrokeOpacityItems = new List<IImageEditorToolbarItem>
                 {
                     new ImageEditorToolbarItem { Name = "PenStrokeOpacitySlider", ShowTooltip = false }
                 };
-                toolbar3.ToolbarItems = list4;
-                var list5 = new List<ImageEditorToolbar> { toolbar3 };
-                imageEditorToolbarItem3.SubToolbars = list5;
+                penStrokeOpacityToolbar.ToolbarItems = penStrokeOpacityItems;
+                var penStrokeOpacitySubToolbars = new List<ImageEditorToolbar> { penStrokeOpacityToolbar };
+                penStrokeOpacityItem.SubToolbars = penStrokeOpacitySubToolbars;
             }
         }
     }
@@ -171,16 +171,16 @@ internal static partial class ToolbarHelper
         toolbar.ToolbarItems = items;
         var subToolbars = new List<ImageEditorToolbar> { toolbar };
         imageEditorToolbarItem.SubToolbars = subToolbars;
-        var toolbar1 = new ImageEditorToolbar();
-        var list1 = new List<IImageEditorToolbarItem>
+        var effectsSliderToolbar = new ImageEditorToolbar();
+        var effectsSliderItems = new List<IImageEditorToolbarItem>
             { new ImageEditorToolbarItem { Name = "EffectsSlider", ShowTooltip = false } };
-        toolbar1.ToolbarItems = list1;
-        var list2 = new List<ImageEditorToolbar> { toolbar1 };
-        foreach (var imageEditorToolbarItem1 in toolbar.ToolbarItems.OfType<ImageEditorToolbarItem>())
-            if (imageEditorToolbarItem1.Name != "Back" && imageEditorToolbarItem1.Name != "Separator")
+        effectsSliderToolbar.ToolbarItems = effectsSliderItems;
+        var effectsSliderSubToolbars = new List<ImageEditorToolbar> { effectsSliderToolbar };
+        foreach (var effectItem in toolbar.ToolbarItems.OfType<ImageEditorToolbarItem>())
+            if (effectItem.Name != "Back" && effectItem.Name != "Separator")
             {
-                imageEditorToolbarItem1.SubToolbarOverlay = false;
-                imageEditorToolbarItem1.SubToolbars = list2;
+                effectItem.SubToolbarOverlay = false;
+                effectItem.SubToolbars = effectsSliderSubToolbars;
             }
     }
 
@@ -362,27 +362,27 @@ internal static partial class ToolbarHelper
         var intensityToolbar = GetImageEditorToolbar(toolbars, toolbarName);
         if (intensityToolbar == null)
             return;
-        var list = (List<IImageEditorToolbarItem>)null;
-        var imageEditorToolbarItem1 =
+        List<IImageEditorToolbarItem>? trailingItems = null;
+        var opacityItem =
             intensityToolbar.ToolbarItems.FirstOrDefault(i => i.Name == toolbarOpacityName);
-        var imageEditorToolbarItem2 =
+        var lastSeparatorItem =
             intensityToolbar.ToolbarItems.LastOrDefault(i => i.Name == "Separator");
-        if (imageEditorToolbarItem1 != null)
+        if (opacityItem != null)
         {
-            if (imageEditorToolbarItem2 != null)
+            if (lastSeparatorItem != null)
             {
-                var index = intensityToolbar.ToolbarItems.IndexOf(imageEditorToolbarItem2);
-                list = new List<IImageEditorToolbarItem>();
+                var index = intensityToolbar.ToolbarItems.IndexOf(lastSeparatorItem);
+                trailingItems = new List<IImageEditorToolbarItem>();
                 for (var i = intensityToolbar.ToolbarItems.Count - 1; i >= index; i--)
                 {
                     var toolbarItem = intensityToolbar.ToolbarItems[i];
-                    list.Add(toolbarItem);
+                    trailingItems.Add(toolbarItem);
                     intensityToolbar.ToolbarItems.Remove(toolbarItem);
                 }
             }
             else
             {
-                intensityToolbar.ToolbarItems.Remove(imageEditorToolbarItem1);
+                intensityToolbar.ToolbarItems.Remove(opacityItem);
             }
         }
 
@@ -394,17 +394,17 @@ internal static partial class ToolbarHelper
                     Color = color,
                     ShowTooltip = false
                 });
-        if (imageEditorToolbarItem1 != null)
+        if (opacityItem != null)
         {
-            if (imageEditorToolbarItem2 != null && list != null)
+            if (lastSeparatorItem != null && trailingItems != null)
             {
-                list.Reverse();
-                foreach (var imageEditorToolbarItem3 in list)
-                    intensityToolbar.ToolbarItems.Add(imageEditorToolbarItem3);
+                trailingItems.Reverse();
+                foreach (var trailingItem in trailingItems)
+                    intensityToolbar.ToolbarItems.Add(trailingItem);
             }
             else
             {
-                intensityToolbar.ToolbarItems.Add(imageEditorToolbarItem1);
+                intensityToolbar.ToolbarItems.Add(opacityItem);
             }
         }
     }

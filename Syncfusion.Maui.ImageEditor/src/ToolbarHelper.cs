@@ -62,12 +62,12 @@ namespace Syncfusion.Maui.ImageEditor
             canvas.SaveState();
 
             //selection
-            var intent = 2f;
-            dirtyRect.Width -= intent;
-            dirtyRect.Height -= intent;
-            dirtyRect.X = intent / 2f;
-            dirtyRect.Y = intent / 2f;
-            canvas.StrokeSize = intent;
+            var inset = 2f;
+            dirtyRect.Width -= inset;
+            dirtyRect.Height -= inset;
+            dirtyRect.X = inset / 2f;
+            dirtyRect.Y = inset / 2f;
+            canvas.StrokeSize = inset;
             canvas.StrokeColor = selectionColor;
             canvas.Antialias = true;
 
@@ -75,10 +75,10 @@ namespace Syncfusion.Maui.ImageEditor
 
             //Hover
             canvas.FillColor = hoverColor;
-            dirtyRect.Width -= intent;
-            dirtyRect.Height -= intent;
-            dirtyRect.X += intent / 2f;
-            dirtyRect.Y += intent / 2f;
+            dirtyRect.Width -= inset;
+            dirtyRect.Height -= inset;
+            dirtyRect.X += inset / 2f;
+            dirtyRect.Y += inset / 2f;
             var radius = isSquare ? 4f : dirtyRect.Center.X;
             canvas.FillRoundedRectangle(dirtyRect, radius);
 
@@ -480,21 +480,21 @@ namespace Syncfusion.Maui.ImageEditor
 
         internal static void ArrangeToolbar(IView toolbar, double width, double height, ref double positionX, ref double positionY, Rect imageRect, IToolbarLayoutActions toolbarLayout, IToolbarLayoutActions? previousToolbarLayout)
         {
-            var toolbarView = toolbarLayout.GetImageEditorToolbar();
+            var editorToolbar = toolbarLayout.GetImageEditorToolbar();
             var availableSpace = toolbarLayout.GetToolbarSize();
-            var previousToolbarView = previousToolbarLayout?.GetImageEditorToolbar();
+            var previousEditorToolbar = previousToolbarLayout?.GetImageEditorToolbar();
             var desiredSize = toolbar.DesiredSize;
             double x;
             double y;
             double rectWidth;
             double rectHeight;
 
-            if (toolbarView.Position == ToolbarPosition.Start)
+            if (editorToolbar.Position == ToolbarPosition.Start)
             {
                 x = positionX;
                 y = positionY;
 
-                if (toolbarView.Orientaion == ToolbarOrientation.Horizontal)
+                if (editorToolbar.Orientaion == ToolbarOrientation.Horizontal)
                 {
                     positionY += availableSpace;
                     rectWidth = width - positionX;
@@ -509,7 +509,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else
             {
-                if (toolbarView.Orientaion == ToolbarOrientation.Horizontal)
+                if (editorToolbar.Orientaion == ToolbarOrientation.Horizontal)
                 {
                     #region "Possible Calculation"
                     // If current toolbar is below image and previous toolbar is in end position
@@ -521,7 +521,7 @@ namespace Syncfusion.Maui.ImageEditor
                     // If under image toolbar is first toolbar
                     // position x is consider
                     #endregion
-                    if (previousToolbarView != null && previousToolbarView.Orientaion != ToolbarOrientation.Horizontal && previousToolbarView.Position == ToolbarPosition.End)
+                    if (previousEditorToolbar != null && previousEditorToolbar.Orientaion != ToolbarOrientation.Horizontal && previousEditorToolbar.Position == ToolbarPosition.End)
                     {
                         x = 0;
                     }
@@ -546,7 +546,7 @@ namespace Syncfusion.Maui.ImageEditor
                     // toolbar y is set as 0. Then rect width and height is
                     // calculated
                     #endregion
-                    if (previousToolbarView != null && previousToolbarView is not { Orientaion: ToolbarOrientation.Vertical } && previousToolbarView.Position == ToolbarPosition.End)
+                    if (previousEditorToolbar != null && previousEditorToolbar is not { Orientaion: ToolbarOrientation.Vertical } && previousEditorToolbar.Position == ToolbarPosition.End)
                     {
                         y = 0;
                     }
@@ -684,8 +684,8 @@ namespace Syncfusion.Maui.ImageEditor
             AddItemsToToolbar("Crop", cropTypeItems, false);
             cropTypesToolbar.ToolbarItems = cropTypeItems;
 
-            var languageToolbar = new List<ImageEditorToolbar> { cropTypesToolbar, cropToolbar };
-            imageEditorToolbarItem.SubToolbars = languageToolbar;
+            var cropSubToolbars = new List<ImageEditorToolbar> { cropTypesToolbar, cropToolbar };
+            imageEditorToolbarItem.SubToolbars = cropSubToolbars;
         }
 
         internal static void CreateShapeToolbar(ImageEditorToolbarItem imageEditorToolbarItem)
@@ -700,18 +700,18 @@ namespace Syncfusion.Maui.ImageEditor
             imageEditorToolbarItem.SubToolbars = shapeToolbarList;
 
             // Shape property
-            var languageList = new List<ImageEditorToolbar>();
+            var shapePropertySubToolbars = new List<ImageEditorToolbar>();
             var shapePropertyToolbar = new ImageEditorToolbar();
             var shapePropertyItems = new List<IImageEditorToolbarItem>();
             AddItemsToToolbar("ShapeProperty", shapePropertyItems);
 
             shapePropertyToolbar.ToolbarItems = shapePropertyItems;
-            languageList.Add(shapePropertyToolbar);
+            shapePropertySubToolbars.Add(shapePropertyToolbar);
 
             // Shape types
             foreach (var item in shapeToolbar.ToolbarItems.OfType<ImageEditorToolbarItem>())
             {
-                item.SubToolbars = languageList;
+                item.SubToolbars = shapePropertySubToolbars;
             }
 
             // Stroke thickness

@@ -212,10 +212,10 @@ namespace Syncfusion.Maui.ImageEditor
         /// <param name="subCoreToolbar">The sub core toolbar.</param>
         private void CreateCustomToolbarLayout(ImageEditorToolbar subToolbar, SfToolbar subCoreToolbar)
         {
-            List<SfToolbar> toolbarItems = new List<SfToolbar>();
+            List<SfToolbar> splitToolbars = new List<SfToolbar>();
             var newToolbar = new SfToolbar();
             newToolbar.ItemSpacing = subCoreToolbar.ItemSpacing;
-            toolbarItems.Add(newToolbar);
+            splitToolbars.Add(newToolbar);
             foreach (var item in subToolbar.ToolbarItems.OfType<ImageEditorToolbarItem>())
             {
                 if (item.ToolbarItem == null)
@@ -225,7 +225,7 @@ namespace Syncfusion.Maui.ImageEditor
                 {
                     var currentToolbar = new SfToolbar();
                     currentToolbar.ItemSpacing = subCoreToolbar.ItemSpacing;
-                    if (toolbarItems.Count == 1 && newToolbar.Items.Count < 3)
+                    if (splitToolbars.Count == 1 && newToolbar.Items.Count < 3)
                     {
                         newToolbar.Items.Add(item.ToolbarItem);
                     }
@@ -234,7 +234,7 @@ namespace Syncfusion.Maui.ImageEditor
                         currentToolbar.Items.Add(item.ToolbarItem);
                     }
                     newToolbar = currentToolbar;
-                    toolbarItems.Add(newToolbar);
+                    splitToolbars.Add(newToolbar);
                 }
                 else
                 {
@@ -245,7 +245,7 @@ namespace Syncfusion.Maui.ImageEditor
             var customLayout = new ToolbarCustomLayout(isHorizontal);
             customLayout.IsVisible = subCoreToolbar.IsVisible;
             WireEvents(subCoreToolbar);
-            foreach (var toolbar in toolbarItems)
+            foreach (var toolbar in splitToolbars)
             {
                 toolbar.HorizontalOptions = LayoutOptions.Center;
                 toolbar.ItemAlignment = subCoreToolbar.ItemAlignment;
@@ -1632,18 +1632,18 @@ namespace Syncfusion.Maui.ImageEditor
             if (editorItem == null || color == null)
                 return;
 
-            SfToolbar views = null;
+            SfToolbar colorToolbar = null;
             var name = string.Empty;
 
             if (this.selectedAnnotationSettings is ImageEditorShapeSettings)
             {
                 if (this.selectedShape?.AnnotationShape != AnnotationShape.Pen)
                 {
-                    views = this.GetToolbar("ShapeStrokeColor");
+                    colorToolbar = this.GetToolbar("ShapeStrokeColor");
                 }
                 else
                 {
-                    views = this.GetToolbar("PenStrokeColor");
+                    colorToolbar = this.GetToolbar("PenStrokeColor");
                 }
                 name = ImageEditorShapeSettings.ColorProperty.PropertyName;
                 ChangeFillRectColor(color);
@@ -1652,7 +1652,7 @@ namespace Syncfusion.Maui.ImageEditor
             {
                 if (this.toolbarItem == null)
                     return;
-                views = this.GetToolbar(this.toolbarItem.Name);
+                colorToolbar = this.GetToolbar(this.toolbarItem.Name);
                 double opacity;
                 if (this.toolbarItem?.Name == "TextBackground")
                 {
@@ -1672,11 +1672,11 @@ namespace Syncfusion.Maui.ImageEditor
 
             this.UpdateSelectedAnnotationProperty(name, color);
             color = ImageHelper.GetColorWithAlpha(color, 1);
-            if (views == null)
+            if (colorToolbar == null)
                 return;
-            foreach (var view in views.Items)
+            foreach (var item in colorToolbar.Items)
             {
-                if (view.View is not IconToolBarItem icon || !icon.IsColorIcon || icon.IconColor == Colors.Transparent)
+                if (item.View is not IconToolBarItem icon || !icon.IsColorIcon || icon.IconColor == Colors.Transparent)
                     continue;
                 icon.IsSelected = icon.IconColor.Equals(color);
             }
@@ -1725,9 +1725,9 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else if (ToolbarHelper.GetSliderToolbar(GetToolbar("TextColorOpacity"), sender as Syncfusion.Maui.Sliders.SfSlider) != null)
             {
-                if (this.selectedAnnotationSettings is ImageEditorTextSettings textEditor)
+                if (this.selectedAnnotationSettings is ImageEditorTextSettings textSettings)
                 {
-                    Color color = ImageHelper.GetColorWithAlpha(textEditor.TextStyle.TextColor, e.NewValue);
+                    Color color = ImageHelper.GetColorWithAlpha(textSettings.TextStyle.TextColor, e.NewValue);
                     this.UpdateSelectedAnnotationProperty(ImageEditorTextStyle.TextColorProperty.PropertyName, color);
                     var toolBar = GetToolbar("Text");
                     if (toolBar == null)
@@ -1745,10 +1745,10 @@ namespace Syncfusion.Maui.ImageEditor
                 var toolBar = GetToolbar("Text");
                 if (toolBar == null)
                     return;
-                var textColorItem = toolBar.Items.FirstOrDefault(i => i.Name == "TextBackground");
-                if (textColorItem?.View is IconToolBarItem icon && selectedAnnotationSettings is ImageEditorTextSettings textEditor)
+                var textBackgroundItem = toolBar.Items.FirstOrDefault(i => i.Name == "TextBackground");
+                if (textBackgroundItem?.View is IconToolBarItem icon && selectedAnnotationSettings is ImageEditorTextSettings textSettings)
                 {
-                    Color color = ImageHelper.GetColorWithAlpha(ImageHelper.BrushToColorConverter(textEditor.Background), e.NewValue);
+                    Color color = ImageHelper.GetColorWithAlpha(ImageHelper.BrushToColorConverter(textSettings.Background), e.NewValue);
                     icon.SetSelectedColor(color);
                 }
             }
@@ -1937,7 +1937,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else
             {
-                var columnCount = Math.Max(1, RowDefinitions.Count);
+                var rowCount = Math.Max(1, RowDefinitions.Count);
 
                 if (imageEditorToolbar.Position == ToolbarPosition.Start)
                 {
@@ -1945,7 +1945,7 @@ namespace Syncfusion.Maui.ImageEditor
                     {
                         Grid.SetRow(subtoolbar.ToolbarView, 0);
                         Grid.SetColumn(subtoolbar.ToolbarView, defaultColumn);
-                        Grid.SetRowSpan(subtoolbar.ToolbarView, columnCount);
+                        Grid.SetRowSpan(subtoolbar.ToolbarView, rowCount);
                         defaultColumn++;
                     }
                 }
@@ -1956,7 +1956,7 @@ namespace Syncfusion.Maui.ImageEditor
                     {
                         Grid.SetRow(subtoolbar.ToolbarView, 0);
                         Grid.SetColumn(subtoolbar.ToolbarView, defaultColumn);
-                        Grid.SetRowSpan(subtoolbar.ToolbarView, columnCount);
+                        Grid.SetRowSpan(subtoolbar.ToolbarView, rowCount);
                         defaultColumn++;
                     }
                     childern = Children.Where(c => ((View)c).IsVisible).ToList();
@@ -2945,8 +2945,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else if (name == "IconColor")
             {
-                var view = this.toolbarItemsDictionary;
-                foreach (var item in view)
+                foreach (var item in this.toolbarItemsDictionary)
                 {
                     IconToolBarItem icon = item.Key.View as IconToolBarItem;
                     if (icon != null)
@@ -2961,8 +2960,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else if (name == "TextColor")
             {
-                var view = this.toolbarItemsDictionary;
-                foreach (var item in view)
+                foreach (var item in this.toolbarItemsDictionary)
                 {
                     IconToolBarItem icon = item.Key.View as IconToolBarItem;
                     if (icon != null)
@@ -2982,8 +2980,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else if (name == "FontSize")
             {
-                var view = this.toolbarItemsDictionary;
-                foreach (var item in view)
+                foreach (var item in this.toolbarItemsDictionary)
                 {
                     IconToolBarItem icon = item.Key.View as IconToolBarItem;
                     if (icon != null)
@@ -2995,8 +2992,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else if (name == "FontAttributes")
             {
-                var view = this.toolbarItemsDictionary;
-                foreach (var item in view)
+                foreach (var item in this.toolbarItemsDictionary)
                 {
                     IconToolBarItem icon = item.Key.View as IconToolBarItem;
                     if (icon != null)
@@ -3008,8 +3004,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else if (name == "FontFamily")
             {
-                var view = this.toolbarItemsDictionary;
-                foreach (var item in view)
+                foreach (var item in this.toolbarItemsDictionary)
                 {
                     IconToolBarItem icon = item.Key.View as IconToolBarItem;
                     if (icon != null)
@@ -3021,8 +3016,7 @@ namespace Syncfusion.Maui.ImageEditor
             }
             else if (name == "DisabledColor")
             {
-                var view = this.toolbarItemsDictionary;
-                foreach (var item in view)
+                foreach (var item in this.toolbarItemsDictionary)
                 {
                     IconToolBarItem icon = item.Key.View as IconToolBarItem;
                     if (icon != null)
@@ -3043,8 +3037,7 @@ namespace Syncfusion.Maui.ImageEditor
             {
                 this.Background = imageEditorInfo.ToolbarSettings.Stroke;
                 UpdateToolbarBackground();
-                var view = this.toolbarItemsDictionary;
-                foreach (var item in view)
+                foreach (var item in this.toolbarItemsDictionary)
                 {
                     IconToolBarItem icon = item.Key.View as IconToolBarItem;
                     if (icon != null)
