@@ -65,7 +65,7 @@ namespace Common.Maui.Database
 
         public int GetLastInsertedIdAsync()
         {
-            var command = new SQLiteCommand((SQLiteConnection)Database.GetConnection())
+            var command = new SQLiteCommand(Database.GetConnection())
             {
                 CommandText = "select last_insert_rowid()"
             };

@@ -10,7 +10,7 @@ public static class DateTimeHelper
         var firstDayOfWeekImCH = new CultureInfo("de-CH").DateTimeFormat.FirstDayOfWeek;
         var todaysDayOfWeek = DateTime.Now.DayOfWeek;
 
-        if ((int)todaysDayOfWeek is 0)
+        if (todaysDayOfWeek == DayOfWeek.Sunday)
         {
             return DateTime.Now.AddDays(-6).Date;
         }

@@ -23,8 +23,7 @@ public static class FileHelper
                 : $"Bitte Datei wählen" 
         };
         
-        FileResult? fileResult = await FilePicker.Default.PickAsync(options);
-        return fileResult;
+        return await FilePicker.Default.PickAsync(options);
     }
 
     /// <summary>

@@ -187,7 +187,7 @@ public class DataService : DataServiceBase, IDataService
 
         var readerLog = new DatabaseReader(new MySqlDatabase("mysql-server.example", "3306", "renritia_SwStartup", "useradmin", "DB_PASSWORD_PLACEHOLDER", true));
 
-        var added = await readerLog.InsertData(new SwStartupSql(), new SwStartup(-1, DeviceInfo.Current.Platform.ToString(), APP_ID, AppInfo.VersionString ?? "", ActiveDbUser == null ? -1 : ActiveDbUser.Id, DbSettings!.Host, DbSettings.Database, DateTime.Now, string.Empty, 0, string.Empty, 0));
+        await readerLog.InsertData(new SwStartupSql(), new SwStartup(-1, DeviceInfo.Current.Platform.ToString(), APP_ID, AppInfo.VersionString ?? "", ActiveDbUser == null ? -1 : ActiveDbUser.Id, DbSettings!.Host, DbSettings.Database, DateTime.Now, string.Empty, 0, string.Empty, 0));
 
         _alreadyLogged = true;
     }
@@ -196,16 +196,16 @@ public class DataService : DataServiceBase, IDataService
     {
         try
         {
-            var readerLog = new DatabaseReader(new MySqlDatabase("mysql-server.example", "3306", DbSettings!.Database, "useradmin", "DB_PASSWORD_PLACEHOLDER", true));
+            var reader = new DatabaseReader(new MySqlDatabase("mysql-server.example", "3306", DbSettings!.Database, "useradmin", "DB_PASSWORD_PLACEHOLDER", true));
 
             MyLog.Instance.Info("Create new Database [" + DbSettings.Database + "]");
-            await readerLog.AddNewDb(DbSettings.Database);
+            await reader.AddNewDb(DbSettings.Database);
             await MessageHelper.ShowGreenToast("Datenbank wurde erfolgreich erstellt.");
 
-            await readerLog.CreateDbTables();
+            await reader.CreateDbTables();
             await MessageHelper.ShowGreenToast("Tabellen wurden erfolgreich erstellt.");
 
-            await readerLog.InsertDatabaseVersion(new DbVersion(-1, DATABASE_VERSION, "Setup database with this version."));
+            await reader.InsertDatabaseVersion(new DbVersion(-1, DATABASE_VERSION, "Setup database with this version."));
 
             return true;
         }
@@ -250,8 +250,7 @@ public class DataService : DataServiceBase, IDataService
 
     public async Task<ShoppingListItem?> GetShoppingListItem(int id)
     {
-        var item = (await _dbReader!.GetData<ShoppingListItem>(new ShoppingListSql(id))).FirstOrDefault();
-        return item;
+        return (await _dbReader!.GetData<ShoppingListItem>(new ShoppingListSql(id))).FirstOrDefault();
     }
 
     public async Task<List<string>> GetAllShoppingListDataNames()
@@ -293,14 +292,12 @@ public class DataService : DataServiceBase, IDataService
 
     public async Task<StorageListItem?> GetStorageListItem(int id)
     {
-        var item = (await _dbReader!.GetData<StorageListItem>(new StorageListItemSql(id))).FirstOrDefault();
-        return item;
+        return (await _dbReader!.GetData<StorageListItem>(new StorageListItemSql(id))).FirstOrDefault();
     }
 
     public async Task<StorageListItem?> GetStorageListItemOfBarcode(string barcode)
     {
-        var item = (await _dbReader!.GetData<StorageListItem>(new StorageListItemSql(barcode))).FirstOrDefault();
-        return item;
+        return (await _dbReader!.GetData<StorageListItem>(new StorageListItemSql(barcode))).FirstOrDefault();
     }
 
     public async Task<List<string>> GetAllStorageListDataNames()
@@ -338,8 +335,7 @@ public class DataService : DataServiceBase, IDataService
 
     public async Task<StoragePlace?> GetStoragePlace(int id)
     {
-        var item = (await _dbReader!.GetData<StoragePlace>(new StoragePlaceSql(id))).FirstOrDefault();
-        return item;
+        return (await _dbReader!.GetData<StoragePlace>(new StoragePlaceSql(id))).FirstOrDefault();
     }
 
     public async Task<string> GetStoragePlaceName(int id) 

@@ -35,7 +35,7 @@ public partial class ShoppingListPage : ContentPage
             AdSize = (BannerSize)5
         };
         
-        adView.LoadAd((CollapsibleBannerMode)0);
+        adView.LoadAd(CollapsibleBannerMode.None);
         MyApps.Add(adView);
         
         if (!_viewModel.ShowAd)

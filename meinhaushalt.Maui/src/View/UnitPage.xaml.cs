@@ -23,7 +23,7 @@ public partial class UnitPage : ContentPage
     {
         base.OnAppearing();
         
-        SubMenu.FindByName<Button>("UnitPageButton").Background = (Brush)ResourceHelper.GetColorByResourceName("OrangeColor");
+        SubMenu.FindByName<Button>("UnitPageButton").Background = ResourceHelper.GetColorByResourceName("OrangeColor");
         
         await _viewModel.Initialize();
         

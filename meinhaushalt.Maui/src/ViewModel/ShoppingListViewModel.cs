@@ -42,11 +42,11 @@ public class ShoppingListViewModel : BaseViewModel
     }
   }
 
-  public ICommand SetItemDoneIfNeededCommand
+  public ICommand ToggleItemDoneCommand
   {
     get
     {
-      return new Command(SetItemDoneIfNeeded);
+      return new Command(ToggleItemDone);
     }
   }
 
@@ -267,9 +267,9 @@ public class ShoppingListViewModel : BaseViewModel
       try
       {
         IsBusy = true;
-        List<string> firstTimeNames = await _service.GetAllStorageListDataNames();
+        List<string> storageListNames = await _service.GetAllStorageListDataNames();
         AllNames = await _service.GetAllShoppingListDataNames();
-        AllNames.AddRange(firstTimeNames);
+        AllNames.AddRange(storageListNames);
         AllNames = AllNames.Distinct().OrderBy(x => x).ToList();
 
         AllStores = await _service.GetAllShoppingListDataStores();
@@ -400,7 +400,7 @@ public class ShoppingListViewModel : BaseViewModel
   }
 
 
-  private async void SetItemDoneIfNeeded(object arg)
+  private async void ToggleItemDone(object arg)
   {
     var tmpData = arg as ShoppingListItem;
     if (tmpData != null)

@@ -115,7 +115,7 @@ public class UnitViewModel : BaseViewModel
 
     protected override Task LoadData(bool forceReset = false)
     {
-        var task = MainThread.InvokeOnMainThreadAsync(async () =>
+        return MainThread.InvokeOnMainThreadAsync(async () =>
         {
             try
             {
@@ -152,17 +152,15 @@ public class UnitViewModel : BaseViewModel
                 IsBusy = false;
             }
         });
-
-        return task;
     }
 
     private Task ShowData(DataBase data)
     {
-        var tt = data as UnitData;
+        var unit = data as UnitData;
 
-        Id = tt.Id;
-        Name = tt.Name;
-        Abbr = tt.Abbr;
+        Id = unit.Id;
+        Name = unit.Name;
+        Abbr = unit.Abbr;
 
         ShowEditPopup();
 

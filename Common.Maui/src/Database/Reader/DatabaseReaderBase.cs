@@ -213,7 +213,7 @@ public class DatabaseReaderBase : IDatabaseReaderBase, IDisposable
     // -------------------------------------------
     //               Tools
     // -------------------------------------------
-    public (int data, string error) GetLasInsertBookId(string tableName)
+    public (int data, string error) GetLastInsertId(string tableName)
     {
         return _database.ReadDatabaseData(GetLastInsertIdQuery(tableName), GetEmptyParameter(),
             _database.ReadLastInsertId);

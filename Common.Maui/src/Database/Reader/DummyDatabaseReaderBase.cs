@@ -133,7 +133,7 @@ public class DummyDatabaseReaderBase : IDatabaseReaderBase, IDisposable
     {
     }
 
-    public (int data, string error) GetLasInsertBookId(string tableName)
+    public (int data, string error) GetLastInsertId(string tableName)
     {
         return (-1, string.Empty);
     }

@@ -29,7 +29,7 @@ public interface IDatabaseReaderBase : IDisposable
     public Task DropTable( string name );
     public (bool success, string error) TestConnectionWithoutDb();
     public (bool success, string error) TestConnectionFull();
-    public (int data, string error) GetLasInsertBookId( string tableName );
+    public (int data, string error) GetLastInsertId( string tableName );
     public (IReadOnlyList< DbVersion > data, string error) GetDatabaseVersions();
     public Task InsertDatabaseVersion( DbVersion data );
 }

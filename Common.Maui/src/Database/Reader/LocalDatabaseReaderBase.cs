@@ -150,7 +150,7 @@ public class LocalDatabaseReaderBase : IDatabaseReaderBase
     {
     }
 
-    public (int data, string error) GetLasInsertBookId( string tableName )
+    public (int data, string error) GetLastInsertId( string tableName )
     {
         return ( -1, string.Empty );
     }

@@ -99,29 +99,23 @@ namespace Common.Maui.Database.Sql
         public string CreateTableQuery()
         {
             /* Apps */
-            string query_ApS = "CREATE TABLE `Apps` ( \r\n" +
+            return "CREATE TABLE `Apps` ( \r\n" +
                 "`ID` int(11) NOT NULL, \r\n" +
                 "`Name` tinytext COLLATE utf8mb4_unicode_ci NOT NULL, \r\n" +
                 "`Comment` tinytext COLLATE utf8mb4_unicode_ci NOT NULL \r\n" +
                 ") ENGINE = InnoDB DEFAULT CHARSET = utf8mb4 COLLATE = utf8mb4_unicode_ci; \r\n";
-
-            return query_ApS;
         }
 
         public string AlterTableQuery()
         {
             /* Apps */
-            string query_ApS = "ALTER TABLE `Apps` ADD PRIMARY KEY(`ID`); \r\n";
-
-            return query_ApS;
+            return "ALTER TABLE `Apps` ADD PRIMARY KEY(`ID`); \r\n";
         }
 
         public string AlterTableAutoIncQuery()
         {
             /* Apps */
-            string query_ApS = "ALTER TABLE `Apps` MODIFY `ID` int(11) NOT NULL AUTO_INCREMENT; \r\n";
-
-            return query_ApS;
+            return "ALTER TABLE `Apps` MODIFY `ID` int(11) NOT NULL AUTO_INCREMENT; \r\n";
         }
 
         public string TruncateQuery() =>

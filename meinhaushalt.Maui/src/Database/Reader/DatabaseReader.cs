@@ -20,19 +20,19 @@ public class DatabaseReader : DatabaseReaderBase,
     {
         MyLog.Instance.Info("Create Database Tables");
 
-        int log = 1;
+        int tableNumber = 1;
         var tableCount = 5;
             
         await CreateTable(new DbVersionSql(), insert: false);
-        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+        await MessageHelper.ShowOrangeToast($"Tabelle {tableNumber++} von {tableCount} erstellt.");
         await CreateTable(new StoragePlaceSql(), insert: true);
-        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+        await MessageHelper.ShowOrangeToast($"Tabelle {tableNumber++} von {tableCount} erstellt.");
         await CreateTable(new ShoppingListSql(), insert: false);
-        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+        await MessageHelper.ShowOrangeToast($"Tabelle {tableNumber++} von {tableCount} erstellt.");
         await CreateTable(new StorageListItemSql(), insert: false);
-        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+        await MessageHelper.ShowOrangeToast($"Tabelle {tableNumber++} von {tableCount} erstellt.");
         await CreateTable(new UnitDataSql(), insert: true);
-        await MessageHelper.ShowOrangeToast($"Tabelle {log++} von {tableCount} erstellt.");
+        await MessageHelper.ShowOrangeToast($"Tabelle {tableNumber++} von {tableCount} erstellt.");
     }
 
     public void Dispose()

@@ -21,14 +21,14 @@ public class LocalDatabaseReader(SqLiteDatabase database) : LocalDatabaseReaderB
     public override async Task CreateDbTables()
     {
         var tables = new[] { typeof(StoragePlace), typeof(ShoppingListItem), typeof(StorageListItem), typeof(UnitData), };
-        CreateTablesResult x = await _database.CreateTablesAsync(tables);
-        MyLog.Instance.Info($"SqLiteDatabase CreateTables with result [{x}]");
+        CreateTablesResult result = await _database.CreateTablesAsync(tables);
+        MyLog.Instance.Info($"SqLiteDatabase CreateTables with result [{result}]");
     }
 
     private async Task InsertDefaultData()
     {
-        var compIds = (await _database.GetItemsAsync<UnitData>());
-        if (compIds.Count < 1)
+        var units = (await _database.GetItemsAsync<UnitData>());
+        if (units.Count < 1)
         {
             await _database.InsertItemAsync(new UnitData(1, "Stück", "Stk."));
             await _database.InsertItemAsync(new UnitData(2, "Kilogramm", "kg"));

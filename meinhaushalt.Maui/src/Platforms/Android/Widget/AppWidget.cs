@@ -120,20 +120,20 @@ public class AppWidget : AppWidgetProvider
                 string port = Preferences.Get("meinhaushalt_db_port", "");
                 string database = Preferences.Get("meinhaushalt_db_name", "");
 
-                IDatabaseReaderBase readerNote = new DatabaseReader(new MySqlDatabase(host,
+                IDatabaseReaderBase reader = new DatabaseReader(new MySqlDatabase(host,
                                                                                     port,
                                                                                     database,
                                                                                     "useradmin",
                                                                                     "DB_PASSWORD_PLACEHOLDER",
                                                                                     true));
-                if (readerNote == null)
+                if (reader == null)
                 {
                     return;
                 }
 
                 int itemId = b.GetInt("itemid");
 
-                var allItems = await readerNote!.GetData(new ShoppingListSql());
+                var allItems = await reader!.GetData(new ShoppingListSql());
                 var item = allItems.Where(x => x.Id == itemId).FirstOrDefault();
 
                 if (item == null)
@@ -143,7 +143,7 @@ public class AppWidget : AppWidgetProvider
 
                 item.Done = true;
 
-                await readerNote.UpdateData(new ShoppingListSql(), item);
+                await reader.UpdateData(new ShoppingListSql(), item);
 
                 RefreshWidget(context);
 
