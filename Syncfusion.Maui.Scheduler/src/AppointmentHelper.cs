@@ -30,8 +30,8 @@ namespace Syncfusion.Maui.Scheduler
                 interval = timeSlotInterval;
             }
 
-            var endDate1 = GetEndTimeBasedOnMinimumDuration(interval, currentApp, view);
-            var endDate2 = GetEndTimeBasedOnMinimumDuration(interval, appointment, view);
+            var currentAppEndTime = GetEndTimeBasedOnMinimumDuration(interval, currentApp, view);
+            var appointmentEndTime = GetEndTimeBasedOnMinimumDuration(interval, appointment, view);
 
             if (currentApp.Equals(appointment))
             {
@@ -44,25 +44,25 @@ namespace Syncfusion.Maui.Scheduler
             }
 
             // check if the current appointment Start time is between appointment start time and end time.
-            if (currentApp.ActualStartTime < endDate2 && currentApp.ActualStartTime > appointment.ActualStartTime)
+            if (currentApp.ActualStartTime < appointmentEndTime && currentApp.ActualStartTime > appointment.ActualStartTime)
             {
                 return true;
             }
 
             // check if the current appointment end time is between the appointment start time and end time
-            if (endDate1 > appointment.ActualStartTime && endDate1 < endDate2)
+            if (currentAppEndTime > appointment.ActualStartTime && currentAppEndTime < appointmentEndTime)
             {
                 return true;
             }
 
             // check if the appointment starttime and end time is between the current appointment start time and end time
-            if (endDate1 > endDate2 && currentApp.ActualStartTime < appointment.ActualStartTime)
+            if (currentAppEndTime > appointmentEndTime && currentApp.ActualStartTime < appointment.ActualStartTime)
             {
                 return true;
             }
 
             // check if the appointment having same start time or end time
-            if (currentApp.ActualStartTime.Equals(appointment.ActualStartTime) || endDate1.Equals(endDate2))
+            if (currentApp.ActualStartTime.Equals(appointment.ActualStartTime) || currentAppEndTime.Equals(appointmentEndTime))
             {
                 return true;
             }
@@ -70,13 +70,13 @@ namespace Syncfusion.Maui.Scheduler
             if (view == SchedulerView.TimelineMonth)
             {
                 return (currentApp.ActualStartTime.Date == appointment.ActualStartTime.Date)
-                 || (endDate1.Date == endDate2.Date)
-                 || (currentApp.ActualStartTime.Date == endDate2.Date)
-                 || (endDate1.Date == appointment.ActualStartTime.Date);
+                 || (currentAppEndTime.Date == appointmentEndTime.Date)
+                 || (currentApp.ActualStartTime.Date == appointmentEndTime.Date)
+                 || (currentAppEndTime.Date == appointment.ActualStartTime.Date);
             }
             else if (SchedulerViewHelper.IsTimelineView(view) && (appointment.IsAllDay || currentApp.IsAllDay) && 
                 (currentApp.ActualStartTime.Date == appointment.ActualStartTime.Date ||
-                endDate1.Date == endDate2.Date))
+                currentAppEndTime.Date == appointmentEndTime.Date))
                 return true;
             else
                 return false;
@@ -376,7 +376,7 @@ namespace Syncfusion.Maui.Scheduler
         /// <param name="firstDayOfWeek">First day of the week.</param>
         internal static bool IsReminderDismissed(SchedulerAppointment changedOccurence, SchedulerAppointment patternOcurrence, DayOfWeek firstDayOfWeek)
         {
-            var isReminderDismissed = false;
+            var differsFromPattern = false;
             if (patternOcurrence.ActualRecurrenceExceptionDates != null && patternOcurrence.ActualRecurrenceExceptionDates.Count > 0)
             {
                var  dateTimeCollection = RecurrenceHelperEngine.GetRecurrenceDateTimeOccurrences(patternOcurrence, firstDayOfWeek);
@@ -384,26 +384,26 @@ namespace Syncfusion.Maui.Scheduler
                 {
                     if (changedOccurence.ActualStartTime.Date == exceptionDate.Date)
                     {
-                        isReminderDismissed = patternOcurrence.StartTime.TimeOfDay != changedOccurence.StartTime.TimeOfDay || patternOcurrence.EndTime.TimeOfDay != changedOccurence.EndTime.TimeOfDay;
+                        differsFromPattern = patternOcurrence.StartTime.TimeOfDay != changedOccurence.StartTime.TimeOfDay || patternOcurrence.EndTime.TimeOfDay != changedOccurence.EndTime.TimeOfDay;
                         break;
                     }
                     else if (changedOccurence.ActualStartTime.Date < exceptionDate.Date)
                     {
-                        isReminderDismissed = exceptionDate.Date != changedOccurence.StartTime.Date || exceptionDate.Date != changedOccurence.EndTime.Date;
+                        differsFromPattern = exceptionDate.Date != changedOccurence.StartTime.Date || exceptionDate.Date != changedOccurence.EndTime.Date;
                         break;
                     }
                 }
             }
             else
-                isReminderDismissed = patternOcurrence.StartTime.TimeOfDay != changedOccurence.StartTime.TimeOfDay || patternOcurrence.EndTime.TimeOfDay != changedOccurence.EndTime.TimeOfDay;
+                differsFromPattern = patternOcurrence.StartTime.TimeOfDay != changedOccurence.StartTime.TimeOfDay || patternOcurrence.EndTime.TimeOfDay != changedOccurence.EndTime.TimeOfDay;
 
-            isReminderDismissed = !(!isReminderDismissed && patternOcurrence.StartTimeZone == changedOccurence.StartTimeZone && patternOcurrence.EndTimeZone == changedOccurence.EndTimeZone
+            differsFromPattern = !(!differsFromPattern && patternOcurrence.StartTimeZone == changedOccurence.StartTimeZone && patternOcurrence.EndTimeZone == changedOccurence.EndTimeZone
                 && patternOcurrence.IsAllDay == changedOccurence.IsAllDay && patternOcurrence.Subject == changedOccurence.Subject
                 && patternOcurrence.Notes == changedOccurence.Notes && patternOcurrence.Location == changedOccurence.Location
                 && patternOcurrence.ResourceIds == changedOccurence.ResourceIds
                 && patternOcurrence.TextColor == changedOccurence.TextColor && patternOcurrence.Background == changedOccurence.Background);
 
-            if (isReminderDismissed)
+            if (differsFromPattern)
             {
                 return false;
             }
@@ -651,16 +651,16 @@ namespace Syncfusion.Maui.Scheduler
 				str = str + until;
 			}
 
-            DateTime? until1 = null;
+            DateTime? untilDate = null;
             var items = appointment.RecurrenceRule.Split('=', ';', ',');
 
             if (appointment.RecurrenceRule.Contains("UNTIL"))
             {
                 var untilString = items[Array.IndexOf(items, "UNTIL") + 1];
-                until1 = RecurrenceHelperEngine.GetUntilDate(untilString);
+                untilDate = RecurrenceHelperEngine.GetUntilDate(untilString);
             }
 
-            if (appointment.RecurrenceRule.Contains("UNTIL") && (until1 == null || start >= visibleEndDate || visibleStartDate >= until1))
+            if (appointment.RecurrenceRule.Contains("UNTIL") && (untilDate == null || start >= visibleEndDate || visibleStartDate >= untilDate))
             {
                 return;
             }

@@ -205,8 +205,8 @@ namespace Syncfusion.Maui.Scheduler
         /// <param name="timeSlotViewSettings">Time slot view settings.</param>
         internal static void RemoveInvalidTimeAppointments(List<SchedulerAppointment> appointments, SchedulerTimeSlotView timeSlotViewSettings)
         {
-            var startHour = TimeSpan.FromHours((double)timeSlotViewSettings.StartHour);
-            var endHour = TimeSpan.FromHours((double)timeSlotViewSettings.EndHour);
+            var startHour = TimeSpan.FromHours(timeSlotViewSettings.StartHour);
+            var endHour = TimeSpan.FromHours(timeSlotViewSettings.EndHour);
 
             bool isDefaultMinimumDuration = timeSlotViewSettings.MinimumAppointmentDuration == default;
             appointments.RemoveAll(a => !a.IsAllDay && !a.IsSpanned && !(isDefaultMinimumDuration && a.ActualStartTime.Equals(a.ActualEndTime)) &&
@@ -423,7 +423,7 @@ namespace Syncfusion.Maui.Scheduler
 
                 if (isResourceView)
                 {
-                    // Code implemented for [DotNet-871396] exception occured
+                    // an appointment without resource ids has no row in the resource view
                     if (appointment.ResourceIds == null)
                     {
                         continue;
@@ -551,10 +551,10 @@ namespace Syncfusion.Maui.Scheduler
                 time = viewWidth;
             }
 
-            var appointmentHeight1 = slotHeight / appointmentView.MaxPosition;
-            if (appointmentHeight1 > appointmentHeight)
+            var fittedAppointmentHeight = slotHeight / appointmentView.MaxPosition;
+            if (fittedAppointmentHeight > appointmentHeight)
             {
-                appointmentHeight1 = appointmentHeight;
+                fittedAppointmentHeight = appointmentHeight;
             }
 
             var startTime = (pos * viewWidth) + time;
@@ -574,7 +574,7 @@ namespace Syncfusion.Maui.Scheduler
 
             var endTime = (endPos * viewWidth) + time;
 
-            rect = new Microsoft.Maui.Graphics.Rect(startTime, (appointmentView.Position * appointmentHeight1) + rowStartYPosition, endTime - startTime - 1, appointmentHeight1 - 1);
+            rect = new Microsoft.Maui.Graphics.Rect(startTime, (appointmentView.Position * fittedAppointmentHeight) + rowStartYPosition, endTime - startTime - 1, fittedAppointmentHeight - 1);
             return rect;
         }
 
@@ -634,21 +634,21 @@ namespace Syncfusion.Maui.Scheduler
         /// <summary>
         /// Generates the appointment paint based on the appointment view text style.
         /// </summary>
-        /// <param name="apppointmentTextStyle">The appointment text style.</param>
+        /// <param name="appointmentTextStyle">The appointment text style.</param>
         /// <param name="fontSize">The font size.</param>
         /// <param name="useNewFontSize">The font size used in existing (if zero) or new (if non-zero) value.</param>
         /// <returns>The generated text paint.</returns>
-        internal static SchedulerTextStyle GetAppointmentTextStyle(SchedulerTextStyle apppointmentTextStyle, double fontSize, bool useNewFontSize = false)
+        internal static SchedulerTextStyle GetAppointmentTextStyle(SchedulerTextStyle appointmentTextStyle, double fontSize, bool useNewFontSize = false)
         {
-            var paint = new SchedulerTextStyle()
+            var textStyle = new SchedulerTextStyle()
             {
-                TextColor = apppointmentTextStyle.TextColor,
-                FontAttributes = apppointmentTextStyle.FontAttributes,
-                FontFamily = apppointmentTextStyle.FontFamily,
-                FontSize = useNewFontSize || apppointmentTextStyle.FontSize == -1 ? fontSize : apppointmentTextStyle.FontSize
+                TextColor = appointmentTextStyle.TextColor,
+                FontAttributes = appointmentTextStyle.FontAttributes,
+                FontFamily = appointmentTextStyle.FontFamily,
+                FontSize = useNewFontSize || appointmentTextStyle.FontSize == -1 ? fontSize : appointmentTextStyle.FontSize
             };
 
-            return paint;
+            return textStyle;
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
 using Syncfusion.Maui.Graphics.Internals;
 using Point = Microsoft.Maui.Graphics.Point;
-using CoreGraphics = Microsoft.Maui.Graphics;
 using Rect = Microsoft.Maui.Graphics.Rect;
 
 
@@ -446,9 +445,9 @@ namespace Syncfusion.Maui.Scheduler
             }
         }
 
-        private void UpdateSelectionViewsZIndex(SchedulerAppointment? appointmentView, bool isHover = false)
+        private void UpdateSelectionViewsZIndex(SchedulerAppointment? appointment, bool isHover = false)
         {
-            if (appointmentView != null)
+            if (appointment != null)
             {
                 if (!isHover)
                 {

@@ -648,9 +648,9 @@ namespace Syncfusion.Maui.Scheduler
                 }
 
                 MeasureHeaderTextLayout(width, height);
-                var widthOfHeaderAllowedResponsiveView = weekNumberView == null ? 0 : GetMaximumWeekNumberWidth(width);
+                var weekNumberWidth = weekNumberView == null ? 0 : GetMaximumWeekNumberWidth(width);
                 var navigationArrowWidth = ShowNavigationArrows ? 2 * fixedViewWdith : 0;
-                headerAllowedResponsiveView?.Measure(constraintWidth - (navigationArrowWidth + maximumHeaderTextWidth + widthOfHeaderAllowedResponsiveView + headerArrowBeforePadding), GetAllowedViewsButtonHeight());
+                headerAllowedResponsiveView?.Measure(constraintWidth - (navigationArrowWidth + maximumHeaderTextWidth + weekNumberWidth + headerArrowBeforePadding), GetAllowedViewsButtonHeight());
             }
 
             return new Size(constraintWidth, constraintHeight);
@@ -681,9 +681,8 @@ namespace Syncfusion.Maui.Scheduler
                 dateTime = headerInfo.VisibleDates[headerInfo.VisibleDates.Count / 2];
             }
 
-            var startdate = dateTime;
             var endDate = headerInfo.VisibleDates[headerInfo.VisibleDates.Count - 1];
-            return GetTextFormat(startdate, endDate);
+            return GetTextFormat(dateTime, endDate);
         }
 
         private DateTime GetHeaderDisplayDateTime()
@@ -980,15 +979,15 @@ namespace Syncfusion.Maui.Scheduler
                                        this.headerInfo.WeekNumberStyle,
                                        this.headerInfo.View,
                                        this.headerInfo.DaysViewNumberOfVisibleDays);
-            var width = weekNumberText.Measure(
+            var textSize = weekNumberText.Measure(
                                     weekNumberFontSize,
                                     headerInfo.WeekNumberStyle.TextStyle.FontAttributes,
                                     headerInfo.WeekNumberStyle.TextStyle.FontFamily);
 
             weekNumberView.Text = weekNumberText;
             weekNumberView.UpdateSemantics(weekNumberText);
-            weekNumberView.WidthRequest = width.Width + padding;
-            weekNumberView.HeightRequest = width.Height + 6;
+            weekNumberView.WidthRequest = textSize.Width + padding;
+            weekNumberView.HeightRequest = textSize.Height + 6;
         }
 
         private void OnInteractionEvent(bool isTapped, bool isWeekNumber, int tapCount = 1, int weeknumber = -1)
@@ -1038,7 +1037,7 @@ namespace Syncfusion.Maui.Scheduler
         private void CreateHeaderTemplateView()
         {
             var dataTemplate = headerInfo.HeaderView.HeaderTemplate;
-            var bindingContext = GetHeaderViewInfo();
+            var bindingContext = GetHeaderDetails();
             if (dataTemplate is DataTemplateSelector selector)
             {
                 dataTemplate = selector.SelectTemplate(bindingContext, headerInfo.HeaderView);
@@ -1062,32 +1061,32 @@ namespace Syncfusion.Maui.Scheduler
             }
             else
             {
-                ((View)this.Children[0]).BindingContext = GetHeaderViewInfo();
+                ((View)this.Children[0]).BindingContext = GetHeaderDetails();
             }
         }
 
-        private SchedulerHeaderDetails GetHeaderViewInfo()
+        private SchedulerHeaderDetails GetHeaderDetails()
         {
             var visibleDates = this.headerInfo.VisibleDates;
             var weekStartDate = SchedulerDateTimeHelper.GetWeekStartDate(visibleDates);
             var weekNumber = SchedulerViewHelper.GetWeekNumber(headerInfo.CalendarType, weekStartDate, headerInfo.FirstDayOfWeek);
-            var schedulerViewInfo = new SchedulerHeaderDetails();
+            var headerDetails = new SchedulerHeaderDetails();
             if (headerInfo.View == SchedulerView.Month)
             {
                 var dates = SchedulerDateTimeHelper.GetCurrentMonthDates(visibleDates);
-                schedulerViewInfo.StartDate = dates[0];
-                schedulerViewInfo.EndDate = dates[dates.Count - 1];
+                headerDetails.StartDate = dates[0];
+                headerDetails.EndDate = dates[dates.Count - 1];
             }
             else
             {
-                schedulerViewInfo.StartDate = visibleDates[0];
-                schedulerViewInfo.EndDate = visibleDates[visibleDates.Count - 1];
+                headerDetails.StartDate = visibleDates[0];
+                headerDetails.EndDate = visibleDates[visibleDates.Count - 1];
             }
 
-            schedulerViewInfo.Text = GetHeaderText();
-            schedulerViewInfo.WeekNumber = weekNumber;
-            schedulerViewInfo.AllowedViews = this.headerInfo.AllowedViews;
-            return schedulerViewInfo;
+            headerDetails.Text = GetHeaderText();
+            headerDetails.WeekNumber = weekNumber;
+            headerDetails.AllowedViews = this.headerInfo.AllowedViews;
+            return headerDetails;
         }
 
         private void InvalidateMeasureContent()

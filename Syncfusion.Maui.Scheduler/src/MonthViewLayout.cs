@@ -59,12 +59,12 @@ internal class MonthViewLayout : AppointmentsViewLayout
             var x = isRTL ? bounds.Width - ((column + 1) * cellWidth) : column * cellWidth;
             var isLeadingOrTrailing = month != null && date.Month != month.Value.Month;
             var isShown = !isLeadingOrTrailing || monthView.ShowLeadingAndTrailingDates;
-            var appointments = isShown ? AppointmentHelper.GetMonthCellAppointments(this.VisibleAppointments, date)!.Count : 0;
+            var appointmentCount = isShown ? AppointmentHelper.GetMonthCellAppointments(this.VisibleAppointments, date)!.Count : 0;
             var textShown = this.AppointmentViewInfos.Count(info => info.RowIndex == index / 7 && info.StartIndex <= column && info.EndIndex >= column && info.Position < maxCount);
             this.Cells.Add(new MonthCell(date, new Rect(x, this.ViewHeaderHeight + ((index / 7) * cellHeight), cellWidth, cellHeight), isLeadingOrTrailing, isShown)
             {
-                AppointmentCount = monthView.AppointmentDisplayMode == SchedulerMonthAppointmentDisplayMode.Indicator ? Math.Min(appointments, monthView.AppointmentIndicatorCount) : isTextMode ? textShown : 0,
-                MoreAppointmentCount = isTextMode ? appointments - textShown : 0,
+                AppointmentCount = monthView.AppointmentDisplayMode == SchedulerMonthAppointmentDisplayMode.Indicator ? Math.Min(appointmentCount, monthView.AppointmentIndicatorCount) : isTextMode ? textShown : 0,
+                MoreAppointmentCount = isTextMode ? appointmentCount - textShown : 0,
             });
             if (column == 0)
             {
@@ -90,7 +90,7 @@ internal class MonthViewLayout : AppointmentsViewLayout
     /// </summary>
     private DateTime? GetCurrentMonth()
     {
-        return this.VisibleDates.Count == 42 ? this.VisibleDates[21] : null;
+        return this.VisibleDates.Count == SchedulerDateTimeHelper.MonthViewDatesCount ? this.VisibleDates[21] : null;
     }
 
     /// <inheritdoc/>

@@ -10,7 +10,7 @@ namespace Syncfusion.Maui.Scheduler
         /// <summary>
         /// The number of dates of a month view that shows six weeks, the leading and trailing days of the months around it included.
         /// </summary>
-        private const int MonthViewDatesCount = 6 * 7;
+        internal const int MonthViewDatesCount = 6 * 7;
 
         #endregion
 

@@ -254,10 +254,10 @@ namespace Syncfusion.Maui.Scheduler
         private Rect GetSelectionRect()
         {
             float x = 0;
-            float y = 0;
+            float height = 0;
             bool isRtlLayout = this.schedulerViewInfo.IsRTLLayout;
             float width = 0;
-            float height = 0;
+            float y = 0;
             if (SchedulerViewHelper.IsTimelineView(this.schedulerViewInfo.View))
             {
                 // Calculate for timeline view
@@ -268,8 +268,8 @@ namespace Syncfusion.Maui.Scheduler
 
                     // Calculate x
                     int index = this.visibleDates.FindIndex(date => date.Date == this.selectedDate.Value.Date);
-                    height = (float)this.Y;
-                    y = (float)this.Height;
+                    y = (float)this.Y;
+                    height = (float)this.Height;
                     if (this.schedulerViewInfo.View == SchedulerView.TimelineMonth)
                     {
                         x = (float)(index * width);
@@ -283,7 +283,7 @@ namespace Syncfusion.Maui.Scheduler
 
                     x = isRtlLayout ? ((float)this.Width - x - width) : x;
 
-                    return new Rect(x, height, width, y);
+                    return new Rect(x, y, width, height);
                 }
             }
             else if (SchedulerViewHelper.IsVerticalTimeSlotView(this.schedulerViewInfo.View))
@@ -294,7 +294,7 @@ namespace Syncfusion.Maui.Scheduler
                     return default;
                 }
 
-                y = SchedulerViewHelper.GetTimeIntervalSize(this.schedulerViewInfo.DaysView!.TimeIntervalHeight, this.schedulerViewInfo.View, this.Height, this.timeSlotCount);
+                height = SchedulerViewHelper.GetTimeIntervalSize(this.schedulerViewInfo.DaysView!.TimeIntervalHeight, this.schedulerViewInfo.View, this.Height, this.timeSlotCount);
                 width = (float)(this.Width / this.visibleDates.Count);
 
                 // Calculate bounds
@@ -302,9 +302,9 @@ namespace Syncfusion.Maui.Scheduler
                 x = ((isRtlLayout && this.visibleDates.Count > 1) ? this.visibleDates.Count - 1 - viewIndex : viewIndex) * width;
                 double diff = this.selectedDate.Value.TimeOfDay.TotalMinutes - TimeSpan.FromHours(this.schedulerViewInfo.DaysView!.StartHour).TotalMinutes;
                 int timeSlot = (int)(diff / SchedulerViewHelper.GetTimeInterval(this.schedulerViewInfo.DaysView));
-                height = timeSlot * y;
+                y = timeSlot * height;
 
-                return new Rect(x, height, (float)width, y);
+                return new Rect(x, y, width, height);
             }
             else
             {
@@ -315,14 +315,14 @@ namespace Syncfusion.Maui.Scheduler
                     return default;
                 }
 
-                y = (float)(this.Height / weekCount);
+                height = (float)(this.Height / weekCount);
 
                 // Calculate bounds
                 int viewIndex = (int)(this.selectedDate.Value.Date - this.visibleDates.First().Date).TotalDays;
                 x = (isRtlLayout ? (7 - 1 - viewIndex % 7) : viewIndex % 7) * width; // get the column in which selected date cell needs to be shown
-                height = (viewIndex / 7) * y; // get the row in which the selected date cell needs to be shown
+                y = (viewIndex / 7) * height; // get the row in which the selected date cell needs to be shown
 
-                return new Rect(x, height, (float)width, (float)y);
+                return new Rect(x, y, width, height);
             }
 
             return default;

@@ -540,7 +540,7 @@ namespace Syncfusion.Maui.Scheduler
             minutes = minutes >= timeline.EndHour * 60 ? timeline.StartHour * 60 : minutes < timeline.StartHour * 60 ? (timeline.EndHour * 60) - interval : minutes;
             if (isMonth && index < 0)
             {
-                dayIndex = this.visibleDates.Count == 42 ? this.visibleDates.FindIndex(date => date.Month == this.visibleDates[21].Month) : 0;
+                dayIndex = this.visibleDates.Count == SchedulerDateTimeHelper.MonthViewDatesCount ? this.visibleDates.FindIndex(date => date.Month == this.visibleDates[21].Month) : 0;
             }
 
             var date = (dayIndex >= 0 && dayIndex < this.visibleDates.Count ? this.visibleDates[dayIndex] : this.visibleDates[index].AddDays(dayIndex - index)).Date;

@@ -705,9 +705,9 @@ namespace Syncfusion.Maui.Scheduler
                 return;
             }
 
-            var numbeOfVisibleDate = SchedulerViewHelper.GetNumberOfVisibleWeeks(MonthView);
+            var numberOfVisibleWeeks = SchedulerViewHelper.GetNumberOfVisibleWeeks(MonthView);
 
-            if (!SchedulerViewHelper.IsValidNextDatesNavigation(visibleDates, this.View, numbeOfVisibleDate, this.MaximumDateTime))
+            if (!SchedulerViewHelper.IsValidNextDatesNavigation(visibleDates, this.View, numberOfVisibleWeeks, this.MaximumDateTime))
             {
                 return;
             }
@@ -731,9 +731,9 @@ namespace Syncfusion.Maui.Scheduler
                 return;
             }
 
-            var numbeOfVisibleDate = SchedulerViewHelper.GetNumberOfVisibleWeeks(MonthView);
+            var numberOfVisibleWeeks = SchedulerViewHelper.GetNumberOfVisibleWeeks(MonthView);
 
-            if (!SchedulerViewHelper.IsValidPreviousDatesNavigation(visibleDates, this.View, numbeOfVisibleDate, this.MinimumDateTime))
+            if (!SchedulerViewHelper.IsValidPreviousDatesNavigation(visibleDates, this.View, numberOfVisibleWeeks, this.MinimumDateTime))
             {
                 return;
             }

@@ -324,10 +324,10 @@ namespace Syncfusion.Maui.Scheduler
         /// </summary>
         private void WireAppointmentsSourceCollectionChanged(IEnumerable appointmentsSource)
         {
-            if (appointmentsSource is INotifyCollectionChanged sPVCC)
+            if (appointmentsSource is INotifyCollectionChanged notifyingSource)
             {
-                sPVCC.CollectionChanged -= AppointmentsSourceCollectionChanged;
-                sPVCC.CollectionChanged += AppointmentsSourceCollectionChanged;
+                notifyingSource.CollectionChanged -= AppointmentsSourceCollectionChanged;
+                notifyingSource.CollectionChanged += AppointmentsSourceCollectionChanged;
             }
         }
 
@@ -588,10 +588,10 @@ namespace Syncfusion.Maui.Scheduler
                 this.ReminderManager.UpdateReminderPropertyAccessorInfo(newapp, this.AppointmentMapping.ReminderMapping);
             }
 
-            var eNUPC = newapp as INotifyPropertyChanged;
-            if (eNUPC != null)
+            var notifyingItem = newapp as INotifyPropertyChanged;
+            if (notifyingItem != null)
             {
-                WireCustomAppointmentEvents(eNUPC);
+                WireCustomAppointmentEvents(notifyingItem);
             }
 
             return CreateAppointment(newapp);

@@ -111,12 +111,11 @@ internal static class Interaction
             return new Point(slots * timeline.TimeIntervalSize, Top(timeline) + timeline.ResourceRows.First(row => row.Resource == null || row.Resource.Id.Equals(resourceId)).Bounds.Y);
         }
 
-        var dates = visibleDates;
         var ruler = scheduler.DaysView.TimeRulerWidth;
-        var column = (width - ruler) / dates.Count;
-        var slot = scheduler.DaysView.TimeIntervalHeight / scheduler.DaysView.TimeInterval.TotalMinutes;
+        var columnWidth = (width - ruler) / visibleDates.Count;
+        var minuteHeight = scheduler.DaysView.TimeIntervalHeight / scheduler.DaysView.TimeInterval.TotalMinutes;
         var top = Top(Tree((Element)((IContentView)scheduler).Content!).OfType<DayViewLayout>().Single());
-        return new Point(ruler + (dates.IndexOf(time.Date) * column), top + ((time.TimeOfDay.TotalMinutes - (scheduler.DaysView.StartHour * 60)) * slot));
+        return new Point(ruler + (visibleDates.IndexOf(time.Date) * columnWidth), top + ((time.TimeOfDay.TotalMinutes - (scheduler.DaysView.StartHour * 60)) * minuteHeight));
     }
 
     private static IEnumerable<Element> Tree(Element element) => new[] { element }.Concat(element.LogicalChildren.SelectMany(Tree));
