@@ -794,7 +794,7 @@ namespace Syncfusion.Maui.DataForm
 
         internal static void UpdateTextInputLayoutHintStyle(DataFormItem dataFormItem, DataFormItemTextInputLayout textInputLayoutItem)
         {
-            textInputLayoutItem.HintLabelStyle = DataFormViewHelper.GetLableStyle(dataFormItem);
+            textInputLayoutItem.HintLabelStyle = DataFormViewHelper.GetHintLabelStyle(dataFormItem);
         }
 
         internal static void UpdateDefaultLayoutLabelStyle(DataFormItem dataFormItem, Microsoft.Maui.Controls.Label labelView)
@@ -817,7 +817,7 @@ namespace Syncfusion.Maui.DataForm
             textInputLayoutItem.ShowHint = dataFormItem.ShowLabel;
             textInputLayoutItem.Hint = dataFormItem.LabelText;
             textInputLayoutItem.IsEnabled = !DataFormViewHelper.GetTextInputIsReadOnly(dataFormItem);
-            textInputLayoutItem.HintLabelStyle = DataFormViewHelper.GetLableStyle(dataFormItem);
+            textInputLayoutItem.HintLabelStyle = DataFormViewHelper.GetHintLabelStyle(dataFormItem);
 
             if (dataFormItem.TextInputLayoutSettings == null && dataFormItem.DataFormInfo?.TextInputLayoutSettings == null)
             {

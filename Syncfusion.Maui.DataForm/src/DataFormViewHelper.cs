@@ -149,7 +149,7 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Gets the style of the hint of the text input layout of an item: the label text style in the hint color of the form.
         /// </summary>
-        internal static LabelStyle GetLableStyle(DataFormItem dataFormItem)
+        internal static LabelStyle GetHintLabelStyle(DataFormItem dataFormItem)
         {
             var labelStyle = GetLabelStyle(GetLabelTextStyle(dataFormItem, GetLabelPosition(dataFormItem)));
             if (dataFormItem.DataFormInfo?.HintlabelTextColor is Color hintColor)

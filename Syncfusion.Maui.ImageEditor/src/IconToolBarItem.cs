@@ -411,13 +411,13 @@ namespace Syncfusion.Maui.ImageEditor
             {
                 var scale = 2.5;
                 iconHeight = 5;
-                var xCount1 = (int)(iconWidth / scale);
-                var yCount1 = (int)(iconHeight / scale);
+                var columnCount = (int)(iconWidth / scale);
+                var rowCount = (int)(iconHeight / scale);
                 var path = new PathF();
                 canvas.StrokeColor = ToolbarHelper.GetOpacityIconColor();
-                for (var curYCount = 0; curYCount < yCount1; curYCount++)
+                for (var curYCount = 0; curYCount < rowCount; curYCount++)
                 {
-                    for (var curXCount = 0; curXCount < xCount1; curXCount++)
+                    for (var curXCount = 0; curXCount < columnCount; curXCount++)
                     {
                         if (((curYCount + curXCount) % 2) == 0)
                         {

@@ -165,9 +165,9 @@ namespace Syncfusion.Maui.ImageEditor
 
         private static void OnIsVisibleChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (bindable is ImageEditorToolbar view && newValue is bool isVisible && view.ToolbarView != null)
+            if (bindable is ImageEditorToolbar toolbar && newValue is bool isVisible && toolbar.ToolbarView != null)
             {
-                view.ToolbarView.IsVisible = isVisible;
+                toolbar.ToolbarView.IsVisible = isVisible;
             }
         }
     }

@@ -78,21 +78,21 @@ namespace Syncfusion.Maui.ImageEditor
 
         private static void OnBackgroundChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (bindable is SavePopup editor)
+            if (bindable is SavePopup popup)
             {
-                editor.Background = editor.PopupBackground;
+                popup.Background = popup.PopupBackground;
             }
         }
 
         private static void OnTextColorChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (bindable is SavePopup editor && editor.saveLabel != null && editor.cancelIconView != null)
+            if (bindable is SavePopup popup && popup.saveLabel != null && popup.cancelIconView != null)
             {
-                editor.saveLabel.TextColor = editor.PopupTextColor;
-                editor.cancelIconView.BorderColor = editor.PopupTextColor;
-                editor.cancelIconView.HighlightColor = editor.PopupTextColor;
-                if (editor.cancelIconView.TextStyle != null)
-                    editor.cancelIconView.TextStyle.TextColor = editor.PopupTextColor;
+                popup.saveLabel.TextColor = popup.PopupTextColor;
+                popup.cancelIconView.BorderColor = popup.PopupTextColor;
+                popup.cancelIconView.HighlightColor = popup.PopupTextColor;
+                if (popup.cancelIconView.TextStyle != null)
+                    popup.cancelIconView.TextStyle.TextColor = popup.PopupTextColor;
             }
         }
 

@@ -1151,7 +1151,7 @@ namespace Syncfusion.Maui.ImageEditor
             {
                 if (child is ImageEditLayout)
                 {
-                    var imageSize = ToolbarHelper.GetImageSize(this.Toolbars!, width, height).Size;
+                    var imageSize = ToolbarHelper.GetImageBounds(this.Toolbars!, width, height).Size;
                     child.Measure(imageSize.Width, imageSize.Height);
                 }
                 else if (child is ToolbarLayout)
@@ -1173,7 +1173,7 @@ namespace Syncfusion.Maui.ImageEditor
             var width = double.IsFinite(bounds.Width) ? bounds.Width : this.MinimumWidthRequest;
             var height = double.IsFinite(bounds.Height) ? bounds.Height : this.MinimumHeightRequest;
             double bottomY = 0, topY = 0;
-            var imageSize = ToolbarHelper.GetImageSize(this.Toolbars!, bounds.Width, bounds.Height);
+            var imageSize = ToolbarHelper.GetImageBounds(this.Toolbars!, bounds.Width, bounds.Height);
 
             // Holds the previously arranged toolbar layout.
             IToolbarLayoutActions? previousToolbarLayout = null;

@@ -197,7 +197,7 @@ internal static partial class ToolbarHelper
         return toolbarItem.View is IconToolBarItem { IsSelected: true };
     }
 
-    internal static void SetToolbarItemVisiibility(IEnumerable<IImageEditorToolbarItem> toolbarItems, string name)
+    internal static void HideToolbarItem(IEnumerable<IImageEditorToolbarItem> toolbarItems, string name)
     {
         var imageEditorToolbarItem =
             (ImageEditorToolbarItem)toolbarItems.FirstOrDefault(i => i.Name == name);
@@ -279,53 +279,53 @@ internal static partial class ToolbarHelper
 
     internal static void SetCropToolbarItemVisbility(ImageEditorToolbar cropToolbar, ImageCropType cropTypes)
     {
-        if (!cropTypes.HasFlag(ImageCropType.Free)) SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "custom");
-        if (!cropTypes.HasFlag(ImageCropType.Original)) SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "original");
-        if (!cropTypes.HasFlag(ImageCropType.Circle)) SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "circle");
-        if (!cropTypes.HasFlag(ImageCropType.Ellipse)) SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "ellipse");
-        if (!cropTypes.HasFlag(ImageCropType.Square)) SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "square");
+        if (!cropTypes.HasFlag(ImageCropType.Free)) HideToolbarItem(cropToolbar.ToolbarItems, "custom");
+        if (!cropTypes.HasFlag(ImageCropType.Original)) HideToolbarItem(cropToolbar.ToolbarItems, "original");
+        if (!cropTypes.HasFlag(ImageCropType.Circle)) HideToolbarItem(cropToolbar.ToolbarItems, "circle");
+        if (!cropTypes.HasFlag(ImageCropType.Ellipse)) HideToolbarItem(cropToolbar.ToolbarItems, "ellipse");
+        if (!cropTypes.HasFlag(ImageCropType.Square)) HideToolbarItem(cropToolbar.ToolbarItems, "square");
         if (!cropTypes.HasFlag(ImageCropType.Ratio))
         {
-            SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "3:1");
-            SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "3:2");
-            SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "4:3");
-            SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "5:4");
-            SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "7:5");
-            SetToolbarItemVisiibility(cropToolbar.ToolbarItems, "16:9");
+            HideToolbarItem(cropToolbar.ToolbarItems, "3:1");
+            HideToolbarItem(cropToolbar.ToolbarItems, "3:2");
+            HideToolbarItem(cropToolbar.ToolbarItems, "4:3");
+            HideToolbarItem(cropToolbar.ToolbarItems, "5:4");
+            HideToolbarItem(cropToolbar.ToolbarItems, "7:5");
+            HideToolbarItem(cropToolbar.ToolbarItems, "16:9");
         }
     }
 
     internal static void SetShapeToolbarItemVisbility(ImageEditorToolbar shapeToolbar, AnnotationShape shapes)
     {
-        if (!shapes.HasFlag(AnnotationShape.Arrow)) SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "Arrow");
-        if (!shapes.HasFlag(AnnotationShape.Circle)) SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "Circle");
-        if (!shapes.HasFlag(AnnotationShape.Dotted)) SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "Dotted");
+        if (!shapes.HasFlag(AnnotationShape.Arrow)) HideToolbarItem(shapeToolbar.ToolbarItems, "Arrow");
+        if (!shapes.HasFlag(AnnotationShape.Circle)) HideToolbarItem(shapeToolbar.ToolbarItems, "Circle");
+        if (!shapes.HasFlag(AnnotationShape.Dotted)) HideToolbarItem(shapeToolbar.ToolbarItems, "Dotted");
         if (!shapes.HasFlag(AnnotationShape.DottedArrow))
-            SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "DottedArrow");
+            HideToolbarItem(shapeToolbar.ToolbarItems, "DottedArrow");
         if (!shapes.HasFlag(AnnotationShape.DottedDoubleArrow))
-            SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "DottedDoubleArrow");
+            HideToolbarItem(shapeToolbar.ToolbarItems, "DottedDoubleArrow");
         if (!shapes.HasFlag(AnnotationShape.DoubleArrow))
-            SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "DoubleArrow");
-        if (!shapes.HasFlag(AnnotationShape.Line)) SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "Line");
+            HideToolbarItem(shapeToolbar.ToolbarItems, "DoubleArrow");
+        if (!shapes.HasFlag(AnnotationShape.Line)) HideToolbarItem(shapeToolbar.ToolbarItems, "Line");
         if (!shapes.HasFlag(AnnotationShape.Rectangle))
-            SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "Rectangle");
-        if (!shapes.HasFlag(AnnotationShape.Polygon)) SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "Polygon");
+            HideToolbarItem(shapeToolbar.ToolbarItems, "Rectangle");
+        if (!shapes.HasFlag(AnnotationShape.Polygon)) HideToolbarItem(shapeToolbar.ToolbarItems, "Polygon");
         if (!shapes.HasFlag(AnnotationShape.Polyline))
-            SetToolbarItemVisiibility(shapeToolbar.ToolbarItems, "Polyline");
+            HideToolbarItem(shapeToolbar.ToolbarItems, "Polyline");
     }
 
     internal static void SetEffectsToolbarItemVisbility(ImageEditorToolbar effectsToolbar, ImageEffect effects)
     {
-        if (!effects.HasFlag(ImageEffect.Blur)) SetToolbarItemVisiibility(effectsToolbar.ToolbarItems, "Blur");
+        if (!effects.HasFlag(ImageEffect.Blur)) HideToolbarItem(effectsToolbar.ToolbarItems, "Blur");
         if (!effects.HasFlag(ImageEffect.Brightness))
-            SetToolbarItemVisiibility(effectsToolbar.ToolbarItems, "Brightness");
-        if (!effects.HasFlag(ImageEffect.Contrast)) SetToolbarItemVisiibility(effectsToolbar.ToolbarItems, "Contrast");
-        if (!effects.HasFlag(ImageEffect.Exposure)) SetToolbarItemVisiibility(effectsToolbar.ToolbarItems, "Exposure");
-        if (!effects.HasFlag(ImageEffect.Hue)) SetToolbarItemVisiibility(effectsToolbar.ToolbarItems, "Hue");
-        if (!effects.HasFlag(ImageEffect.Opacity)) SetToolbarItemVisiibility(effectsToolbar.ToolbarItems, "Opacity");
+            HideToolbarItem(effectsToolbar.ToolbarItems, "Brightness");
+        if (!effects.HasFlag(ImageEffect.Contrast)) HideToolbarItem(effectsToolbar.ToolbarItems, "Contrast");
+        if (!effects.HasFlag(ImageEffect.Exposure)) HideToolbarItem(effectsToolbar.ToolbarItems, "Exposure");
+        if (!effects.HasFlag(ImageEffect.Hue)) HideToolbarItem(effectsToolbar.ToolbarItems, "Hue");
+        if (!effects.HasFlag(ImageEffect.Opacity)) HideToolbarItem(effectsToolbar.ToolbarItems, "Opacity");
         if (!effects.HasFlag(ImageEffect.Saturation))
-            SetToolbarItemVisiibility(effectsToolbar.ToolbarItems, "Saturation");
-        if (!effects.HasFlag(ImageEffect.Sharpen)) SetToolbarItemVisiibility(effectsToolbar.ToolbarItems, "Sharpen");
+            HideToolbarItem(effectsToolbar.ToolbarItems, "Saturation");
+        if (!effects.HasFlag(ImageEffect.Sharpen)) HideToolbarItem(effectsToolbar.ToolbarItems, "Sharpen");
     }
 
     internal static SliderToolBarItem GetSliderToolbar(SfToolbar toolbar, SfSlider slider = null)

@@ -436,7 +436,7 @@ namespace Syncfusion.Maui.ImageEditor
             return null;
         }
 
-        internal static Rect GetImageSize(List<ImageEditorToolbar> toolbars, double availableWidth, double availableHeight)
+        internal static Rect GetImageBounds(List<ImageEditorToolbar> toolbars, double availableWidth, double availableHeight)
         {
             double x = 0;
             double y = 0;

@@ -1518,7 +1518,7 @@ namespace Syncfusion.Maui.ImageEditor
             if (textToolbar == null)
                 return;
             var textToolbarItem = textToolbar.Items.FirstOrDefault(i => i.Name == toolBarName);
-            if(textToolbarItem != null && textToolbarItem.View is IconToolBarItem icon1 && selectedAnnotationSettings is ImageEditorTextSettings textSettings)
+            if(textToolbarItem != null && textToolbarItem.View is IconToolBarItem textToolbarIcon && selectedAnnotationSettings is ImageEditorTextSettings textSettings)
             {
                 Color setColor = null;
                 if(toolBarName == "TextColor")
@@ -1529,7 +1529,7 @@ namespace Syncfusion.Maui.ImageEditor
                 {
                     setColor = ImageHelper.GetColorWithAlpha(ImageHelper.BrushToColorConverter(textSettings.Background), textSettings.Opacity);
                 }
-                icon1.SetSelectedColor(setColor);
+                textToolbarIcon.SetSelectedColor(setColor);
             }
         }
 
