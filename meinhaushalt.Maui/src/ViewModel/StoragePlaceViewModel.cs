@@ -138,41 +138,39 @@ public class StoragePlaceViewModel : BaseViewModel
     
     protected override async Task LoadData(bool forceReset = false)
     {
+        try
         {
-            try
+            IsBusy = true;
+
+            // Id < 0 => Add storage place
+
+            if (!forceReset && Id > 0)
             {
-                IsBusy = true;
+                // edit storage
 
-                // Id < 0 => Add storage place
-
-                if (!forceReset && Id > 0)
+                var data = await _service.GetStoragePlace(Id);
+                if (data != null)
                 {
-                    // edit storage
-
-                    var data = await _service.GetStoragePlace(Id);
-                    if (data != null)
-                    {
-                        await ShowData(data);
-                    }
+                    await ShowData(data);
                 }
-                else
-                {
-                    // add storage
-
-                    await ResetData();
-                }
-
-                var storages = await _service.GetAllStoragePlace();
-                Items = storages.OrderBy(x => x.Name).ToObservableCollection();
             }
-            catch (Exception e)
+            else
             {
-                MyLog.Instance.Error(e);
+                // add storage
+
+                await ResetData();
             }
-            finally
-            {
-                IsBusy = false;
-            }
+
+            var storages = await _service.GetAllStoragePlace();
+            Items = storages.OrderBy(x => x.Name).ToObservableCollection();
+        }
+        catch (Exception e)
+        {
+            MyLog.Instance.Error(e);
+        }
+        finally
+        {
+            IsBusy = false;
         }
     }
 
