@@ -66,4 +66,23 @@ public class WidgetTests
             Device.RemoveUser(userName, database);
         }
     }
+
+    [Fact]
+    public async Task WidgetShowsNoItemsWhenTheServerCannotBeReached()
+    {
+        var userName = "u" + Guid.NewGuid().ToString("N")[..10];
+        var database = await Device.CreateHousehold(userName);
+        try
+        {
+            Device.Query(database, "INSERT INTO ShoppingList (Name, Store, Done, CreatedStamp) VALUES ('Milch', '', 0, NOW())");
+            var device = Device.StartProgram();
+            new meinhaushalt.Maui.Settings.DatabaseSettings().Port = "1";
+            Assert.Contains("Keine offenen Einträge", device.Run("widget"));
+            Assert.Contains("Name: Tee", device.Run("widget tap add", "type Name Tee", "tap Speichern"));
+        }
+        finally
+        {
+            Device.RemoveUser(userName, database);
+        }
+    }
 }

@@ -82,11 +82,11 @@ public class MySqlDatabase : IDatabase
         IEnumerable< MySqlParameter > parameters, DatabaseReadMethod< T > dbReadMethod )
     {
         IDbConnection connection = new MySqlConnection( _connectionString );
-        connection.Open();
-        if ( connection.State != ConnectionState.Open )
-            return ( new List< T >(), "Connection to database is not open." );
         try
         {
+            connection.Open();
+            if ( connection.State != ConnectionState.Open )
+                return ( new List< T >(), "Connection to database is not open." );
             using IDbCommand dbCmd = new MySqlCommand( query );
             dbCmd.Connection = connection;
             dbCmd.CommandTimeout = 60;
@@ -112,11 +112,11 @@ public class MySqlDatabase : IDatabase
         IEnumerable< MySqlParameter > parameters, DatabaseReadMethod dbReadMethod )
     {
         IDbConnection connection = new MySqlConnection( _connectionString );
-        connection.Open();
-        if ( connection.State != ConnectionState.Open )
-            return ( -1, "Connection to database is not open." );
         try
         {
+            connection.Open();
+            if ( connection.State != ConnectionState.Open )
+                return ( -1, "Connection to database is not open." );
             using IDbCommand dbCmd = new MySqlCommand( query );
             dbCmd.Connection = connection;
             dbCmd.CommandTimeout = 60;
@@ -148,12 +148,12 @@ public class MySqlDatabase : IDatabase
         IEnumerable< MySqlParameter > parameters )
     {
         IDbConnection connection = new MySqlConnection( _connectionString );
-        connection.Open();
-        if ( connection.State != ConnectionState.Open )
-            return Task.FromResult( ( false, "Connection to database is not open." ) );
-
         try
         {
+            connection.Open();
+            if ( connection.State != ConnectionState.Open )
+                return Task.FromResult( ( false, "Connection to database is not open." ) );
+
             using IDbCommand dbCmd = new MySqlCommand( query );
             dbCmd.Connection = connection;
             dbCmd.CommandTimeout = 60;
@@ -181,12 +181,12 @@ public class MySqlDatabase : IDatabase
         IEnumerable< MySqlParameter > parameters )
     {
         IDbConnection connection = new MySqlConnection( _connectionStringShort );
-        connection.Open();
-        if ( connection.State != ConnectionState.Open )
-            return Task.FromResult( ( false, "Connection to database is not open." ) );
-
         try
         {
+            connection.Open();
+            if ( connection.State != ConnectionState.Open )
+                return Task.FromResult( ( false, "Connection to database is not open." ) );
+
             using IDbCommand dbCmd = new MySqlCommand( query );
             dbCmd.Connection = connection;
             dbCmd.CommandTimeout = 60;

@@ -31,7 +31,10 @@ public class TransparentActivity : Activity
             var settings = new DatabaseSettings();
             var reader = new DatabaseReader(new MySqlDatabase(settings.Host, settings.Port, settings.Database, "useradmin", "DB_PASSWORD_PLACEHOLDER", true));
 
-            await reader.InsertData(new ShoppingListSql(), new ShoppingListItem(-1, nameEntry.Text, string.Empty, false, DateTime.Today));
+            if (!await reader.InsertData(new ShoppingListSql(), new ShoppingListItem(-1, nameEntry.Text, string.Empty, false, DateTime.Today)))
+            {
+                return;
+            }
 
             Preferences.Set(WIDGET_UPDATE_AFTER_INPUT_KEY, true);
             Finish();
