@@ -217,6 +217,7 @@ public static class FileHelper
             string remotePath = $"{ftpRelativePath}/{subfolder}/{fileName}";
             CancellationToken token = new CancellationToken();
             using AsyncFtpClient ftp = new AsyncFtpClient(host, ftpUser, ftpPassword);
+            ftp.Config.EncryptionMode = FtpEncryptionMode.Auto;
             await ftp.Connect(token);
             var ftpRes = await ftp.UploadFile(sourcePath, remotePath, FtpRemoteExists.Overwrite, true, FtpVerify.Retry, null, token);
             await ftp.Disconnect();
@@ -237,6 +238,7 @@ public static class FileHelper
             string remotePath = ftpRelativePath + "/" + fileName;
             CancellationToken token = new CancellationToken();
             using AsyncFtpClient ftp = new AsyncFtpClient(host, ftpUser, ftpPassword);
+            ftp.Config.EncryptionMode = FtpEncryptionMode.Auto;
             await ftp.Connect(token);
             Stream fileStream = new MemoryStream();
             await ftp.DownloadStream(fileStream, remotePath, token: token);
