@@ -14,7 +14,7 @@ namespace Common.Maui.Data
         public string Email { get; set; }
 
         [Display(Prompt = "Enter your mobile number", Name = "Mobile number")]
-        public double? MobileNumber { get; set; }
+        public string MobileNumber { get; set; }
 
         [Display(Prompt = "Enter your password", Name = "Password")]
         [DataType(DataType.Password)]
@@ -38,6 +38,6 @@ namespace Common.Maui.Data
         public string Country { get; set; }
 
         [Display(Prompt = "Enter zip code", Name = "Zip code")]
-        public double? ZipCode { get; set; }
+        public string ZipCode { get; set; }
     }
 }
