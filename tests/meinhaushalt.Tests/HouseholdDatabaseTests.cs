@@ -14,6 +14,7 @@ public class HouseholdDatabaseTests
         try
         {
             Assert.True(await service.CreateDb());
+            Assert.False(await new meinhaushalt.Maui.Service.DataService().RegisterDbUser(userName.ToUpper(), "Bob", "Fremd", "bob@example.org", "Anderes-456"));
             Assert.Equal(1, Convert.ToInt32(Device.Query(database, "SELECT MAX(DbVersion) FROM DatabaseVersion")));
 
             service.DatabaseSettingsHasChanged = true;

@@ -90,7 +90,7 @@ public abstract class DataServiceBase : IDataServiceBase {
 			return false;
 		}
 
-		return _allDbUsers.Exists(x => x.AppId == _appId && x.UserName.Equals(userName));
+		return _allDbUsers.Exists(x => x.AppId == _appId && x.UserName.ToLower().Equals(userName.ToLower()));
 	}
 
 	public bool HasDbUserLoggedIn() => ActiveDbUser != null;
@@ -116,6 +116,10 @@ public abstract class DataServiceBase : IDataServiceBase {
 
 	public async Task<bool> RegisterDbUser(string userName, string firstName, string lastName, string email, string password) {
 		try {
+			_allDbUsers = await _adminReader.GetData<DbUser>(new DbUserSql());
+			if (HasDbUserName(userName)) {
+				return false;
+			}
 			var result = await _adminReader.InsertData(new DbUserSql(), new(-1, _appId, userName, firstName, lastName, email, password, DateTime.Today, true, DeviceInfo.Current.Platform.ToString(), 2));
 			_allDbUsers = await _adminReader.GetData<DbUser>(new DbUserSql());
 			return result;
