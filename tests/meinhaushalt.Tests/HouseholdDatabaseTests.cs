@@ -8,6 +8,7 @@ public class HouseholdDatabaseTests
     public async Task RegisteredUserGetsHouseholdDatabaseThatKeepsItems()
     {
         Device.Start();
+        Preferences.Clear();
         var userName = "t" + Guid.NewGuid().ToString("N")[..10];
         var service = await Device.RegisterUser(userName);
         var database = service.DbSettings.Database;
